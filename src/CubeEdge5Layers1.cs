@@ -1,0 +1,56 @@
+namespace MyGame
+{
+    /// <summary>
+    /// Cube puzzle whose two slices are both kind 2, with values 60 and 120.
+    /// </summary>
+    class CubeEdge5Layers1 : MagicPuzzle
+    {
+        public CubeEdge5Layers1()
+            : base()
+        {
+            int i;
+            // Only the first two entries of Kind and Value are read.
+            InitializationSet x = new InitializationSet(15);
+            x.symmetrySet = MyGame.InitializationSet.SymmetrySet.Cube;
+            x.SliceCount = 2;
+            x.Kind[0] = 2;
+            x.Value[0] = 60;
+            x.Kind[1] = 2;
+            x.Value[1] = 120;
+            x.RimWidth = 0.03;
+            x.StickerHeight = 0.01;
+            x.EraseDiameter = 0.15;
+            x.StickerSizeThreshold = 0.01;
+            x.solvecriterium = MyGame.InitializationSet.SolveCriterium.FlatColorTexture;
+
+            // The faces use material indices 1 to 6.
+            Geometry3D newgeo = new Geo3DBox(1, 1, 1, 1, 2, 3, 4, 5, 6);
+
+            newgeo.AddMaterial(0, new Material(Misc.GetAmbientColor(0), Misc.color[0], Microsoft.Xna.Framework.Color.White));
+            newgeo.AddMaterial(0, new Material(Misc.GetAmbientColor(1), Misc.color[1], Microsoft.Xna.Framework.Color.Black));
+            newgeo.AddMaterial(0, new Material(Misc.GetAmbientColor(2), Misc.color[2], Microsoft.Xna.Framework.Color.Black));
+            newgeo.AddMaterial(0, new Material(Misc.GetAmbientColor(3), Misc.color[3], Microsoft.Xna.Framework.Color.Black));
+            newgeo.AddMaterial(0, new Material(Misc.GetAmbientColor(4), Misc.color[4], Microsoft.Xna.Framework.Color.Black));
+            newgeo.AddMaterial(0, new Material(Misc.GetAmbientColor(5), Misc.color[5], Microsoft.Xna.Framework.Color.Black));
+            newgeo.AddMaterial(0, new Material(Misc.GetAmbientColor(6), Misc.color[6], Microsoft.Xna.Framework.Color.Black));
+
+            // Set 1 differs only in the highcolor at index 0.
+            newgeo.AddMaterial(1, new Material(Misc.GetAmbientColor(0), Misc.highcolor[0], Microsoft.Xna.Framework.Color.White));
+            newgeo.AddMaterial(1, new Material(Misc.GetAmbientColor(1), Misc.color[1], Microsoft.Xna.Framework.Color.Black));
+            newgeo.AddMaterial(1, new Material(Misc.GetAmbientColor(2), Misc.color[2], Microsoft.Xna.Framework.Color.Black));
+            newgeo.AddMaterial(1, new Material(Misc.GetAmbientColor(3), Misc.color[3], Microsoft.Xna.Framework.Color.Black));
+            newgeo.AddMaterial(1, new Material(Misc.GetAmbientColor(4), Misc.color[4], Microsoft.Xna.Framework.Color.Black));
+            newgeo.AddMaterial(1, new Material(Misc.GetAmbientColor(5), Misc.color[5], Microsoft.Xna.Framework.Color.Black));
+            newgeo.AddMaterial(1, new Material(Misc.GetAmbientColor(6), Misc.color[6], Microsoft.Xna.Framework.Color.Black));
+            newgeo.SetMesh();
+
+            // The order of these steps is required.
+            InitVariables(newgeo);
+            InitLayers(x, out i);
+            InitRemoveCubies(x.EraseDiameter, x.StickerSizeThreshold);
+            InitCompartmentsAndLayers(x);
+            InitCreateMagicCubies();
+            InitStickers(x);
+        }
+    }
+}

@@ -1,0 +1,61 @@
+using System;
+using Microsoft.Xna.Framework;
+
+namespace MyGame
+{
+    /// <summary>
+    /// 2x2 cube morph built from one parallel slice set under cube symmetry.
+    /// </summary>
+    class CubeMorph2x2 : MagicPuzzle
+    {
+        public CubeMorph2x2()
+        {
+            int ridiculousvarnumber;
+
+            InitializationSet I = new InitializationSet(15);
+
+            // This puzzle is technically shape-shifting, but its implementation is exactly the same (since there's only one layer).
+            I.symmetrySet = InitializationSet.SymmetrySet.Cube;
+            I.SliceCount = 1;
+            I.Kind[0] = InitializationSet.SliceKind.Parallel;
+            // The slice value here is 180, where the rhombic puzzle uses 60 for its slice set.
+            I.Value[0] = 180;
+            // The slicing frame is turned 45 degrees (pi/4) about the Y axis, so the cuts are not
+            // aligned with the box faces.
+            I.transform = Matrix4D.GetRotation(new Vector3D(0, 1, 0), Math.PI / 4);
+            I.RimWidth = 0.03;
+            I.StickerHeight = 0.01;
+            I.EraseDiameter = 0.15;
+            I.StickerSizeThreshold = 0.01;
+            I.solvecriterium = InitializationSet.SolveCriterium.FlatColorTexture;
+            I.mouseinterface = InitializationSet.MouseInterface.SwipeLayer;
+            I.IsShapeShiftingPuzzle = true;
+
+            // After the leading arguments come six face ids, 1 to 6, which match the loops from 1
+            // to 6 below.
+            Geometry3D Q = new Geo3DBox(1, 1, 1, 1, 2, 3, 4, 5, 6);
+
+            Q.AddMaterial(0, new Material(Misc.GetAmbientColor(0), Misc.color[0], Color.White));
+
+            for(int j = 1; j < 7; ++j)
+                Q.AddMaterial(0, new Material(Misc.GetAmbientColor(j), Misc.color[j], Color.Black));
+
+            // Slot 1 matches slot 0 except for the base colour, which comes from the highlight
+            // table.
+            Q.AddMaterial(1, new Material(Misc.GetAmbientColor(0), Misc.highcolor[0], Color.White));
+
+            for (int j = 1; j < 7; ++j)
+                Q.AddMaterial(1, new Material(Misc.GetAmbientColor(j), Misc.color[j], Color.Black));
+
+            Q.SetMesh();
+
+            // Magic puzzle init.
+            InitVariables(Q);
+            InitLayers(I, out ridiculousvarnumber);
+            InitRemoveCubies(I.EraseDiameter, I.StickerSizeThreshold);
+            InitCompartmentsAndLayers(I);
+            InitCreateMagicCubies();
+            InitStickers(I);
+        }
+    }
+}

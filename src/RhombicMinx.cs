@@ -1,0 +1,59 @@
+using Microsoft.Xna.Framework;
+
+namespace MyGame
+{
+    /// <summary>
+    /// Rhombic dodecahedron puzzle with one parallel slice set under dodecahedral symmetry, flagged
+    /// as shape-shifting.
+    /// </summary>
+    class RhombicMinx : MagicPuzzle
+    {
+        public RhombicMinx()
+        {
+            int ridiculousvarnumber;
+
+            InitializationSet I = new InitializationSet(15);
+
+            // Geometric constructions.
+            I.symmetrySet = InitializationSet.SymmetrySet.Dodecahedron;
+            I.SliceCount = 1;
+            I.Kind[0] = InitializationSet.SliceKind.Parallel;
+            I.Value[0] = 60;
+            I.RimWidth = 0.03;
+            I.StickerHeight = 0.01;
+            I.EraseDiameter = 0.15;
+            I.StickerSizeThreshold = 0.01;
+            I.solvecriterium = InitializationSet.SolveCriterium.FlatColorTexture;
+            I.IsShapeShiftingPuzzle = true;
+
+            // The first argument is followed by twelve ids, 1 to 12, one per rhombic face,
+            // matching the twelve face colours below.
+            Geometry3D Q = new Geo3DRhombicDodecahedron(1, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12);
+
+            // Material slot 0 gets the base colour plus one colour per face id; slot 1 repeats it
+            // with the highlight base colour.
+            Q.AddMaterial(0, new Material(Misc.GetAmbientColor(0), Misc.color[0], Color.White));
+
+            for (int j = 1; j < 13; ++j)
+                Q.AddMaterial(0, new Material(Misc.GetAmbientColor(j), Misc.color[j], Color.Black));
+
+            Q.AddMaterial(1, new Material(Misc.GetAmbientColor(0), Misc.highcolor[0], Color.White));
+
+            for (int j = 1; j < 13; ++j)
+                Q.AddMaterial(1, new Material(Misc.GetAmbientColor(j), Misc.color[j], Color.Black));
+
+            Q.SetMesh();
+
+            // Magic puzzle init.
+            InitVariables(Q);
+            // The out value is required by the signature and is not used here.
+            InitLayers(I, out ridiculousvarnumber);
+            InitRemoveCubies(I.EraseDiameter, I.StickerSizeThreshold);
+            InitCompartmentsAndLayers(I);
+            InitCreateMagicCubies();
+            // The init calls run in this order: cubies are removed and grouped into compartments
+            // before pieces and stickers are built from them.
+            InitStickers(I);
+        }
+    }
+}

@@ -1,0 +1,55 @@
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
+namespace MyGame
+{
+	/// <summary>
+	/// Sets up the one-layer tetrahedron puzzle by filling an InitializationSet, building the
+	/// geometry and its materials, then running the Init steps in a fixed order.
+	/// </summary>
+	internal class Tetra_5_2_1 : MagicPuzzle
+	{
+		public Tetra_5_2_1()
+		{
+			int size;
+			InitializationSet TBInitializationSet = new InitializationSet(15);
+			TBInitializationSet.symmetrySet = InitializationSet.SymmetrySet.Tetrahedron;
+			TBInitializationSet.SliceCount = (int) 1;
+			TBInitializationSet.Kind[0] = (int) 2;
+			TBInitializationSet.Value[0] = 120;
+			TBInitializationSet.RimWidth = 0.03;
+			TBInitializationSet.StickerHeight = 0.01;
+			TBInitializationSet.EraseDiameter = 0.15;
+			TBInitializationSet.StickerSizeThreshold = .01;
+			TBInitializationSet.solvecriterium = InitializationSet.SolveCriterium.FlatColorTexture;
+			Geometry3D geometry = new Geo3DTetrahedron(1.0, 1, 2, 3, 4);
+			// Material group 0 and group 1 each take five entries; group 1 differs only in its
+			// first diffuse colour, which comes from Misc.highcolor instead of Misc.color.
+			geometry.AddMaterial(0, new Material(Misc.GetAmbientColor(0), Misc.color[0], Color.White));
+			geometry.AddMaterial(0, new Material(Misc.GetAmbientColor(1), Misc.color[1], Color.Black));
+			geometry.AddMaterial(0, new Material(Misc.GetAmbientColor(2), Misc.color[2], Color.Black));
+			geometry.AddMaterial(0, new Material(Misc.GetAmbientColor(3), Misc.color[3], Color.Black));
+			geometry.AddMaterial(0, new Material(Misc.GetAmbientColor(4), Misc.color[4], Color.Black));
+			geometry.AddMaterial(1, new Material(Misc.GetAmbientColor(0), Misc.highcolor[0], Color.White));
+			geometry.AddMaterial(1, new Material(Misc.GetAmbientColor(1), Misc.color[1], Color.Black));
+			geometry.AddMaterial(1, new Material(Misc.GetAmbientColor(2), Misc.color[2], Color.Black));
+			geometry.AddMaterial(1, new Material(Misc.GetAmbientColor(3), Misc.color[3], Color.Black));
+			geometry.AddMaterial(1, new Material(Misc.GetAmbientColor(4), Misc.color[4], Color.Black));
+			// The mesh is built only after every material is added, and before the geometry is
+			// handed to InitVariables.
+			geometry.SetMesh();
+			this.InitVariables(geometry);
+			// InitLayers fills size as an out argument, and this constructor never reads it
+			// afterwards.
+			this.InitLayers(TBInitializationSet, out size);
+			// The erase diameter and sticker size threshold set above are passed on here as they
+			// stand.
+			this.InitRemoveCubies(TBInitializationSet.EraseDiameter, TBInitializationSet.StickerSizeThreshold);
+			this.InitCompartmentsAndLayers(TBInitializationSet);
+			// Cubies are created only after compartments and layers exist, and stickers are added
+			// last.
+			this.InitCreateMagicCubies();
+			this.InitStickers(TBInitializationSet);
+		}
+	}
+}
