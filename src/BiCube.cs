@@ -10,7 +10,7 @@ namespace MyGame
         {
             int i;
             InitializationSet x = new InitializationSet(15);
-            x.symmetrySet = MyGame.InitializationSet.SymmetrySet.Cube;
+            x.symmetrySet = InitializationSet.SymmetrySet.Cube;
             x.SliceCount = 1;
             x.Kind[0] = 0;
             x.Value[0] = 120;
@@ -19,9 +19,9 @@ namespace MyGame
             x.EraseDiameter = 0.15;
             // StickerSizeThreshold is not set here, so the default 0.1 is passed to
             // InitRemoveCubies.
-            x.solvecriterium = MyGame.InitializationSet.SolveCriterium.FlatColorTexture;
+            x.solvecriterium = InitializationSet.SolveCriterium.FlatColorTexture;
             // Layers are turned by swiping here instead of by the default click.
-            x.mouseinterface = MyGame.InitializationSet.MouseInterface.SwipeLayer;
+            x.mouseinterface = InitializationSet.MouseInterface.SwipeLayer;
 
             Geometry3D newgeo = new Geo3DBox(1, 1, 1, 1, 2, 3, 4, 5, 6);
             newgeo.AddMaterial(0, new Material(Misc.GetAmbientColor(0), Misc.color[0], Microsoft.Xna.Framework.Color.White));

@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
 
-using MyMath;
-
 namespace MyGame
 {
     /// <summary>

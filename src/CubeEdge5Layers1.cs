@@ -11,7 +11,7 @@ namespace MyGame
             int i;
             // Only the first two entries of Kind and Value are read.
             InitializationSet x = new InitializationSet(15);
-            x.symmetrySet = MyGame.InitializationSet.SymmetrySet.Cube;
+            x.symmetrySet = InitializationSet.SymmetrySet.Cube;
             x.SliceCount = 2;
             x.Kind[0] = 2;
             x.Value[0] = 60;
@@ -21,7 +21,7 @@ namespace MyGame
             x.StickerHeight = 0.01;
             x.EraseDiameter = 0.15;
             x.StickerSizeThreshold = 0.01;
-            x.solvecriterium = MyGame.InitializationSet.SolveCriterium.FlatColorTexture;
+            x.solvecriterium = InitializationSet.SolveCriterium.FlatColorTexture;
 
             // The faces use material indices 1 to 6.
             Geometry3D newgeo = new Geo3DBox(1, 1, 1, 1, 2, 3, 4, 5, 6);

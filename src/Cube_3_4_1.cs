@@ -11,7 +11,7 @@ namespace MyGame
             int i;
             // 15 sizes the arrays; only entries 0 and 1 are read because SliceCount is 2.
             InitializationSet x = new InitializationSet(15);
-            x.symmetrySet = MyGame.InitializationSet.SymmetrySet.Cube;
+            x.symmetrySet = InitializationSet.SymmetrySet.Cube;
             x.SliceCount = 2;
             x.Kind[0] = 0;
             x.Value[0] = 180;
@@ -21,7 +21,7 @@ namespace MyGame
             x.StickerHeight = 0.01;
             x.EraseDiameter = 0.15;
             x.StickerSizeThreshold = 0.01;
-            x.solvecriterium = MyGame.InitializationSet.SolveCriterium.FlatColorTexture;
+            x.solvecriterium = InitializationSet.SolveCriterium.FlatColorTexture;
 
             // The first four numbers are sizes; the six numbers after them are the face material
             // indices 1 to 6.

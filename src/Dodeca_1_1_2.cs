@@ -13,7 +13,7 @@ namespace MyGame
             // 15 only sizes the Kind and Value arrays; SliceCount says how many of those entries
             // are read.
             InitializationSet x = new InitializationSet(15);
-            x.symmetrySet = MyGame.InitializationSet.SymmetrySet.Dodecahedron;
+            x.symmetrySet = InitializationSet.SymmetrySet.Dodecahedron;
             x.SliceCount = 1;
             x.Kind[0] = 0;
             // With SliceCount 1, only entry 0 of Kind and Value is used.
@@ -22,7 +22,7 @@ namespace MyGame
             x.StickerHeight = 0.01;
             x.EraseDiameter = 0.15;
             x.StickerSizeThreshold = 0.01;
-            x.solvecriterium = MyGame.InitializationSet.SolveCriterium.FlatColorTexture;
+            x.solvecriterium = InitializationSet.SolveCriterium.FlatColorTexture;
 
             // The first number is a size and the remaining twelve are the material indices of the
             // faces, which is why twelve face colours plus index 0 are registered below.

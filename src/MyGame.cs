@@ -81,7 +81,7 @@ namespace MyGame
             string executabledirectory = System.IO.Path.GetDirectoryName(executablelocation);
             // Puzzle browsing and high-score browsing both start at the Magic Puzzles folder next
             // to the executable. Each keeps its own current path.
-            Misc.MagicPuzzleDirectory = executabledirectory + "\\Magic Puzzles";
+            Misc.MagicPuzzleDirectory = System.IO.Path.Combine(executabledirectory, "Magic Puzzles");
             Misc.NewPuzzlePath = Misc.MagicPuzzleDirectory;
             Misc.HiScorePath = Misc.MagicPuzzleDirectory;
 
@@ -180,7 +180,7 @@ namespace MyGame
 
             // Start-up puzzle. Its FilePath lets the first solve find Cube\Faces\Cube3x3.his.
             magicpuzzle = new Cube3x3();
-            magicpuzzle.FilePath = Misc.NewPuzzlePath + "\\Cube\\Faces\\Cube3x3.pzl";
+            magicpuzzle.FilePath = System.IO.Path.Combine(Misc.NewPuzzlePath, "Cube", "Faces", "Cube3x3.pzl");
 
             // Initialize User Interfaces
 
@@ -265,7 +265,7 @@ namespace MyGame
             listbox = new UIListBox("listbox2", 20, 80, UIElement.Anchor.TopLeft, texturelistbox);
             string executablelocation = System.Reflection.Assembly.GetExecutingAssembly().Location;
             string executabledirectory = System.IO.Path.GetDirectoryName(executablelocation);
-            executabledirectory += "\\Solves";
+            executabledirectory = System.IO.Path.Combine(executabledirectory, "Solves");
             FillUIListBoxWithFoldersAndFilesOfSolves(listbox, executabledirectory);
             trianglebuttonup = Content.Load<Texture2D>("Triangle");
             TextureFunctions.DrawTextureOnTexture(RoundedRectangleButton2, trianglebuttonup, RoundedRectangleButton2.Width / 2 - trianglebuttonup.Width / 2, RoundedRectangleButton2.Height / 2 - trianglebuttonup.Height / 2, out trianglebuttonupbutton);
@@ -993,7 +993,7 @@ namespace MyGame
             magicpuzzle.IsPaused = true;
             string executablelocation = System.Reflection.Assembly.GetExecutingAssembly().Location;
             string executabledirectory = System.IO.Path.GetDirectoryName(executablelocation);
-            executabledirectory += "\\Solves";
+            executabledirectory = System.IO.Path.Combine(executabledirectory, "Solves");
             FillUIListBoxWithFoldersAndFilesOfSolves((UIListBox)ui.GetUIElementWithName("listbox2"), executabledirectory);
         }
         public void GotoUserInterfaceLevel4(object sender, System.EventArgs e)
@@ -1104,7 +1104,7 @@ namespace MyGame
                 return;
             string executablelocation = System.Reflection.Assembly.GetExecutingAssembly().Location;
             string executabledirectory = System.IO.Path.GetDirectoryName(executablelocation);
-            string filepath = executabledirectory + "\\Solves\\" + uiobject.text + ".slv";
+            string filepath = System.IO.Path.Combine(executabledirectory, "Solves", uiobject.text + ".slv");
 
             using (System.IO.FileStream f = new System.IO.FileStream(filepath, System.IO.FileMode.Create))
             using (System.IO.BinaryWriter sw = new System.IO.BinaryWriter(f))
@@ -1125,7 +1125,7 @@ namespace MyGame
             Misc.LogOutput(executablelocation + "\r\n");
             Misc.LogOutput(executabledirectory + "\r\n");
 
-            string filepath = executabledirectory + "\\" + filename;
+            string filepath = System.IO.Path.Combine(executabledirectory, filename);
             Misc.LogOutput(filepath + "\r\n");
             using (System.IO.FileStream f = new System.IO.FileStream(filepath, System.IO.FileMode.Create))
             using (System.IO.BinaryWriter sw = new System.IO.BinaryWriter(f))
@@ -1144,7 +1144,7 @@ namespace MyGame
             string executabledirectory = System.IO.Path.GetDirectoryName(executablelocation);
             Misc.LogOutput(executablelocation + "\r\n");
             Misc.LogOutput(executabledirectory + "\r\n");
-            string filepath = executabledirectory + "\\" + filename;
+            string filepath = System.IO.Path.Combine(executabledirectory, filename);
             Misc.LogOutput(filepath + "\r\n");
             using (System.IO.FileStream f = new System.IO.FileStream(filepath, System.IO.FileMode.Open, System.IO.FileAccess.Read))
             using (System.IO.BinaryReader sw = new System.IO.BinaryReader(f))
@@ -1189,7 +1189,7 @@ namespace MyGame
             }
         }
         /// <summary>
-        /// Moves up one folder by cutting the path at its last backslash. Because Go Back is only
+        /// Moves up one folder by cutting the path at its last separator. Because Go Back is only
         /// offered below the top folder, this never climbs above Misc.MagicPuzzleDirectory.
         /// </summary>
         private void OnMouseClickedOnGoToParentDirectory(object sender, System.EventArgs e)
@@ -1197,7 +1197,7 @@ namespace MyGame
             int i = Misc.NewPuzzlePath.Length - 1;
             for (; i >= 0; i--)
             {
-                if (Misc.NewPuzzlePath[i] == '\\')
+                if (Misc.NewPuzzlePath[i] == System.IO.Path.DirectorySeparatorChar)
                 {
                     Misc.NewPuzzlePath = Misc.NewPuzzlePath.Substring(0, i);
                     break;
@@ -1209,12 +1209,12 @@ namespace MyGame
         {
             // The path is built from the element's display text, so the list must show bare folder
             // names.
-            Misc.NewPuzzlePath = Misc.NewPuzzlePath + "\\" + ((UIListBoxElement)sender).text;
+            Misc.NewPuzzlePath = System.IO.Path.Combine(Misc.NewPuzzlePath, ((UIListBoxElement)sender).text);
             FillUIListBoxWithFoldersAndFilesOfMagicPuzzles((UIListBox)ui.GetUIElementWithName("listbox1"), Misc.NewPuzzlePath);
         }
         private void OnMouseClickedOnListBoxItemMagicPuzzleFile(object sender, System.EventArgs e)
         {
-            string filepath = Misc.NewPuzzlePath + "\\" + ((UIListBoxElement)sender).text;
+            string filepath = System.IO.Path.Combine(Misc.NewPuzzlePath, ((UIListBoxElement)sender).text);
 
             LoadPuzzleFromFile(filepath);
         }
@@ -1240,7 +1240,7 @@ namespace MyGame
             string filepath = "";
             string executablelocation = System.Reflection.Assembly.GetExecutingAssembly().Location;
             string executabledirectory = System.IO.Path.GetDirectoryName(executablelocation);
-            executabledirectory = executabledirectory + "\\Solves\\" + ((UIListBoxElement)sender).text;
+            executabledirectory = System.IO.Path.Combine(executabledirectory, "Solves", ((UIListBoxElement)sender).text);
             using (System.IO.FileStream f = new System.IO.FileStream(executabledirectory, System.IO.FileMode.Open, System.IO.FileAccess.Read))
             using (System.IO.BinaryReader sw = new System.IO.BinaryReader(f))
             {
@@ -1319,7 +1319,7 @@ namespace MyGame
             int i = Misc.HiScorePath.Length - 1;
             for (; i >= 0; i--)
             {
-                if (Misc.HiScorePath[i] == '\\')
+                if (Misc.HiScorePath[i] == System.IO.Path.DirectorySeparatorChar)
                 {
                     Misc.HiScorePath = Misc.HiScorePath.Substring(0, i);
                     break;
@@ -1329,12 +1329,12 @@ namespace MyGame
         }
         private void OnMouseClickedOnListBoxItemFolderHighScores(object sender, System.EventArgs e)
         {
-            Misc.HiScorePath = Misc.HiScorePath + "\\" + ((UIListBoxElement)sender).text;
+            Misc.HiScorePath = System.IO.Path.Combine(Misc.HiScorePath, ((UIListBoxElement)sender).text);
             FillUIListBoxWithFoldersAndFilesOfHighScores((UIListBox)ui.GetUIElementWithName("listbox3"), Misc.HiScorePath);
         }
         private void OnMouseClickedOnListBoxItemHighScoreFile(object sender, System.EventArgs e)
         {
-            string filepath = Misc.HiScorePath + "\\" + ((UIListBoxElement)sender).text;
+            string filepath = System.IO.Path.Combine(Misc.HiScorePath, ((UIListBoxElement)sender).text);
 
             LoadHighScoreFile(filepath);
         }

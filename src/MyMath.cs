@@ -2606,7 +2606,7 @@ namespace MyGame
 			{
 				Misc.Swap<double>(ref angle1,ref angle2);
 				Misc.Swap<double>(ref height1,ref height2);
-				Misc.Swap(vsurface1,vsurface2);
+				Misc.Swap(ref vsurface1, ref vsurface2);
 			}
 
 			return (Math.Sqrt((height2-height1)*(height2-height1)+(angle2-angle1)*cylinder.Radius*(angle2-angle1)*cylinder.Radius));

@@ -11,7 +11,7 @@ namespace MyGame
             int i;
             // Only the first two entries of Kind and Value are used.
             InitializationSet x = new InitializationSet(15);
-            x.symmetrySet = MyGame.InitializationSet.SymmetrySet.Octahedron;
+            x.symmetrySet = InitializationSet.SymmetrySet.Octahedron;
             x.SliceCount = 2;
             x.Kind[0] = 1;
             x.Value[0] = 120;
@@ -21,10 +21,10 @@ namespace MyGame
             x.StickerHeight = 0.01;
             x.EraseDiameter = 0.15;
             x.StickerSizeThreshold = 0.01;
-            x.solvecriterium = MyGame.InitializationSet.SolveCriterium.FlatColorTexture;
+            x.solvecriterium = InitializationSet.SolveCriterium.FlatColorTexture;
             // This overrides the default ClickLayer; setting it again to ClickLayer leaves the
             // input mode unchanged, but it records the input mode for this puzzle explicitly.
-            x.mouseinterface = MyGame.InitializationSet.MouseInterface.ClickLayer;
+            x.mouseinterface = InitializationSet.MouseInterface.ClickLayer;
 
             // The eight numbers after the size are the face materials 1 to 8, matching the
             // materials registered below.

@@ -11,14 +11,14 @@ namespace MyGame
             int i;
             // Only the first two entries of the arrays are used.
             InitializationSet x = new InitializationSet(15);
-            x.symmetrySet = MyGame.InitializationSet.SymmetrySet.Tetrahedron;
+            x.symmetrySet = InitializationSet.SymmetrySet.Tetrahedron;
             x.SliceCount = 2;
             x.Kind[0] = 2; x.Value[0] = 72;
             x.Kind[1] = 2; x.Value[1] = 144; x.RimWidth = 0.03;
             x.StickerHeight = 0.01;
             x.EraseDiameter = 0.15;
             x.StickerSizeThreshold = 0.01;
-            x.solvecriterium = MyGame.InitializationSet.SolveCriterium.FlatColorTexture;
+            x.solvecriterium = InitializationSet.SolveCriterium.FlatColorTexture;
 
             // The four numbers after the size are the face materials 1 to 4.
             Geometry3D newgeo = new Geo3DTetrahedron(1, 1, 2, 3, 4);

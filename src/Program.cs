@@ -1,0 +1,10 @@
+namespace MyGame
+{
+    static class Program
+    {
+        static void Main()
+        {
+            using (MyGame game = new MyGame()) game.Run();
+        }
+    }
+}

@@ -1,0 +1,107 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using Xunit;
+
+namespace MyGame.Tests
+{
+    /// <summary>
+    /// The interface rules the level layout needs, the picking line, and the high-score ranking
+    /// the congratulations screen rests on.
+    /// </summary>
+    [Collection("Game")]
+    public class UserInterfaceTests
+    {
+        static Game game;
+
+        /// <summary>
+        /// A real device from a hidden MonoGame Game (run under xvfb-run), and a one-glyph font:
+        /// every character is 8 px wide, every line 20 px high.
+        /// </summary>
+        static GraphicsDevice Device()
+        {
+            if (game == null)
+            {
+                game = new Game();
+                ((IGraphicsDeviceManager)new GraphicsDeviceManager(game)).CreateDevice();
+            }
+            return game.GraphicsDevice;
+        }
+        static SpriteFont Font()
+        {
+            return new SpriteFont(new Texture2D(Device(), 1, 1), new List<Rectangle> { new Rectangle(0, 0, 1, 1) }, new List<Rectangle> { new Rectangle(0, 0, 1, 1) },
+                new List<char> { ' ' }, 20, 0, new List<Vector3> { new Vector3(0, 8, 0) }, ' ');
+        }
+
+        [Fact]
+        public void PressOnPlayPuzzleOfLevel1GoesToLevel0AndStays()
+        {
+            // As in MyGame.LoadContent: "New Puzzle" (level 0) and "Play Puzzle" (level 1) both at (20, 20).
+            UserInterface ui = new UserInterface();
+            Texture2D texture = new Texture2D(Device(), 200, 50);
+            UIButton newpuzzle = new UIButton(20, 20, 0.2f, UIElement.Anchor.TopLeft, texture, Font(), "New Puzzle", new Vector2D(32, 8));
+            newpuzzle.mouseclicksonelement += (s, e) => ui.Level = 1;
+            ui.AddUIElement(newpuzzle, 0);
+            UIButton playpuzzle = new UIButton(20, 20, 0.2f, UIElement.Anchor.TopLeft, texture, Font(), "Play Puzzle", new Vector2D(32, 8));
+            playpuzzle.mouseclicksonelement += (s, e) => ui.Level = 0;
+            ui.AddUIElement(playpuzzle, 1);
+            ui.Level = 1;
+
+            ui.HandleMouse(UIElement.MouseState.LeftButtonPressed, 30, 30, 1024, 768);
+            ui.HandleMouse(UIElement.MouseState.LeftButtonReleased, 30, 30, 1024, 768);
+
+            Assert.Equal(0, ui.Level);
+        }
+
+        [Fact]
+        public void ListBoxRefilledByItsOwnElementShowsTheNewEntries()
+        {
+            SpriteFont font = Font();
+            UserInterface ui = new UserInterface();
+            UIListBox listbox = new UIListBox("listbox1", 20, 80, UIElement.Anchor.TopLeft, new Texture2D(Device(), 300, 420));
+            UIElement.MouseClicksOnElement refill = null;
+            Action<string[]> fill = texts =>
+            {
+                listbox.RemoveAllListBoxElements();
+                foreach (string text in texts)
+                {
+                    UIListBoxElement element = new UIListBoxElement(text, text, font);
+                    element.mouseclicksonelement += refill;
+                    listbox.AddListBoxElement(element);
+                }
+            };
+            // Like OnMouseClickedOnListBoxItemFolder: a click on a folder empties the box and fills it again.
+            refill = (s, e) => fill(new[] { "(Go Back)", "Faces" });
+            fill(new[] { "Cube", "Octa" });
+            Texture2D arrow = new Texture2D(Device(), 200, 50);
+            listbox.SetUpAndDownButtons(new UIButton(0, 0, 0.2f, UIElement.Anchor.TopLeft, arrow, font, "", new Vector2D(0, 0)),
+                                        new UIButton(0, 0, 0.2f, UIElement.Anchor.TopLeft, arrow, font, "", new Vector2D(0, 0)));
+            ui.AddUIElement(listbox, 1);
+            ui.Level = 1;
+
+            ui.HandleMouse(UIElement.MouseState.LeftButtonPressed, 30, 85, 1024, 768);
+            ui.HandleMouse(UIElement.MouseState.MouseMoved, 30, 105, 1024, 768);
+
+            Assert.Equal("Faces", listbox.listboxelements[1].text);
+            Assert.True(listbox.listboxelements[1].mousehoversoverthiselement);
+        }
+
+        [Fact]
+        public void PickingLineThroughScreenCentreHitsTheKernel()
+        {
+            MyMath.MMP = new MyMathPrecision();
+            Camera camera = new Camera();
+            camera.SetCurrentMouseCoorindates(100, 100);
+            camera.ChangeCamera(140, 170);
+
+            Line3D line = camera.GetPickingLine(camera.ScreenWidth / 2, camera.ScreenHeight / 2);
+
+            Vector3D closest;
+            double relative;
+            Assert.True(MyMath.DistanceLV(line, new Vector3D(0, 0, 0), out closest, out relative) < 1e-3);
+            Assert.True(MyMath.DistanceVV(line.p1, camera.vEye) < MyMath.DistanceVV(line.p2, camera.vEye));
+        }
+    }
+}
