@@ -483,6 +483,10 @@ namespace MyGame
         {
             if (vertexdeclaration == null) vertexdeclaration = new VertexDeclaration(MyVertex.VertexElements);
             GraphicsDevice device = effect.GraphicsDevice;
+            // The triangles wind counter-clockwise seen from outside; SpriteBatch leaves its own states set.
+            device.RasterizerState = RasterizerState.CullClockwise;
+            device.DepthStencilState = DepthStencilState.Default;
+            device.BlendState = BlendState.Opaque;
             for (int a = 0; a < mesh.Length; a++)
             {
                 if (mesh[a].Length == 0) continue;

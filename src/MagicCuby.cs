@@ -207,12 +207,15 @@ namespace MyGame
 						socle.RemoveAt (j);
 				}
 				MyList<Vector3D> outervertex;
-				if (!GetTheOuterLineIntersections (socle, out outervertex))
+				if (!GetTheOuterLineIntersections (socle, out outervertex) || outervertex.Count < 3)
 				{
-					if (!GetTheOuterLineIntersections (outerline2, out outervertex))
+					if (!GetTheOuterLineIntersections (outerline2, out outervertex) || outervertex.Count < 3)
 					{
-						Misc.LogOutput ("Fatal Error: GetTheOuterLineIntersections()\r\n");
-						Misc.Exit ();
+						// No sticker outline closes round the patch (a sliver of a near-tangent
+						// cut): the patch keeps its flat coloured triangles.
+						for (j = 0; j < trianglePatch.Count; j++)
+							coloredSticker [trianglePatch [j]] = false;
+						continue;
 					}
 				}
 				// Lifts the outline by height along the face normal so the sticker stands above

@@ -359,7 +359,7 @@ namespace MyGame
             else if (anchor == Anchor.BottomRight)
                 toptextpos = new Vector2(screenwidth - background.Width + xoffset, screenheight - background.Height + yoffset);
 
-            spriteBatch.Draw(background, toptextpos, null, Color.White, 0f, new Vector2(0, 0), new Vector2(1f, 1f), SpriteEffects.None, 0f);
+            spriteBatch.Draw(background, toptextpos, null, Color.White, 0f, new Vector2(0, 0), new Vector2(1f, 1f), SpriteEffects.None, 0.1f);
 
             string outputtext = text.Substring(startdrawingpos, enddrawingpos - startdrawingpos);
             spriteBatch.DrawString(font, outputtext, toptextpos, Color.Black, 0f, new Vector2(0, 0), 1f, SpriteEffects.None, 0f);

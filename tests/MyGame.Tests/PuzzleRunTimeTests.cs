@@ -56,6 +56,23 @@ namespace MyGame.Tests
             Assert.Equal(10, PuzzleSetup.Get<MyList<int>>(p, "rotation").Count);
         }
 
+        /// <summary>
+        /// A cube cut in a frame turned 30 degrees about y has no slot permutation for the tilted
+        /// layers; their cubies are found from the geometry.
+        /// </summary>
+        [Fact]
+        public void ShapeShiftingCubeTurnsItsLayersByGeometry()
+        {
+            MagicPuzzle p = new WindmillCube();
+            Assert.True(PuzzleSetup.Get<bool>(p, "geometricturning"));
+            Turn(p, 0, true);
+            Turn(p, 4, false);
+            Turn(p, 8, true);
+            Assert.False(p.IsPuzzleSolved());
+            for (int k = 0; k < 3; k++) p.UndoRotation();
+            Assert.True(p.IsPuzzleSolved());
+        }
+
         [Fact]
         public void ForbiddenBandagedTurnChangesAndCountsNothing()
         {

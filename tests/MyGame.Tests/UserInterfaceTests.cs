@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Xunit;
@@ -102,6 +103,83 @@ namespace MyGame.Tests
             double relative;
             Assert.True(MyMath.DistanceLV(line, new Vector3D(0, 0, 0), out closest, out relative) < 1e-3);
             Assert.True(MyMath.DistanceVV(line.p1, camera.vEye) < MyMath.DistanceVV(line.p2, camera.vEye));
+        }
+
+        /// <summary>
+        /// The real game loads its fonts, shader and textures, builds its eight levels and draws the
+        /// start cube: the screen centre is not the clear colour, a corner is.
+        /// </summary>
+        [Fact]
+        public void GameStartsAndDrawsAFrameWithItsContentLoaded()
+        {
+            Directory.CreateDirectory(Path.Combine(AppContext.BaseDirectory, "Solves"));
+            using (MyGame mygame = new MyGame())
+            {
+                mygame.RunOneFrame();
+                // The presented frame cannot be read back; the same Draw goes to a target that can.
+                RenderTarget2D target = new RenderTarget2D(mygame.GraphicsDevice, 1024, 768, false, SurfaceFormat.Color, DepthFormat.Depth24);
+                mygame.GraphicsDevice.SetRenderTarget(target);
+                typeof(MyGame).GetMethod("Draw", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(mygame, new object[] { new GameTime() });
+                mygame.GraphicsDevice.SetRenderTarget(null);
+                Color[] pixel = new Color[1024 * 768];
+                target.GetData(pixel);
+                Assert.NotEqual(Color.CornflowerBlue, pixel[384 * 1024 + 512]);
+                Assert.Equal(Color.CornflowerBlue, pixel[400 * 1024 + 1000]);
+            }
+        }
+
+        /// <summary>
+        /// An empty .his file written by MyGame.CreateHighScoreFile; its constructor is skipped, the
+        /// method uses no state.
+        /// </summary>
+        static string EmptyHighScoreFile()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".his");
+            MyGame mygame = (MyGame)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(MyGame));
+            GC.SuppressFinalize(mygame);
+            mygame.CreateHighScoreFile(file);
+            return file;
+        }
+
+        [Fact]
+        public void EmptyHighScoreTableTakesAnyEntryFirst()
+        {
+            HighScoreList list = new HighScoreList(EmptyHighScoreFile());
+            Assert.Equal(0, list.GetNewEntryTimePosition(5000));
+            Assert.Equal(0, list.GetNewEntryMovesPosition(40));
+
+            list.AddEntry("ann", 5000, 40);
+            list.Save();
+
+            HighScoreList saved = new HighScoreList(list.file);
+            Assert.Equal(new[] { "ann", "" }, new[] { saved.timename[0], saved.timename[1] });
+            Assert.Equal(new[] { 5000, -1 }, new[] { saved.time[0], saved.time[1] });
+            Assert.Equal(new[] { 40, -1 }, new[] { saved.moves[0], saved.moves[1] });
+        }
+
+        [Fact]
+        public void FullHighScoreTableRanksDropsAndRejects()
+        {
+            HighScoreList list = new HighScoreList(EmptyHighScoreFile());
+            for (int k = 1; k <= 10; k++) list.AddEntry("p" + k, 1000 * k, 10 * k);
+            list.Save();
+            list = new HighScoreList(list.file);
+
+            // Worse than all ten in both tables: MyGame shows no name box and stores nothing.
+            Assert.Equal(10, list.GetNewEntryTimePosition(20000));
+            Assert.Equal(10, list.GetNewEntryMovesPosition(200));
+            // A tie ranks after the existing entry, so equalling the tenth does not place.
+            Assert.Equal(4, list.GetNewEntryTimePosition(4500));
+            Assert.Equal(10, list.GetNewEntryMovesPosition(100));
+
+            list.AddEntry("new", 4500, 100);
+            list.Save();
+
+            HighScoreList saved = new HighScoreList(list.file);
+            Assert.Equal(new[] { 4000, 4500, 5000, 9000 }, new[] { saved.time[3], saved.time[4], saved.time[5], saved.time[9] });
+            Assert.Equal("new", saved.timename[4]);
+            Assert.Equal(new[] { "p10", "p1" }, new[] { saved.movesname[9], saved.movesname[0] });
+            Assert.Equal(100, saved.moves[9]);
         }
     }
 }
