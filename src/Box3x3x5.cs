@@ -66,94 +66,22 @@ namespace MyGame
 
 			InitVariables(geometry);
 			InitLayers(initializationset, out MaxSliceIndex);
-			MergeLayers();
+			MergeLayers(Block);
 			InitRemoveCubies(initializationset.EraseDiameter, initializationset.StickerSizeThreshold);
 			InitCompartmentsAndLayers(initializationset);
 			InitCreateMagicCubies();
-			BandageBlocks();
+			BandageBlocks(Block);
 			InitStickers(initializationset);
-		}
-		#endregion
-
-		#region Building
-		/// <summary>
-		/// Replaces the thin slices of the x and y axes (AxisIndex 0 and 1; z is 2) by one thick
-		/// layer per block of slices.
-		/// </summary>
-		private void MergeLayers()
-		{
-			MyList<Layer> merged = new MyList<Layer>();
-			for (int l = 0; l < layer.Length; l++)
-			{
-				int s = layer[l].SliceIndex;
-				if (layer[l].AxisIndex == 2) merged.Add(layer[l]);
-				else if (s == 0 || Block[s - 1] != Block[s])
-				{
-					Layer thick = new Layer(layer[l]);
-					int last = s;
-					while (last + 1 < Block.Length && Block[last + 1] == Block[s]) last++;
-					thick.CutPlane2 = layer[l + last - s].CutPlane2;
-					thick.SliceIndex = Block[s];
-					thick.SliceMax = Block[Block.Length - 1] + 1;
-					merged.Add(thick);
-				}
-			}
-			layer = new MyArray<Layer>(merged.Count);
-			for (int l = 0; l < merged.Count; l++)
-				layer[l] = merged[l];
-		}
-
-		/// <summary>
-		/// Bandages the cubies that share a thick x layer, a thick y layer and a z slice, found
-		/// from their centroids in the unit cube; the groups come in cubie order.
-		/// </summary>
-		private void BandageBlocks()
-		{
-			for (int i = 0; i < mcuby.Length; i++)
-			{
-				MyList<int> group = new MyList<int>();
-				for (int j = 0; j < mcuby.Length; j++)
-					if (BlockOf(j) == BlockOf(i)) group.Add(j);
-				if (group.Count < 2 || group[0] != i) continue;
-				MyArray<int> indices = new MyArray<int>(group.Count);
-				for (int k = 0; k < group.Count; k++)
-					indices[k] = group[k];
-				BandageMagicCubies(indices);
-			}
-		}
-
-		/// <summary>Block of a cubie: thick x layer, thick y layer and z slice of its centroid.</summary>
-		private int BlockOf(int i)
-		{
-			Vector3D c = mcuby[i].Geometry.Centroid;
-			int n = Block.Length;
-			return (Block[(int)Math.Floor((c.x + 0.5) * n)] * n + Block[(int)Math.Floor((c.y + 0.5) * n)]) * n + (int)Math.Floor((c.z + 0.5) * n);
 		}
 		#endregion
 
 		#region Scramble
 		/// <summary>
-		/// Scrambles with quarter turns of the thin z slices and half turns (two quarter turns in
-		/// a row) of the thick x and y layers, so the scrambled puzzle is still a 3x3x5.
+		/// Half turns of the thick layers keep the scrambled puzzle a box of its own shape.
 		/// </summary>
 		public override void FullScramble(int scramblerotationcount)
 		{
-			if (layer.Length == 0)
-				return;
-			ResetToSolvedState();
-			IsScrambled = true;
-			scramblecount = scramblerotationcount;
-			while (rotation.Count < scramblerotationcount)
-			{
-				int i = MyMath.GetRandomInteger(0, layer.Length - 1);
-				bool IsClockwise = MyMath.GetRandomInteger(0, 1) == 0;
-				bool thick = layer[i].AxisIndex != 2;
-				if (thick && rotation.Count + 2 > scramblerotationcount)
-					continue;
-				PerformFullRotation(i, IsClockwise);
-				if (thick)
-					PerformFullRotation(i, IsClockwise);
-			}
+			FullScrambleBox(scramblerotationcount);
 		}
 		#endregion
 	}

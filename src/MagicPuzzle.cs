@@ -1016,6 +1016,86 @@ namespace MyGame
 		}
 		#endregion
 
+		#region Bandaged boxes
+		/// <summary>
+		/// Replaces the thin slices of the x and y axes (AxisIndex 0 and 1; z is 2) of a bandaged
+		/// box by one thick layer per block of slices; block gives the block of each slice.
+		/// </summary>
+		protected void MergeLayers(int[] block)
+		{
+			MyList<Layer> merged = new MyList<Layer>();
+			for (int l = 0; l < layer.Length; l++)
+			{
+				int s = layer[l].SliceIndex;
+				if (layer[l].AxisIndex == 2) merged.Add(layer[l]);
+				else if (s == 0 || block[s - 1] != block[s])
+				{
+					Layer thick = new Layer(layer[l]);
+					int last = s;
+					while (last + 1 < block.Length && block[last + 1] == block[s]) last++;
+					thick.CutPlane2 = layer[l + last - s].CutPlane2;
+					thick.SliceIndex = block[s];
+					thick.SliceMax = block[block.Length - 1] + 1;
+					merged.Add(thick);
+				}
+			}
+			layer = new MyArray<Layer>(merged.Count);
+			for (int l = 0; l < merged.Count; l++)
+				layer[l] = merged[l];
+		}
+
+		/// <summary>
+		/// Bandages the cubies that share a thick x layer, a thick y layer and a z slice, found
+		/// from their centroids in the unit cube; the groups come in cubie order.
+		/// </summary>
+		protected void BandageBlocks(int[] block)
+		{
+			for (int i = 0; i < mcuby.Length; i++)
+			{
+				MyList<int> group = new MyList<int>();
+				for (int j = 0; j < mcuby.Length; j++)
+					if (BlockOf(j, block) == BlockOf(i, block)) group.Add(j);
+				if (group.Count < 2 || group[0] != i) continue;
+				MyArray<int> indices = new MyArray<int>(group.Count);
+				for (int k = 0; k < group.Count; k++)
+					indices[k] = group[k];
+				BandageMagicCubies(indices);
+			}
+		}
+
+		/// <summary>Block of a cubie: thick x layer, thick y layer and z slice of its centroid.</summary>
+		private int BlockOf(int i, int[] block)
+		{
+			Vector3D c = mcuby[i].Geometry.Centroid;
+			int n = block.Length;
+			return (block[(int)Math.Floor((c.x + 0.5) * n)] * n + block[(int)Math.Floor((c.y + 0.5) * n)]) * n + (int)Math.Floor((c.z + 0.5) * n);
+		}
+
+		/// <summary>
+		/// Scrambles with quarter turns of the thin z slices and half turns (two quarter turns in
+		/// a row) of the thick x and y layers, so the scrambled box keeps its shape.
+		/// </summary>
+		protected void FullScrambleBox(int scramblerotationcount)
+		{
+			if (layer.Length == 0)
+				return;
+			ResetToSolvedState();
+			IsScrambled = true;
+			scramblecount = scramblerotationcount;
+			while (rotation.Count < scramblerotationcount)
+			{
+				int i = MyMath.GetRandomInteger(0, layer.Length - 1);
+				bool IsClockwise = MyMath.GetRandomInteger(0, 1) == 0;
+				bool thick = layer[i].AxisIndex != 2;
+				if (thick && rotation.Count + 2 > scramblerotationcount)
+					continue;
+				PerformFullRotation(i, IsClockwise);
+				if (thick)
+					PerformFullRotation(i, IsClockwise);
+			}
+		}
+		#endregion
+
 		#region Files
 		/// <summary>
 		/// .pzl: "MagicPuzzle", version 1, mouse interface, solve criterion, precision, then the
