@@ -1,5 +1,3 @@
-using System;
-
 namespace MyGame
 {
 	/// <summary>
@@ -66,58 +64,12 @@ namespace MyGame
 
 			InitVariables(geometry);
 			InitLayers(initializationset, out MaxSliceIndex);
-			KeepLayers();
+			KeepSquareLayers(true);
 			InitRemoveCubies(initializationset.EraseDiameter, initializationset.StickerSizeThreshold);
 			InitCompartmentsAndLayers(initializationset);
 			InitCreateMagicCubies();
-			BandageWedges();
+			BandageSquareWedges(false);
 			InitStickers(initializationset);
-		}
-		#endregion
-
-		#region Building
-		/// <summary>
-		/// Keeps the three thirds (AxisIndex 0) and the two halves of the slice (AxisIndex 1); the
-		/// cuts of the other side-face axes stay in the pieces.
-		/// </summary>
-		private void KeepLayers()
-		{
-			MyList<Layer> kept = new MyList<Layer>();
-			for (int l = 0; l < layer.Length; l++)
-				if (layer[l].AxisIndex <= 1)
-					kept.Add(layer[l]);
-			layer = new MyArray<Layer>(kept.Count);
-			for (int l = 0; l < kept.Count; l++)
-				layer[l] = kept[l];
-		}
-
-		/// <summary>
-		/// Bandages the two wedges of each corner in every third, found from the cubie centroids:
-		/// a wedge centred at k*30 degrees is an edge for k = 0, 3, 6, 9, and wedges 3m+1 and
-		/// 3m+2 make a corner.
-		/// </summary>
-		private void BandageWedges()
-		{
-			for (int i = 0; i < mcuby.Length; i++)
-			{
-				MyList<int> group = new MyList<int>();
-				for (int j = 0; j < mcuby.Length; j++)
-					if (PieceOf(j) == PieceOf(i)) group.Add(j);
-				if (group.Count < 2 || group[0] != i) continue;
-				MyArray<int> indices = new MyArray<int>(group.Count);
-				for (int k = 0; k < group.Count; k++)
-					indices[k] = group[k];
-				BandageMagicCubies(indices);
-			}
-		}
-
-		/// <summary>Piece of a cubie: its third and its edge or corner.</summary>
-		private int PieceOf(int i)
-		{
-			Vector3D c = mcuby[i].Geometry.Centroid;
-			int third = c.y > 1.0 / 6 ? 2 : c.y < -1.0 / 6 ? 0 : 1;
-			int k = ((int)Math.Round(Math.Atan2(c.z, c.x) / (Math.PI / 6)) + 12) % 12;
-			return third * 20 + (k % 3 == 0 ? k : 12 + k / 3);
 		}
 		#endregion
 	}
