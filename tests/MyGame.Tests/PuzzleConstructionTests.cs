@@ -8,7 +8,7 @@ namespace MyGame.Tests
 {
     /// <summary>
     /// What MyGame's constructor sets before any puzzle is built (colours, tolerances, random),
-    /// and read access to the puzzle's protected parts.
+    /// read access to the puzzle's protected parts, and user turns and cubie poses.
     /// </summary>
     static class PuzzleSetup
     {
@@ -30,6 +30,24 @@ namespace MyGame.Tests
         public static T Get<T>(MagicPuzzle puzzle, string field)
         {
             return (T)typeof(MagicPuzzle).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(puzzle);
+        }
+
+        /// <summary>A user turn, animated to its end.</summary>
+        public static void Turn(MagicPuzzle p, int layer, bool positive)
+        {
+            p.InitializeAnimationRotation(layer, positive);
+            while (p.AnimationRunning) p.DoAnimationRotationStep(0.1f);
+        }
+
+        /// <summary>Location and axes of every cubie, rounded, as one string.</summary>
+        public static string Poses(MagicPuzzle p)
+        {
+            string s = "";
+            MyArray<MagicCuby> mcuby = Get<MyArray<MagicCuby>>(p, "mcuby");
+            for (int i = 0; i < mcuby.Length; i++)
+                foreach (Vector3D v in new[] { mcuby[i].Location, mcuby[i].X, mcuby[i].Y, mcuby[i].Z })
+                    s += string.Format("{0:F6} {1:F6} {2:F6};", v.x, v.y, v.z);
+            return s.Replace("-0.000000", "0.000000");
         }
     }
 

@@ -22,26 +22,13 @@ namespace MyGame.Tests
             return stream.ToArray();
         }
 
-        static string Poses(MagicPuzzle p)
-        {
-            string s = "";
-            MyArray<MagicCuby> mcuby = PuzzleSetup.Get<MyArray<MagicCuby>>(p, "mcuby");
-            for (int i = 0; i < mcuby.Length; i++)
-                foreach (Vector3D v in new[] { mcuby[i].Location, mcuby[i].X, mcuby[i].Y, mcuby[i].Z })
-                    s += string.Format("{0:F6} {1:F6} {2:F6};", v.x, v.y, v.z);
-            return s.Replace("-0.000000", "0.000000");
-        }
-
         /// <summary>User turns of the layers in turn, each animated to its end, until one moves a piece.</summary>
         static void TurnALayer(MagicPuzzle p)
         {
-            string before = Poses(p);
+            string before = PuzzleSetup.Poses(p);
             int layers = PuzzleSetup.Get<MyArray<Layer>>(p, "layer").Length;
-            for (int l = 0; l < layers && Poses(p) == before; l++)
-            {
-                p.InitializeAnimationRotation(l, true);
-                while (p.AnimationRunning) p.DoAnimationRotationStep(0.1f);
-            }
+            for (int l = 0; l < layers && PuzzleSetup.Poses(p) == before; l++)
+                PuzzleSetup.Turn(p, l, true);
         }
 
         /// <summary>
@@ -61,9 +48,9 @@ namespace MyGame.Tests
             {
                 load.Invoke(mygame, new object[] { file });
                 MagicPuzzle p = (MagicPuzzle)loaded.GetValue(mygame);
-                string before = Poses(p);
+                string before = PuzzleSetup.Poses(p);
                 TurnALayer(p);
-                Assert.True(before != Poses(p), file);
+                Assert.True(before != PuzzleSetup.Poses(p), file);
             }
         }
 
@@ -78,7 +65,7 @@ namespace MyGame.Tests
             Assert.Equal(Saved(built), Saved(loaded));
             TurnALayer(built);
             TurnALayer(loaded);
-            Assert.Equal(Poses(built), Poses(loaded));
+            Assert.Equal(PuzzleSetup.Poses(built), PuzzleSetup.Poses(loaded));
         }
     }
 }

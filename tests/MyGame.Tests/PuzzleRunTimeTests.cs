@@ -12,30 +12,13 @@ namespace MyGame.Tests
     {
         public PuzzleRunTimeTests() { PuzzleSetup.Init(); }
 
-        /// <summary>A user turn, animated to its end.</summary>
-        static void Turn(MagicPuzzle p, int layer, bool positive)
-        {
-            p.InitializeAnimationRotation(layer, positive);
-            while (p.AnimationRunning) p.DoAnimationRotationStep(0.1f);
-        }
-
-        static string Poses(MagicPuzzle p)
-        {
-            string s = "";
-            MyArray<MagicCuby> mcuby = PuzzleSetup.Get<MyArray<MagicCuby>>(p, "mcuby");
-            for (int i = 0; i < mcuby.Length; i++)
-                foreach (Vector3D v in new[] { mcuby[i].Location, mcuby[i].X, mcuby[i].Y, mcuby[i].Z })
-                    s += string.Format("{0:F6} {1:F6} {2:F6};", v.x, v.y, v.z);
-            return s.Replace("-0.000000", "0.000000");
-        }
-
         [Fact]
         public void LayerOfA3x3TurnedFourTimesIsSolvedAgain()
         {
             MagicPuzzle p = new Cube3x3();
             for (int k = 1; k <= 4; k++)
             {
-                Turn(p, 0, true);
+                PuzzleSetup.Turn(p, 0, true);
                 Assert.Equal(k == 4, p.IsPuzzleSolved());
             }
             Assert.Equal(4, p.MoveCounter);
@@ -46,7 +29,7 @@ namespace MyGame.Tests
         {
             MagicPuzzle p = new Cube3x3();
             Random random = new Random(7);
-            for (int k = 0; k < 20; k++) Turn(p, random.Next(9), random.Next(2) == 0);
+            for (int k = 0; k < 20; k++) PuzzleSetup.Turn(p, random.Next(9), random.Next(2) == 0);
             Assert.False(p.IsPuzzleSolved());
             for (int k = 0; k < 20; k++) p.UndoRotation();
             Assert.True(p.IsPuzzleSolved());
@@ -65,9 +48,9 @@ namespace MyGame.Tests
         {
             MagicPuzzle p = new WindmillCube();
             Assert.True(PuzzleSetup.Get<bool>(p, "geometricturning"));
-            Turn(p, 0, true);
-            Turn(p, 4, false);
-            Turn(p, 8, true);
+            PuzzleSetup.Turn(p, 0, true);
+            PuzzleSetup.Turn(p, 4, false);
+            PuzzleSetup.Turn(p, 8, true);
             Assert.False(p.IsPuzzleSolved());
             for (int k = 0; k < 3; k++) p.UndoRotation();
             Assert.True(p.IsPuzzleSolved());
@@ -77,15 +60,15 @@ namespace MyGame.Tests
         public void ForbiddenBandagedTurnChangesAndCountsNothing()
         {
             MagicPuzzle p = new BiCube();
-            string start = Poses(p);
+            string start = PuzzleSetup.Poses(p);
             int blocked = 0;
             for (int l = 0; l < PuzzleSetup.Get<MyArray<Layer>>(p, "layer").Length; l++)
             {
                 p.InitializeAnimationRotation(l, true);
                 // a free layer: finish this turn and three more, back to the start
-                if (p.AnimationRunning) { for (int k = 0; k < 4; k++) Turn(p, l, true); continue; }
+                if (p.AnimationRunning) { for (int k = 0; k < 4; k++) PuzzleSetup.Turn(p, l, true); continue; }
                 blocked++;
-                Assert.Equal(start, Poses(p));
+                Assert.Equal(start, PuzzleSetup.Poses(p));
             }
             Assert.True(blocked > 0);
             Assert.Equal(4 * (9 - blocked), p.MoveCounter);
@@ -133,9 +116,9 @@ namespace MyGame.Tests
                 int layers = PuzzleSetup.Get<MyArray<Layer>>(p, "layer").Length;
                 foreach (int k in new[] { 0, 4, 1, layers - 1, 5, 2, 1 })
                 {
-                    Turn(p, k, k % 2 == 0);
-                    Turn(q, k, k % 2 == 0);
-                    Assert.Equal(Poses(p), Poses(q));
+                    PuzzleSetup.Turn(p, k, k % 2 == 0);
+                    PuzzleSetup.Turn(q, k, k % 2 == 0);
+                    Assert.Equal(PuzzleSetup.Poses(p), PuzzleSetup.Poses(q));
                     Assert.Equal(p.IsPuzzleSolved(), q.IsPuzzleSolved());
                 }
                 Assert.Equal(p.MoveCounter, q.MoveCounter);
@@ -148,8 +131,8 @@ namespace MyGame.Tests
             MagicPuzzle p = new Cube3x3();
             p.FilePath = "Magic Puzzles\\Cube\\Faces\\Cube3x3.pzl";
             p.FullScramble(15);
-            Turn(p, 4, true);
-            Turn(p, 7, false);
+            PuzzleSetup.Turn(p, 4, true);
+            PuzzleSetup.Turn(p, 7, false);
             p.AddTime(1234);
             MemoryStream stream = new MemoryStream();
             p.SaveSolve(new BinaryWriter(stream));
@@ -161,13 +144,13 @@ namespace MyGame.Tests
             Assert.Equal(p.FilePath, path);
             MagicPuzzle q = new Cube3x3();
             q.LoadSolve(reader);
-            Assert.Equal(Poses(p), Poses(q));
+            Assert.Equal(PuzzleSetup.Poses(p), PuzzleSetup.Poses(q));
             Assert.Equal(2, q.MoveCounter);
             Assert.Equal(1234, q.Time);
             Assert.True(q.IsScrambled);
             p.UndoRotation(); p.UndoRotation(); p.UndoRotation();
             q.UndoRotation(); q.UndoRotation(); q.UndoRotation();
-            Assert.Equal(Poses(p), Poses(q));
+            Assert.Equal(PuzzleSetup.Poses(p), PuzzleSetup.Poses(q));
         }
     }
 }

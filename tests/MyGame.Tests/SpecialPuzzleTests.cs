@@ -14,12 +14,6 @@ namespace MyGame.Tests
     {
         public SpecialPuzzleTests() { PuzzleSetup.Init(); }
 
-        static void Turn(MagicPuzzle p, int layer, bool positive)
-        {
-            p.InitializeAnimationRotation(layer, positive);
-            while (p.AnimationRunning) p.DoAnimationRotationStep(0.1f);
-        }
-
         static bool SamePose(MagicCuby a, MagicCuby b)
         {
             return MyMath.DistanceVV(a.Location, b.Location) + MyMath.DistanceVV(a.X, b.X) + MyMath.DistanceVV(a.Y, b.Y) + MyMath.DistanceVV(a.Z, b.Z) < 1e-6;
@@ -66,7 +60,7 @@ namespace MyGame.Tests
             // the outer layers differ in thickness, so a quarter turn changes the shape
             for (int k = 1; k <= 4; k++)
             {
-                Turn(p, 0, true);
+                PuzzleSetup.Turn(p, 0, true);
                 Assert.Equal(k == 4, p.IsPuzzleSolved());
             }
         }
@@ -83,19 +77,19 @@ namespace MyGame.Tests
                 Assert.Equal(Math.PI / 6, layer[0].TurnAngle, 9);
                 Assert.Equal(Math.PI / 6, layer[top].TurnAngle, 9);
                 // in the solved state the slice turns
-                Turn(p, slice, true);
-                Turn(p, slice, true);
+                PuzzleSetup.Turn(p, slice, true);
+                PuzzleSetup.Turn(p, slice, true);
                 Assert.Equal(2, p.MoveCounter);
                 Assert.True(p.IsPuzzleSolved());
                 // this top turn puts a corner across the slice, which then does not turn
-                Turn(p, top, true);
+                PuzzleSetup.Turn(p, top, true);
                 p.InitializeAnimationRotation(slice, true);
                 Assert.False(p.AnimationRunning);
                 Assert.Equal(3, rotation.Count);
                 for (int k = 1; k < 12; k++)
                 {
                     Assert.False(p.IsPuzzleSolved());
-                    Turn(p, top, true);
+                    PuzzleSetup.Turn(p, top, true);
                 }
                 Assert.True(p.IsPuzzleSolved());
             }
@@ -118,10 +112,10 @@ namespace MyGame.Tests
                 stream.Position = 0;
                 q.LoadPuzzle(new BinaryReader(stream));
                 Assert.Equal(PuzzleSetup.Get<MyArray<MagicCuby>>(p, "mcuby").Length, PuzzleSetup.Get<MyArray<MagicCuby>>(q, "mcuby").Length);
-                Turn(q, 0, true);
+                PuzzleSetup.Turn(q, 0, true);
                 Assert.Equal(1, q.MoveCounter);
                 Assert.False(q.IsPuzzleSolved(), q.GetType().Name);
-                Turn(q, 0, false);
+                PuzzleSetup.Turn(q, 0, false);
                 Assert.True(q.IsPuzzleSolved(), q.GetType().Name);
             }
         }
