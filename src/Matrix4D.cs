@@ -217,15 +217,7 @@ namespace MyGame
         /// </summary>
         public static Matrix4D GetRotationAroundLine(Line3D line, double angle)
         {
-            Vector3D hvector = new Vector3D(line.p1);
-            hvector.Multiply(-1.0);
-            Matrix4D result = GetTranslation(hvector);
-
-            result = MyMath.MultiplyMM(GetRotation(MyMath.Subtract(line.p2, line.p1), angle), result);
-
-            result = MyMath.MultiplyMM(GetTranslation(line.p1), result);
-
-            return result;
+            return GetWRTPoint(line.p1, GetRotation(MyMath.Subtract(line.p2, line.p1), angle));
         }
         public static Matrix4D GetScaleWRTPoint(Vector3D point, double scale)
         {
@@ -236,15 +228,17 @@ namespace MyGame
         /// </summary>
         public static Matrix4D GetScaleWRTPoint(Vector3D point, double s_x, double s_y, double s_z)
         {
-            Vector3D hvector = new Vector3D(point);
-            hvector.Multiply(-1.0);
-            Matrix4D result = GetTranslation(hvector);
+            return GetWRTPoint(point, GetScale(s_x, s_y, s_z));
+        }
 
-            result = MyMath.MultiplyMM(GetScale(s_x, s_y, s_z), result);
-
-            result = MyMath.MultiplyMM(GetTranslation(point), result);
-
-            return result;
+        /// <summary>
+        /// translation(point) * mtransform * translation(-point): mtransform done about point,
+        /// which stays fixed.
+        /// </summary>
+        private static Matrix4D GetWRTPoint(Vector3D point, Matrix4D mtransform)
+        {
+            return MyMath.MultiplyMM(GetTranslation(point),
+                MyMath.MultiplyMM(mtransform, GetTranslation(MyMath.Multiply(-1.0, point))));
         }
 
         /// <summary>

@@ -135,16 +135,13 @@ namespace MyGame
         // returns a point at a length from the configuration's start
         public Vector2D GetPointAtEdgeRelativeLength(int lindex, double rellength)
         {
-            // No wraparound, so lindex must be at most VertexCount - 2.
-            Line2D lline = new Line2D(varray[lindex], varray[lindex + 1]);
-            return lline.GetPointAtRelativeLength(rellength);
+            return Edge(lindex).GetPointAtRelativeLength(rellength);
         }
 
         // returns a point at a length from the configuration's start
         public Vector2D GetPointAtEdgeLength(int lindex, double length)
         {
-            Line2D lline = new Line2D(varray[lindex], varray[lindex + 1]);
-            return lline.GetPointAtLength(length);
+            return Edge(lindex).GetPointAtLength(length);
         }
 
         /// <summary>
