@@ -98,8 +98,7 @@ namespace MyGame
             // Path2 at the same place of the same edge
             double edgelength = path1.EdgeLength(lindex);
             double f = edgelength > 0 ? (modulolength - path1.GetLengthAtVertex(lindex)) / edgelength : 0.0;
-            Vector3D xdir = MyMath.Multiply(1.0 - f, path2.Vertex(lindex));
-            xdir.Add(f, path2.Vertex(lindex + 1));
+            Vector3D xdir = path2.GetPointAtEdgeRelativeLength(lindex, f);
             xdir.Subtract(location);
 
             Matrix4D result = Matrix4D.GetAimedRotationMatrix010And100To(path1.Edge(lindex).Direction, xdir);
