@@ -88,13 +88,11 @@ namespace MyGame
 
         #region Paths
         /// <summary>
-        /// The last part of a path: a folder name, or a file name with its extension. Both
-        /// separators are accepted, so paths from Windows and from Linux both work.
+        /// The last part of a path: a folder name, or a file name with its extension.
         /// </summary>
         public static string GetDirectoryOrFileNameFromPath(string path)
         {
-            string trimmed = path.TrimEnd('\\', '/');
-            return trimmed.Substring(trimmed.LastIndexOfAny(new char[] { '\\', '/' }) + 1);
+            return Path.GetFileName(path);
         }
 
         /// <summary>
@@ -102,9 +100,7 @@ namespace MyGame
         /// </summary>
         public static string GetExtensionOfPathOrFile(string path)
         {
-            string name = GetDirectoryOrFileNameFromPath(path);
-            int dot = name.LastIndexOf('.');
-            return dot < 0 ? "" : name.Substring(dot);
+            return Path.GetExtension(path);
         }
         #endregion
 

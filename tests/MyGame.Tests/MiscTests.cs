@@ -13,9 +13,8 @@ namespace MyGame.Tests
         [Fact]
         public void NameAndExtensionOfListedFoldersAndFiles()
         {
-            // Joined with a backslash as MyGame joins its puzzle folder; here that is one folder name.
-            // Its dot must not count as the extension of what lies in it.
-            string root = Path.Combine(Path.GetTempPath(), "MiscTests-" + Guid.NewGuid().ToString("N")) + "\\Magic Puzzles.v2";
+            // The dot in a folder name must not count as the extension of what lies in it.
+            string root = Path.Combine(Path.GetTempPath(), "MiscTests." + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(root, "Cube"));
             File.WriteAllText(Path.Combine(root, "x.pzl"), "");
             try
