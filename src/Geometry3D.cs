@@ -487,6 +487,8 @@ namespace MyGame
             device.RasterizerState = RasterizerState.CullClockwise;
             device.DepthStencilState = DepthStencilState.Default;
             device.BlendState = BlendState.Opaque;
+            effect.Parameters["SpecularPower"].SetValue(16.0f);
+            effect.Parameters["VertexColorEnabled"].SetValue(0.0f);
             for (int a = 0; a < mesh.Length; a++)
             {
                 if (mesh[a].Length == 0) continue;
@@ -494,14 +496,12 @@ namespace MyGame
                 effect.Parameters["DiffuseColor"].SetValue(material.DiffuseColor.ToVector4());
                 effect.Parameters["AmbientColor"].SetValue(material.AmbientColor.ToVector4());
                 effect.Parameters["SpecularColor"].SetValue(material.SpecularColor.ToVector4());
-                effect.Parameters["SpecularPower"].SetValue(16.0f);
                 if (material.textureindex >= 0)
                 {
                     effect.Parameters["TextureEnabled"].SetValue(1.0f);
                     effect.Parameters["Texture"].SetValue(Misc.texture[material.textureindex]);
                 }
                 else effect.Parameters["TextureEnabled"].SetValue(0.0f);
-                effect.Parameters["VertexColorEnabled"].SetValue(0.0f);
                 foreach (EffectPass pass in effect.CurrentTechnique.Passes)
                 {
                     pass.Apply();
