@@ -211,8 +211,8 @@ namespace MyGame
 				{
 					if (!GetTheOuterLineIntersections (outerline2, out outervertex) || outervertex.Count < 3)
 					{
-						// No sticker outline closes round the patch (a sliver of a near-tangent
-						// cut): the patch keeps its flat coloured triangles.
+						// No sticker outline closes round the patch (a facet narrower than the
+						// rim): the patch keeps its flat coloured triangles.
 						for (j = 0; j < trianglePatch.Count; j++)
 							coloredSticker [trianglePatch [j]] = false;
 						continue;

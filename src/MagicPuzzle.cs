@@ -329,8 +329,8 @@ namespace MyGame
 
 		/// <summary>
 		/// True when the triangles of the piece reach beyond precision on both sides of the plane.
-		/// A degenerate cut can leave slivers with vertices no triangle uses; those must not make
-		/// the cutter try a cut that has no outline.
+		/// A cut keeps the vertices within 0.0001 of its plane on both sides, so a piece can hold
+		/// vertices no triangle uses; those must not make the cutter try a cut that has no outline.
 		/// </summary>
 		private static bool IsCutByPlane(Geometry3D g, Plane3D plane, double precision)
 		{

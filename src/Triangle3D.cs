@@ -49,10 +49,19 @@ namespace MyGame
         }
         /// <summary>
         /// True when the three vertices lie on one line, which includes two of them coinciding.
+        /// Only the directions of Edge1 and Edge3 count, not their lengths, so that a corner
+        /// lying very near another vertex is still a corner.
         /// </summary>
         public bool IsColinear
         {
-            get { return MyMath.AreParallelLL(Edge1, Edge3) != 0; }
+            get
+            {
+                Vector3D direction1 = Edge1.Direction;
+                Vector3D direction3 = Edge3.Direction;
+                direction1.Normalize();
+                direction3.Normalize();
+                return MyMath.Cross(direction1, direction3).Length < MyMath.MMP.precisionAreParallelLL;
+            }
         }
         #endregion
 
