@@ -27,12 +27,9 @@ namespace MyGame
             Time = 0.0;
         }
 
-        /// <summary>
-        /// s_time is not used; Time always starts at zero here.
-        /// </summary>
         public AlarmClock(double s_time)
         {
-            Time = 0.0;
+            Time = s_time;
         }
 
         public AlarmClock(AlarmClock s_alarmclock)

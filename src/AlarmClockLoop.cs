@@ -36,9 +36,6 @@ namespace MyGame
             LoopTime = s_looptime;
         }
 
-        /// <summary>
-        /// The base constructor ignores s_time, so Time also starts at zero here.
-        /// </summary>
         public AlarmClockLoop(double s_looptime, double s_time)
             : base(s_time)
         {

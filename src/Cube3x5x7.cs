@@ -385,10 +385,9 @@ namespace MyGame
             IsScrambled = true;
 
             scramblecount = scramblerotationcount;
-            // Each pass adds two turns, so with an odd count, for example 7, the loop only stops
-            // if rotation.Count lands exactly on 3. Bandaged layers that cannot turn may also
-            // leave the count unchanged.
-            while (rotation.Count != scramblerotationcount/2)
+            // Each pass adds two turns, so with an odd half, for example 3 of 7, the loop stops
+            // one turn past it. Bandaged layers that cannot turn may also leave the count unchanged.
+            while (rotation.Count < scramblerotationcount/2)
             {
                 // The upper bound is passed as layer.Length - 1, so the random index stays inside
                 // the layer array.

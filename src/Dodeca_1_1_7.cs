@@ -1,7 +1,8 @@
 namespace MyGame
 {
 	/// <summary>
-	/// Dodecahedral puzzle with a single vertex-type cut set. Its build sequence is the same one
+	/// Dodecahedral puzzle with a single face-type cut set through the centre (Kind 0, Value 180:
+	/// six planes, 32 pieces). Its build sequence is the same one
 	/// every puzzle class here follows.
 	/// </summary>
 	class Dodeca_1_1_7 : MagicPuzzle
@@ -19,7 +20,7 @@ namespace MyGame
 			InitializationSet initializationset = new InitializationSet(15);
 			initializationset.symmetrySet = InitializationSet.SymmetrySet.Dodecahedron;
 
-			//Rainbow, Kind = vert
+			//Rainbow, Kind = face
 			initializationset.SliceCount = 1; // number of sets of cuts
 			initializationset.Kind[0] = 0; // cut type Wall, Vertex, Edge, Orth, See: LayerData with ENUM_CutPlanes
 			// This is larger than the 72 used in the Kind comment's example, so it places the cut

@@ -101,8 +101,8 @@ namespace MyGame
             temp = node.next;
             node = nodelist[temp];      // get next node of real node (new node)   
             // Only the first node with a matching key is removed; if no node matches, the list is
-            // left unchanged.
-            if (node.key == key)        // if the real next node has the right key
+            // left unchanged. The sentinel (reached only in an empty list) never matches.
+            if (temp != root && node.key == key)        // if the real next node has the right key
             {
                 // link the twos previous so that they are directly connected with each other
                 nodelist[nodelist[temp].previous].next = nodelist[temp].next;

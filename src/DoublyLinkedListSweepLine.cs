@@ -98,7 +98,7 @@ namespace MyGame {
         
         /// <summary>
         /// Removes only the first node whose vindex matches. If nothing matches, the list is left
-        /// unchanged.
+        /// unchanged; the sentinel (reached only in an empty list) never matches.
         /// </summary>
         public void Delete(int vindex) {
             int index;
@@ -106,7 +106,7 @@ namespace MyGame {
             index = root;
             do {
                 index = node[index].next;
-                if(node[index].vindex == vindex) {
+                if(index != root && node[index].vindex == vindex) {
                     node[node[index].previous].next = node[index].next;
                     node[node[index].next].previous = node[index].previous;
                     

@@ -98,13 +98,15 @@ namespace MyGame
         }
 
         /// <summary>
+        /// Stores the drawn index in currentIndex, as the other methods do, so Reset and the
+        /// constructors leave a new random index there.
         /// The upper bound of Next is exclusive, hence the +1. A maxIndex of 4 yields 0 to 4. A
         /// maxIndex of 0 always yields 0. A negative maxIndex, or int.MaxValue (where the +1
         /// overflows), makes Next throw ArgumentOutOfRangeException.
         /// </summary>
         public override int GenerateNewIndex()
         {
-            return Misc.random.Next( 0, maxIndex + 1);
+            return currentIndex = Misc.random.Next( 0, maxIndex + 1);
         }
         public override void Print()
         {

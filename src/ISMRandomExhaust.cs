@@ -41,7 +41,7 @@ namespace MyGame
         {
             remaining = new MyList<int>();
             for (int i = 0; i <= maxIndex; i++) remaining.Add(i);
-            GenerateNewIndex();
+            if (remaining.Count > 0) GenerateNewIndex();
         }
 
         public override int GenerateNewIndex()

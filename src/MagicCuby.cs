@@ -254,8 +254,9 @@ namespace MyGame
 							break;
 						}
 					}
-					// If no triangle matched, k ends at trianglePatch.Count and U, V, W stay at
-					// their default values.
+					// If no triangle matched, U, V, W stay at their default values, so the
+					// sticker takes those coordinates whichever patch triangle is used below.
+					if (k == trianglePatch.Count) k = 0;
 					Vector2D coords = MyMath.GetTriangleCoordinates (Geometry.Triangle (trianglePatch [k]), Geometry.Vertex (vertexindexstart));
 					Vector2D tvertex1 = new Vector2D (U.x + coords.x*(V.x - U.x) + coords.y*(W.x - U.x),
 						U.y + coords.x * (V.y - U.y) + coords.y * (W.y - U.y));

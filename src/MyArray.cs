@@ -72,9 +72,8 @@ namespace MyGame
             for (int i = 0; i < Length; i++)
             {
                 T z = this[i];
-                // Calls Equals on the stored element, so a null entry throws
-                // NullReferenceException instead of matching a null item.
-                if (z.Equals(item)) return true;
+                // object.Equals, so an unset (null) entry matches only a null item.
+                if (object.Equals(z, item)) return true;
             }
             return false;
         }
@@ -85,7 +84,7 @@ namespace MyGame
             for (int i = 0; i < Length; i++)
             {
                 T z = this[i];
-                if (z.Equals(item)) return i;
+                if (object.Equals(z, item)) return i;
             }
             // Returns -1 when the item is absent, and also for an empty array.
             return -1;
@@ -105,10 +104,10 @@ namespace MyGame
 
             int i;
             ISMRandomExhaust randex;
-            MyArray<T> tempcopy;
+            T[] tempcopy;
             // The snapshot is needed because elements are written back into this array while the
-            // loop still reads the originals.
-            Copy(out tempcopy);		// tempcopy contains a copy of this
+            // loop still reads the originals. It is shallow, so the array keeps its own items.
+            tempcopy = (T[])array.Clone();		// tempcopy contains the items of this
 
             // Instantiiere randex, so dass alle n-werte für die Länge des letztens Index-Elements erzeugt werden
             randex = new ISMRandomExhaust(Length - 1);

@@ -88,7 +88,7 @@ namespace MyGame
         {
             Misc.LogOutput("PGSMTranslationRelative:\r\n");
             Misc.LogOutput("TranslationVectorGen:\r\n");
-            TranslationVectorGen.Print();
+            if (TranslationVectorGen != null) TranslationVectorGen.Print();
         }
         #endregion
     }

@@ -106,16 +106,16 @@ namespace MyGame
         }
         /// <summary>
         /// Fills each target slot from the exhaustive random index sequence, reading from a
-        /// snapshot so no source item is overwritten before it is read. The snapshot goes through
-        /// Copy, so CopyPrintInterface items end up replaced by their copies.
+        /// snapshot so no source item is overwritten before it is read. The snapshot is shallow,
+        /// so the list keeps its own items.
         /// </summary>
         public void Shuffle()
         {
             int i;
-            MyList<T> old_myarray;
+            T[] old_myarray;
             ISMRandomExhaust indexmethod;
 
-            Copy(out old_myarray);
+            old_myarray = ToArray();
             // maxIndex is Count - 1, so the generated indices cover every slot of the list.
             indexmethod = new ISMRandomExhaust(Count - 1);
             for (i = 0; i < Count; i++)
@@ -236,9 +236,7 @@ namespace MyGame
         public override void OverwriteWithLast(int index)
         {
             base.OverwriteWithLast(index);
-            // OverwriteWithLast on a one-item list leaves it empty, and this line then writes -1.
-            // This is unlike RemoveAt, which clamps to 0.
-            selectionmethod.maxIndex = Count - 1;
+            selectionmethod.maxIndex = MyMath.Max(0, Count - 1);
         }
         public override void RemoveAt(int index)
         {

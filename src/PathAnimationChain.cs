@@ -162,7 +162,7 @@ namespace MyGame {
             set { gi = value; }
         }
         public int SlotCount {
-            get { return PAInfoGeneratorList.Count; }
+            get { return PAInfoGeneratorList == null ? 0 : PAInfoGeneratorList.Count; }
         }
 
         public Matrix4D TransformationMatrix {

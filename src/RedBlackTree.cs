@@ -311,13 +311,18 @@ namespace MyGame
         public void GetClosestValues(double value, out double lower, out double higher)
         {
             // Either index can be -1 (empty tree, value outside the key range, or value equal to
-            // the min or max key); indexing node with -1 then throws.
+            // the min or max key); that bound is then reported as -1.
             int lowerindex, higherindex;
 
             GetNodesWithClosestValues(root, value, out lowerindex, out higherindex);
 
-            lower = node[lowerindex].key;
-            higher = node[higherindex].key;
+            if (lowerindex != -1)
+                lower = node[lowerindex].key;
+            else lower = lowerindex;
+
+            if (higherindex != -1)
+                higher = node[higherindex].key;
+            else higher = higherindex;
         }
 
 
@@ -380,9 +385,8 @@ namespace MyGame
         {
             int par, next;
 
-            // currentnode must be a node stored in this tree, because the walk compares references
-            // and reads its links. A copy from GetNode also works, since its links still point to
-            // the same indexes.
+            // currentnode is a node stored in this tree or a copy from GetNode: the walk reads its
+            // links, which still point to the same indexes, and IsNodeAt also knows a copy.
             if (currentnode.rightchild != -1)
             {
                 next = TreeMinimum(currentnode.rightchild);
@@ -398,7 +402,7 @@ namespace MyGame
 
                 // Climbs while currentnode is a right child; the first ancestor reached from its
                 // left side is the next key, or null after the maximum.
-                while (par != -1 && node[par].rightchild != -1 && currentnode == node[node[par].rightchild])
+                while (par != -1 && node[par].rightchild != -1 && IsNodeAt(currentnode, node[par].rightchild))
                 {
                     currentnode = node[par];
                     par = node[par].parrent;
@@ -435,7 +439,7 @@ namespace MyGame
                 par = currentnode.parrent;
 
                 // Mirrors GetNextNode: climbs while currentnode is a left child.
-                while (par != -1 && node[par].leftchild != -1 && currentnode == node[node[par].leftchild])
+                while (par != -1 && node[par].leftchild != -1 && IsNodeAt(currentnode, node[par].leftchild))
                 {
                     currentnode = node[par];
                     par = node[par].parrent;
@@ -446,6 +450,16 @@ namespace MyGame
                 else
                     return null;
             }
+        }
+
+        /// <summary>
+        /// Whether entry is the node stored at index, or a copy of it from GetNode (same key and
+        /// links).
+        /// </summary>
+        bool IsNodeAt(T entry, int index)
+        {
+            return entry == node[index] || (entry.key == node[index].key && entry.parrent == node[index].parrent &&
+                   entry.leftchild == node[index].leftchild && entry.rightchild == node[index].rightchild);
         }
 
         /// <summary>

@@ -178,6 +178,7 @@ namespace MyGame
         /// </summary>
         /// <param name="s_tpgenpac">The s_tpgenpac.</param>
         public TransformationPathGeneratorPAC(TransformationPathGeneratorPAC s_tpgenpac)
+            : base(s_tpgenpac)
         {
             // Lists come from each list's Copy instead of plain assignment, unlike the other
             // constructor. The two bool lists are copied separately, reusing the temporary hbool.

@@ -279,7 +279,8 @@ namespace MyGame
 
         /// <summary>
         /// Fills the texture with a linear blend from startcolor to endcolor. Each channel step is
-        /// computed as a double and cast to byte before adding it to the start value. Existing
+        /// computed as a double and cast to int (it is negative where the channel falls) before
+        /// adding it to the start value. Existing
         /// pixels are replaced.
         /// </summary>
         public static void ColorFade(Texture2D texture, Color startcolor, Color endcolor, colorfadedirection direction)
@@ -302,17 +303,17 @@ namespace MyGame
                     // 50 gets R = 100. The last row stops one step short of endcolor.
                     if (direction == colorfadedirection.Horizontal)
                     {
-                        data[y * texture.Width + x].R = (byte)((int)startcolor.R + (byte)((double)((double)rdiff / (double)texture.Height) * (double)y));
-                        data[y * texture.Width + x].G = (byte)((int)startcolor.G + (byte)((double)((double)gdiff / (double)texture.Height) * (double)y));
-                        data[y * texture.Width + x].B = (byte)((int)startcolor.B + (byte)((double)((double)bdiff / (double)texture.Height) * (double)y));
-                        data[y * texture.Width + x].A = (byte)((int)startcolor.A + (byte)((double)((double)adiff / (double)texture.Height) * (double)y));
+                        data[y * texture.Width + x].R = (byte)((int)startcolor.R + (int)((double)((double)rdiff / (double)texture.Height) * (double)y));
+                        data[y * texture.Width + x].G = (byte)((int)startcolor.G + (int)((double)((double)gdiff / (double)texture.Height) * (double)y));
+                        data[y * texture.Width + x].B = (byte)((int)startcolor.B + (int)((double)((double)bdiff / (double)texture.Height) * (double)y));
+                        data[y * texture.Width + x].A = (byte)((int)startcolor.A + (int)((double)((double)adiff / (double)texture.Height) * (double)y));
                     }
                     else if (direction == colorfadedirection.Vertical)
                     {
-                        data[y * texture.Width + x].R = (byte)((int)startcolor.R + (byte)((double)((double)rdiff / (double)texture.Width) * (double)x));
-                        data[y * texture.Width + x].G = (byte)((int)startcolor.G + (byte)((double)((double)gdiff / (double)texture.Width) * (double)x));
-                        data[y * texture.Width + x].B = (byte)((int)startcolor.B + (byte)((double)((double)bdiff / (double)texture.Width) * (double)x));
-                        data[y * texture.Width + x].A = (byte)((int)startcolor.A + (byte)((double)((double)adiff / (double)texture.Width) * (double)x));
+                        data[y * texture.Width + x].R = (byte)((int)startcolor.R + (int)((double)((double)rdiff / (double)texture.Width) * (double)x));
+                        data[y * texture.Width + x].G = (byte)((int)startcolor.G + (int)((double)((double)gdiff / (double)texture.Width) * (double)x));
+                        data[y * texture.Width + x].B = (byte)((int)startcolor.B + (int)((double)((double)bdiff / (double)texture.Width) * (double)x));
+                        data[y * texture.Width + x].A = (byte)((int)startcolor.A + (int)((double)((double)adiff / (double)texture.Width) * (double)x));
                     }
                 }
             }

@@ -135,6 +135,9 @@ namespace MyGame
                     enddrawingpos--;
 
                 text = text.Substring(0, cursorpos) + text.Substring(cursorpos+1, text.Length - (cursorpos+1));
+                // A wider character shifted in from the right is trimmed on the right, as after a
+                // backspace, so the start never passes the cursor.
+                DecreaseEndDrawingPosIfNeeded();
                 DecreaseStartDrawingPosIfPossible();
                 IncreaseStartDrawingPosIfNeeded();
             }

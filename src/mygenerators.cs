@@ -71,8 +71,8 @@ namespace MyGame
         /// </summary>
         public RandomDouble() : base() { doubleDistribution = new UniformDistributionDouble(0,1); }
         public RandomDouble(DoubleDistribution s_doubledistribution) : base() { doubleDistribution = s_doubledistribution; }
-        public RandomDouble(RandomDouble s_double) : base((Double)s_double)
-        { base.Dbl = s_double.Dbl; doubleDistribution = s_double.doubleDistribution; }
+        public RandomDouble(RandomDouble s_double) : base(s_double.PreviousDouble)
+        { doubleDistribution = s_double.doubleDistribution; }
         #endregion
         #region Methods
         public override void Copy(out object copy) { copy = new RandomDouble(this); }

@@ -72,10 +72,14 @@ namespace MyGame.Tests
             }
             Assert.True(blocked > 0);
             Assert.Equal(4 * (9 - blocked), p.MoveCounter);
-            // the scramble loop of Cube3x5x7 only ends if blocked turns add no rotation entry
+            // the scramble loop of Cube3x5x7 only ends if blocked turns add no rotation entry,
+            // also when its paired turns cannot land on half the count (3 of 6)
             MagicPuzzle q = new Cube3x5x7();
-            q.FullScramble(40);
-            Assert.Equal(40, PuzzleSetup.Get<MyList<int>>(q, "rotation").Count);
+            foreach (int count in new[] { 40, 6 })
+            {
+                q.FullScramble(count);
+                Assert.Equal(count, PuzzleSetup.Get<MyList<int>>(q, "rotation").Count);
+            }
         }
 
         [Fact]

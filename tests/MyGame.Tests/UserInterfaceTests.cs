@@ -90,6 +90,31 @@ namespace MyGame.Tests
         }
 
         [Fact]
+        public void DeleteAtTheStartOfTheVisibleTextKeepsTheCursorVisible()
+        {
+            // 'a' is 8 px wide and 'W' 24 px; the box shows 40 px.
+            SpriteFont font = new SpriteFont(new Texture2D(Device(), 1, 1), new List<Rectangle> { new Rectangle(0, 0, 1, 1), new Rectangle(0, 0, 1, 1) },
+                new List<Rectangle> { new Rectangle(0, 0, 1, 1), new Rectangle(0, 0, 1, 1) }, new List<char> { 'W', 'a' }, 20, 0,
+                new List<Vector3> { new Vector3(0, 24, 0), new Vector3(0, 8, 0) }, 'a');
+            Misc.graphicsdevice = Device();
+            UISingleLineTextBox textbox = new UISingleLineTextBox("textbox1", 20, 140, UIElement.Anchor.TopLeft, new Texture2D(Device(), 2, 20), new Texture2D(Device(), 40, 20), font);
+            foreach (char c in "aaaaaW") textbox.AddCharacter(c);
+            // back to the first visible 'a', with the 'W' scrolled out on the right
+            for (int k = 0; k < 5; k++) textbox.DecreaseCursorPos();
+
+            // the 'W' comes into view in place of an 'a'
+            textbox.DeletePressed();
+
+            textbox.hasfocus = true;
+            Misc.ElapsedGameTime = 0;
+            SpriteBatch spritebatch = new SpriteBatch(Device());
+            spritebatch.Begin();
+            textbox.Draw(spritebatch, 1024, 768);
+            spritebatch.End();
+            Assert.Equal("aaaaW", textbox.text);
+        }
+
+        [Fact]
         public void PickingLineThroughScreenCentreHitsTheKernel()
         {
             MyMath.MMP = new MyMathPrecision();
