@@ -169,6 +169,11 @@ namespace MyGame
             {
                 bc[chainindex2].SetControlPoint(0, newpoint);
             }
+            else if (chainindex >= 0)
+            {
+                // The end of the last curve is also the first waiting point.
+                unusedcontrolpoint[0] = newpoint;
+            }
         }
 
         public void SetChainPoint(int chainindex, int localcpindex, Vector2D newpoint)
@@ -188,13 +193,16 @@ namespace MyGame
                 bc[chainindex].SetControlPoint(localcpindex, newpoint);
                 return;
             }
-            // A local end point is shared with the start of the next curve, if there is one.
+            // A local end point is shared with the start of the next curve, if there is one, or
+            // else with the first waiting point.
             if (localcpindex == degree)
             {
                 bc[chainindex].SetControlPoint(degree, newpoint);
 
                 if (chainindex+1 < bc.Count)
                     bc[chainindex + 1].SetControlPoint(0, newpoint);
+                else
+                    unusedcontrolpoint[0] = newpoint;
             }
         }
 
@@ -210,11 +218,12 @@ namespace MyGame
         public Vector2D GetControlPoint(int cpindex)
         {
             // A joint index is read from the curve on its left, as its end point. Index 0 has no
-            // left curve and is read from curve 0.
+            // left curve, and an inner point lies in one curve only, as in SetControlPoint: both
+            // are read from curve cpindex / degree.
             int chainindex = cpindex / degree - 1;
 
-            if (chainindex == -1)
-                chainindex = 0;
+            if (chainindex == -1 || cpindex % degree > 0)
+                chainindex = cpindex / degree;
 
             int localcpindex = cpindex - degree * chainindex;
 

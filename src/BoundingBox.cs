@@ -429,20 +429,21 @@ namespace MyGame
 			
 			Misc.LogOutput(string.Format("trianglecount1 = {0}, trianglecount2 = {1}\r\n",bb1.TriangleCount,bb2.TriangleCount));
 			
-			// Now go recursive on the children, if any
-			if (bb1.BBChild!=null && bb2.BBChild!=null)
+			// Now go recursive on the children, if any; two leaves need no further test
+			if (bb1.BBChild==null && bb2.BBChild==null)
 			{
 				return doesintersect;
 			}
-			if (bb1.BBChild==null && bb2.BBChild==null)
+			if (bb1.BBChild!=null && bb2.BBChild!=null)
 			{
+				// The pair's second box moves to pairindex*2 when its first is removed.
 				bbarray.RemoveAt(pairindex*2);
-				bbarray.RemoveAt(pairindex*2+1);
+				bbarray.RemoveAt(pairindex*2);
 				for (int i=0;i<8;i++)
 				{
 					bbarray.Add(bb1.BBChild[i]);
 					bbarray.Add(bb2);
-					bool tmp=DoBoundingBoxesIntersect(bbarray,bbarray.Count/2,transform2to1);
+					bool tmp=DoBoundingBoxesIntersect(bbarray,bbarray.Count/2-1,transform2to1);
 					if (tmp) doesintersect=true;
 				}
 			}

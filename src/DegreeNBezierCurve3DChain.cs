@@ -162,6 +162,7 @@ namespace MyGame {
                 nextchainindex = cpindex / degree;
                 if(chainindex >= 0)bc[chainindex].SetControlPoint(degree, newpoint);
                 if(nextchainindex < bc.Count)bc[nextchainindex].SetControlPoint(0, newpoint);
+                else if(chainindex >= 0) unusedcontrolpoint[0] = newpoint; // the end of the last curve is also the first unused point
             }
         }
         /// <summary>
@@ -182,6 +183,7 @@ namespace MyGame {
                     if(localcpindex == degree) {
                         bc[chainindex].SetControlPoint(degree, newpoint);
                         if((chainindex+1)<bc.Count) bc[chainindex + 1].SetControlPoint(0, newpoint);
+                        else unusedcontrolpoint[0] = newpoint;
                     }
 
                 }
@@ -190,9 +192,9 @@ namespace MyGame {
         }
 
         /// <summary>
-        /// Maps a global index to a curve and local index; with degree 2, index 5 gives curve 1,
-        /// local 3, which goes past that curve's last point, so callers should stay within indices
-        /// the mapping keeps in range.
+        /// Maps a global index to a curve and local index as SetControlPoint does: a joint is read
+        /// from the curve on its left, an inner point from its own curve; with degree 2, index 3
+        /// gives curve 1, local 1.
         /// </summary>
         public Vector3D GetControlPoint(int cpindex)
         {
@@ -200,7 +202,7 @@ namespace MyGame {
             int localcpindex;
             
             chainindex = (int)cpindex / degree - 1;
-            if (chainindex == -1) chainindex = 0;
+            if (chainindex == -1 || (cpindex % degree) > 0) chainindex = cpindex / degree;
 
             localcpindex = cpindex - degree * chainindex;
             return GetChainPoint(chainindex, localcpindex);

@@ -355,8 +355,9 @@ namespace MyGame
 				line2d.GetPointAtRelativeLength(temptvalue).Print();
 			}
 			// The parametric angle is recovered from x = RadiusFront*cos(angle). Acos only covers
-			// 0 to PI, so the sign of y picks the lower half.
-			angle = System.Math.Acos(line2d.GetPointAtRelativeLength(temptvalue).x / RadiusFront);
+			// 0 to PI, so the sign of y picks the lower half. The bisection can end just outside
+			// the curve, so the cosine is kept within -1 and 1.
+			angle = System.Math.Acos(MyMath.Max(-1.0, MyMath.Min(1.0, line2d.GetPointAtRelativeLength(temptvalue).x / RadiusFront)));
 			if (line2d.GetPointAtRelativeLength(temptvalue).y < 0.0) angle *= -1;
 			Misc.LogOutput(string.Format("angle = {0}\r\n", angle));
 			Misc.LogOutput(string.Format("result = {0}, {1}\r\n", (RadiusFront * System.Math.Cos(angle)), (RadiusRight * System.Math.Sin(angle))));
@@ -411,6 +412,7 @@ namespace MyGame
 			double epsilon = 0.0001;
 			Vector3D p2;
 			MyList<double> anglevalue = new MyList<double>();
+			Polygon3D truepoly3d = new Polygon3D();
 			//********************* five initial angles of zero degree (0%), 90 degree (25%), 180 degree (50%) 270 degree(75%) and 360 degree (100%)
 			angle = 0.0;
 			// A quarter turn. Five steps give 0, PI/2, PI, 3PI/2 and 2PI, so the last point
@@ -423,9 +425,9 @@ namespace MyGame
 				// Skips a point that lands within epsilon of the last one added, so a zero-length
 				// edge never feeds the angle test. A skipped point also leaves no entry in
 				// anglevalue, which keeps the two lists aligned.
-				if ((i == 0) || (MyMath.DistanceVV(p2, poly3d.Vertex(poly3d.VertexCount - 1)) >= epsilon))
+				if ((i == 0) || (MyMath.DistanceVV(p2, truepoly3d.Vertex(truepoly3d.VertexCount - 1)) >= epsilon))
 				{
-					poly3d.Add(p2);
+					truepoly3d.Add(p2);
 					anglevalue.Add(angle);
 				}
 				angle = angle + angle2;
@@ -434,19 +436,23 @@ namespace MyGame
 			index = 1;
 			// The first and last vertices have only one neighbour and are never refined. index
 			// comes back from the refinement, which advances past every vertex it inserted.
-			while (index < (poly3d.VertexCount - 1))
-				index = GetPolygonApproximation_Recursive(poly3d, anglevalue, index, maxangle);
+			while (index < (truepoly3d.VertexCount - 1))
+				index = GetPolygonApproximation_Recursive(truepoly3d, anglevalue, index, maxangle);
 			//********************* debug block
 			if (debug)
 			{
-				for (i = 1; i < (poly3d.VertexCount - 1); i++)
+				for (i = 1; i < (truepoly3d.VertexCount - 1); i++)
 				{
-					Vector3D v1 = MyMath.Subtract(poly3d.Vertex(i - 1), poly3d.Vertex(i));
-					Vector3D v2 = MyMath.Subtract(poly3d.Vertex(i + 1), poly3d.Vertex(i));
+					Vector3D v1 = MyMath.Subtract(truepoly3d.Vertex(i - 1), truepoly3d.Vertex(i));
+					Vector3D v2 = MyMath.Subtract(truepoly3d.Vertex(i + 1), truepoly3d.Vertex(i));
 					MyMath.Angle(v1, v2, out angle);
 					Misc.LogOutput(string.Format("{0}: angle - PI = {1}, maxangle = {2}\r\n", i, (angle - 3.141592654), maxangle));
 				}
 			}
+			// The refinement works on a private polygon, so anglevalue stays aligned with its
+			// indices and points already in poly3d are never bent against.
+			for (i = 0; i < truepoly3d.VertexCount; i++)
+				poly3d.Add(truepoly3d.Vertex(i));
 		}
 
 		// Summary:
@@ -504,6 +510,7 @@ namespace MyGame
 			double epsilon = 0.0001;
 			Vector3D p2;
 			MyList<double> anglevalue = new MyList<double>();
+			Polygon3D truepoly3d = new Polygon3D();
 			//********************* five initial angles at 0%, 25%, 50%, 75% and 100% of the range
 			angle = startangle;
 			// With startangle equal to endangle, every seed point coincides and only one vertex is
@@ -513,28 +520,32 @@ namespace MyGame
 			{
 				p2 = GetPointAtAngle(angle);
 				// first angle so no check required
-				if ((i == 0) || (MyMath.DistanceVV(p2, poly3d.Vertex(poly3d.VertexCount - 1)) >= epsilon))
+				if ((i == 0) || (MyMath.DistanceVV(p2, truepoly3d.Vertex(truepoly3d.VertexCount - 1)) >= epsilon))
 				{
-					poly3d.Add(p2);
+					truepoly3d.Add(p2);
 					anglevalue.Add(angle);
 				}
 				angle = angle + angle2;
 			}
 			//********************* recursion
 			index = 1;
-			while (index < (poly3d.VertexCount - 1))
-				index = GetPolygonApproximation_Recursive(poly3d, anglevalue, index, maxangle);
+			while (index < (truepoly3d.VertexCount - 1))
+				index = GetPolygonApproximation_Recursive(truepoly3d, anglevalue, index, maxangle);
 			//********************* debug block
 			if (debug)
 			{
-				for (i = 1; i < (poly3d.VertexCount - 1); i++)
+				for (i = 1; i < (truepoly3d.VertexCount - 1); i++)
 				{
-					Vector3D v1 = MyMath.Subtract(poly3d.Vertex(i - 1), poly3d.Vertex(i));
-					Vector3D v2 = MyMath.Subtract(poly3d.Vertex(i + 1), poly3d.Vertex(i));
+					Vector3D v1 = MyMath.Subtract(truepoly3d.Vertex(i - 1), truepoly3d.Vertex(i));
+					Vector3D v2 = MyMath.Subtract(truepoly3d.Vertex(i + 1), truepoly3d.Vertex(i));
 					MyMath.Angle(v1, v2, out angle);
 					Misc.LogOutput(string.Format("{0}: angle - PI = {1}, maxangle = {2}\r\n", i, (angle - 3.141592654), maxangle));
 				}
 			}
+			// The refinement works on a private polygon, so anglevalue stays aligned with its
+			// indices and points already in poly3d are never bent against.
+			for (i = 0; i < truepoly3d.VertexCount; i++)
+				poly3d.Add(truepoly3d.Vertex(i));
 		}
 
 		// Summary:

@@ -58,11 +58,7 @@ namespace MyGame
         {
             copy = new M4DMult(this);
         }
-        /// <summary>
-        /// The parameter is passed by value, so the new instance never reaches the caller; use the
-        /// out overloads for a real copy.
-        /// </summary>
-        public virtual void Copy(M4DMult copy)
+        public virtual void Copy(out M4DMult copy)
         {
             copy = new M4DMult(this);
         }

@@ -1047,13 +1047,18 @@ namespace MyGame
 
 			bool intersects1, intersects2, intersects3;
 
+			// templateinsersection is the point the next hit is written to: intersection1, then
+			// intersection2.
 			Vector2D templateinsersection = intersection1;
+			Vector2D hit;
 
 			int intersectioncount = 0;
 
-			intersects1 = IntersectionLL(triangle.Edge1, line, out templateinsersection);
-			if ((intersects1) && (IsPointOnLineSegment(triangle.Edge1, templateinsersection)))
+			intersects1 = IntersectionLL(triangle.Edge1, line, out hit);
+			if ((intersects1) && (IsPointOnLineSegment(triangle.Edge1, hit)))
 			{
+				templateinsersection.x = hit.x;
+				templateinsersection.y = hit.y;
 				if (DistanceVV(templateinsersection, triangle.V1) == 0)
 				{
 					templateinsersection.x = triangle.V1.x;
@@ -1069,9 +1074,11 @@ namespace MyGame
 				intersectioncount++;
 			}
 
-			intersects2 = IntersectionLL(triangle.Edge2, line, out templateinsersection);
-			if ((intersects2) && (IsPointOnLineSegment(triangle.Edge2, templateinsersection)))
+			intersects2 = IntersectionLL(triangle.Edge2, line, out hit);
+			if ((intersects2) && (IsPointOnLineSegment(triangle.Edge2, hit)))
 			{
+				templateinsersection.x = hit.x;
+				templateinsersection.y = hit.y;
 				if (DistanceVV(templateinsersection, triangle.V2) == 0)
 				{
 					templateinsersection.x = triangle.V2.x;
@@ -1095,9 +1102,11 @@ namespace MyGame
 				}
 			}
 
-			intersects3 = IntersectionLL(triangle.Edge3, line, out templateinsersection);
-			if ((intersects3) && (IsPointOnLineSegment(triangle.Edge3, templateinsersection)))
+			intersects3 = IntersectionLL(triangle.Edge3, line, out hit);
+			if ((intersects3) && (IsPointOnLineSegment(triangle.Edge3, hit)))
 			{
+				templateinsersection.x = hit.x;
+				templateinsersection.y = hit.y;
 				if (DistanceVV(templateinsersection, triangle.V1) == 0)
 				{
 					templateinsersection.x = triangle.V1.x;
@@ -2177,9 +2186,11 @@ namespace MyGame
 				}
 			}
 
+			// The plane holds line1 and the common perpendicular; if the segment does not cross it,
+			// the closest point of the segment is one of its end points.
 			Vector3D tempplanenormal = Cross(temptemp, line1.Direction);
 
-			Plane3D pl = new Plane3D(tempplanenormal, line2.p1);
+			Plane3D pl = new Plane3D(tempplanenormal, line1.p1);
 
 			tempdist1a = DistancePV(pl, line2.p1);
 			tempdist1b = DistancePV(pl, line2.p2);
@@ -2709,8 +2720,8 @@ namespace MyGame
 			}
 
 			// The intersection line is cut with the coordinate plane of a component above 0.5 of
-			// the unit direction. That keeps the remaining 2x2 system well conditioned.
-			if (vTemp1.x > 0.5)
+			// the unit direction, in size. That keeps the remaining 2x2 system well conditioned.
+			if (AbsoluteValue(vTemp1.x) > 0.5)
 			{
 				// find a point of the intersecting line with x = 0
 				help = 0;
@@ -2718,12 +2729,12 @@ namespace MyGame
 				var2 = vTemp1.z / vTemp1.x;
 				var3 = plane1.b;
 				var4 = plane1.c;
-				var5 = plane1.a + plane1.p;
+				var5 = plane1.p;
 				var6 = plane2.b;
 				var7 = plane2.c;
-				var8 = plane2.a + plane1.p;
+				var8 = plane2.p;
 			}
-			else if (vTemp1.y > 0.5)
+			else if (AbsoluteValue(vTemp1.y) > 0.5)
 			{
 				// find a point of the intersecting line with y = 0
 				help = 1;
@@ -2731,10 +2742,10 @@ namespace MyGame
 				var2 = vTemp1.z / vTemp1.y;
 				var3 = plane1.a;
 				var4 = plane1.c;
-				var5 = plane1.b + plane1.p;
+				var5 = plane1.p;
 				var6 = plane2.a;
 				var7 = plane2.c;
-				var8 = plane2.b + plane1.p;
+				var8 = plane2.p;
 			}
 			else
 			{
@@ -2744,34 +2755,35 @@ namespace MyGame
 				var2 = vTemp1.y / vTemp1.z;
 				var3 = plane1.a;
 				var4 = plane1.b;
-				var5 = plane1.c + plane1.p;
+				var5 = plane1.p;
 				var6 = plane2.a;
 				var7 = plane2.b;
-				var8 = plane2.c + plane1.p;
+				var8 = plane2.p;
 			}
 
-			// compute a point 1 that lies on the line of the (not limited) intersection
+			// compute a point 1 that lies on the line of the (not limited) intersection: solve
+			// var3*var1 + var4*var2 + var5 = 0 and var6*var1 + var7*var2 + var8 = 0
 			if (var3 != 0)
 			{
 				ratio = var6/var3;
 				// check if there's a pair of parallel planes, if so, return false
-				if ((var4 - ratio * var7) == 0) 
+				if ((var7 - ratio * var4) == 0) 
 				{
 					return (false);
 				}
-				var2 = -1.0 * (var5 - ratio*var8)/(var4 - ratio * var7);
-				var1 = -1.0 * var5 - var4 * var2;
+				var2 = -1.0 * (var8 - ratio*var5)/(var7 - ratio * var4);
+				var1 = (-1.0 * var5 - var4 * var2) / var3;
 			}
 			else if (var4 != 0)
 			{
 				ratio = var7 / var4;
 				// check if there's a pair of parallel planes, if so, return false
-				if ((var3 - ratio * var6) == 0) 
+				if ((var6 - ratio * var3) == 0) 
 				{
 					return (false);
 				}
-				var1 = -1.0 * (var5 - ratio*var8)/(var3 - ratio *var6);
-				var2 = -1.0 * var5 - var3 *var1;
+				var1 = -1.0 * (var8 - ratio*var5)/(var6 - ratio *var3);
+				var2 = (-1.0 * var5 - var3 *var1) / var4;
 			}
 			else
 				return (false);
@@ -3258,19 +3270,20 @@ namespace MyGame
 		{
 			Vector3D commonpoint, dir1, dir2;
 
-			if (line1.p1 == line2.p1)
+			// The points are compared by value, since Line3D keeps copies of its end points.
+			if (line1.p1.Equals(line2.p1))
 			{
 				commonpoint = line1.p1;
 				dir1 = Subtract(line1.p2, commonpoint);
 				dir2 = Subtract(line2.p2, commonpoint);
 			}
-			else if (line1.p1 == line2.p2)
+			else if (line1.p1.Equals(line2.p2))
 			{
 				commonpoint = line1.p1;
 				dir1 = Subtract(line1.p2, commonpoint);
 				dir2 = Subtract(line2.p1, commonpoint);
 			}
-			else if (line1.p2 == line2.p1)
+			else if (line1.p2.Equals(line2.p1))
 			{
 				commonpoint = line1.p2;
 				dir1 = Subtract(line1.p1, commonpoint);
@@ -3284,7 +3297,7 @@ namespace MyGame
 			}
 
 
-			return (new Line3D(commonpoint, Add(line1.p2, GetBisector(dir1, dir2))));
+			return (new Line3D(commonpoint, Add(commonpoint, GetBisector(dir1, dir2))));
 		}
 
 		///<summary>
@@ -4176,7 +4189,7 @@ namespace MyGame
 
 				for (j = 0; j <= refinesteps-i; j++)
 				{
-					vrefined.Add(vtemp);
+					vrefined.Add(new Vector3D(vtemp));
 					vtemp.Add(vedgestp_down);
 				}
 				vbase.Add(vedgestp_side);

@@ -230,8 +230,7 @@ namespace MyGame
             precisionDistanceLV = 0.0001;
             precisionDistanceLL = 0.0001;
             precisionDistanceLLS = 0.0001;
-            // precisionDistancePP is not set here and stays at the double default of 0.0, so a
-            // test using it would demand exact equality.
+            precisionDistancePP = 0.0001;
             precisionDistanceLSLS = 0.0001;
             precisionDistanceCV = 0.0001;
             precisionIntersectionPL = 0.0001;
@@ -285,6 +284,7 @@ namespace MyGame
             precisionDistanceLV = s_precision.precisionDistanceLV;
             precisionDistanceLL = s_precision.precisionDistanceLL;
             precisionDistanceLLS = s_precision.precisionDistanceLLS;
+            precisionDistancePP = s_precision.precisionDistancePP;
             precisionDistanceLSLS = s_precision.precisionDistanceLSLS;
             precisionDistanceCV = s_precision.precisionDistanceCV;
             precisionIntersectionPL = s_precision.precisionIntersectionPL;

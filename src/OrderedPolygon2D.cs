@@ -109,10 +109,14 @@ namespace MyGame
 		{
 			bool flag = base.Remove(vertex);
 			
+			// A vertex that is not in the polygon leaves the table as it is.
+			if (!flag) return flag;
+			
 			lengthatvertex.RemoveLast();
 			
-			// The removed position is not known here, so the whole table is rebuilt.
-			SetLengthAtVertex(0);
+			// The removed position is not known here, so the whole table is rebuilt, if any is left.
+			if (lengthatvertex.Count > 0)
+				SetLengthAtVertex(0);
 			
 			return flag;
 		}

@@ -106,10 +106,15 @@ namespace MyGame
         {
             bool successful = base.Remove(vertex);
 
+            // A vertex that is not in the polygon leaves the lengths as they are.
+            if (!successful) return successful;
+
             // keep the additional arrays in sync
             lengthatvertex.RemoveLast();
-            // The removed vertex's position is unknown here, so all lengths are recomputed from 0.
-            SetLengthAtVertex(0);
+            // The removed vertex's position is unknown here, so all lengths are recomputed from 0,
+            // if any vertex is left.
+            if (lengthatvertex.Count > 0)
+                SetLengthAtVertex(0);
 
             return successful;
         }

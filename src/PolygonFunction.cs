@@ -230,9 +230,9 @@ namespace MyGame
 				divider /= 2;
 				if (divider == 0) divider = 1;
 				if (x < vx1) index -= divider; else index += divider;
-				// Out-of-range x stops at the first or last segment.
-				if (index < 0) { index = 0; break; }
-				if (index > VertexCount - 2) { index = VertexCount - 2; break; }
+				// Out-of-range x stops at the first or last segment of nonzero width.
+				if (index < 0) { for (index = 0; index < VertexCount - 2 && Vertex(index).x == Vertex(index + 1).x; index++) ; break; }
+				if (index > VertexCount - 2) { for (index = VertexCount - 2; index > 0 && Vertex(index).x == Vertex(index + 1).x; index--) ; break; }
 				vx1 = Vertex(index).x; vx2 = Vertex(index + 1).x;
 			}
 			return index;
