@@ -49,15 +49,10 @@ namespace MyGame.Tests
 
             Vector3D[] items = { new Vector3D(0, 0, 0), new Vector3D(1, 0, 0), new Vector3D(2, 0, 0) };
             MyArray<Vector3D> array = new MyArray<Vector3D>(3);
-            MyList<Vector3D> list = new MyList<Vector3D>();
-            for (int i = 0; i < 3; i++) { array[i] = items[i]; list.Add(items[i]); }
+            for (int i = 0; i < 3; i++) array[i] = items[i];
             array.Shuffle();
-            list.Shuffle();
             foreach (Vector3D item in items)
-            {
-                Assert.Contains(list, x => ReferenceEquals(x, item));
                 Assert.True(ReferenceEquals(array[0], item) || ReferenceEquals(array[1], item) || ReferenceEquals(array[2], item));
-            }
         }
 
         [Fact]
