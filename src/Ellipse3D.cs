@@ -451,8 +451,7 @@ namespace MyGame
 			}
 			// The refinement works on a private polygon, so anglevalue stays aligned with its
 			// indices and points already in poly3d are never bent against.
-			for (i = 0; i < truepoly3d.VertexCount; i++)
-				poly3d.Add(truepoly3d.Vertex(i));
+			poly3d.AddPolygon3d(truepoly3d);
 		}
 
 		// Summary:
@@ -544,8 +543,7 @@ namespace MyGame
 			}
 			// The refinement works on a private polygon, so anglevalue stays aligned with its
 			// indices and points already in poly3d are never bent against.
-			for (i = 0; i < truepoly3d.VertexCount; i++)
-				poly3d.Add(truepoly3d.Vertex(i));
+			poly3d.AddPolygon3d(truepoly3d);
 		}
 
 		// Summary:
