@@ -7,12 +7,12 @@ namespace MyGame
 	{
 
 		public const double PI = 3.141592654;		
-		private static MyMathPrecision iz;
+		private static MyMathPrecision precision;
 
 		public static MyMathPrecision MMP
 		{
-		  get{return iz;}
-		  set{iz = value;}
+		  get{return precision;}
+		  set{precision = value;}
 		}
 		public static double AbsoluteValue(double value)
 		{
