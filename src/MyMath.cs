@@ -2025,31 +2025,31 @@ namespace MyGame
 		}
 
 		/// <summary>
-		/// vtemp becomes the lower box corner and vmin the upper one. A segment with both ends
+		/// vmin becomes the lower box corner and vmax the upper one. A segment with both ends
 		/// beyond the same face is rejected first. After that, only a crossing of some face plane
 		/// counts, so a segment lying wholly inside the box returns false.
 		/// </summary>
 		public static bool DoesLineIntersectAABox(Line3D line, AxisAlignedBox3D box)
 		{
-			Vector3D vtemp = new Vector3D(box.centroid);
-			vtemp.Subtract(new Vector3D(box.xhalfwidth, box.yhalfwidth, box.zhalfwidth));
-			
 			Vector3D vmin = new Vector3D(box.centroid);
-			vmin.Add(new Vector3D(box.xhalfwidth, box.yhalfwidth, box.zhalfwidth));
+			vmin.Subtract(new Vector3D(box.xhalfwidth, box.yhalfwidth, box.zhalfwidth));
+			
+			Vector3D vmax = new Vector3D(box.centroid);
+			vmax.Add(new Vector3D(box.xhalfwidth, box.yhalfwidth, box.zhalfwidth));
 
 			
-			if ((line.p1.x < vtemp.x) && (line.p2.x < vtemp.x)
-				||(line.p1.y < vtemp.y) && (line.p2.y < vtemp.y)
-				||(line.p1.z < vtemp.z) && (line.p2.z < vtemp.z)
-				||(line.p1.x > vmin.x) && (line.p2.x > vmin.x))
+			if ((line.p1.x < vmin.x) && (line.p2.x < vmin.x)
+				||(line.p1.y < vmin.y) && (line.p2.y < vmin.y)
+				||(line.p1.z < vmin.z) && (line.p2.z < vmin.z)
+				||(line.p1.x > vmax.x) && (line.p2.x > vmax.x))
 				return false;
-			if ((line.p1.y > vmin.y) && (line.p2.y > vmin.y)
-				||(line.p1.z > vmin.z) && (line.p2.z > vmin.z))
+			if ((line.p1.y > vmax.y) && (line.p2.y > vmax.y)
+				||(line.p1.z > vmax.z) && (line.p2.z > vmax.z))
 				return false;
 
-			if (DoesLineIntersectLowerXFace(vtemp,vmin,line) || DoesLineIntersectHigherXFace(vtemp, vmin, line)
-				||DoesLineIntersectLowerYFace(vtemp,vmin,line) || DoesLineIntersectHigherYFace(vtemp, vmin, line)
-				||DoesLineIntersectLowerZFace(vtemp,vmin,line) || DoesLineIntersectHigherZFace(vtemp, vmin, line))
+			if (DoesLineIntersectLowerXFace(vmin,vmax,line) || DoesLineIntersectHigherXFace(vmin, vmax, line)
+				||DoesLineIntersectLowerYFace(vmin,vmax,line) || DoesLineIntersectHigherYFace(vmin, vmax, line)
+				||DoesLineIntersectLowerZFace(vmin,vmax,line) || DoesLineIntersectHigherZFace(vmin, vmax, line))
 			{
 				return true;
 			}
