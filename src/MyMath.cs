@@ -3206,17 +3206,17 @@ namespace MyGame
 		public static int CutPolygonWithPlane(Plane3D plane, Polygon3D sourcepolygon, out Polygon3D despolygon)
 		{
 			int i, intersectioncount;
-			int lastjump, ufo;
+			int firstcutedge, secondcutedge;
 			double param;
 			Vector3D vintersection;
 
-			Vector3D intersectiondummy1 = new Vector3D();
-			Vector3D intersectiondummy2 = new Vector3D();
+			Vector3D intersection1 = new Vector3D();
+			Vector3D intersection2 = new Vector3D();
 			despolygon = new Polygon3D();
 			intersectioncount = 0;
 
-			lastjump = -1;
-			ufo = -1;
+			firstcutedge = -1;
+			secondcutedge = -1;
 
 			// calculate intersectionpoint
 			for (i=0 ; i < sourcepolygon.VertexCount-1 ; i++)
@@ -3228,13 +3228,13 @@ namespace MyGame
 					{
 						if (intersectioncount == 0)
 						{
-							lastjump = i;
-							intersectiondummy1 = vintersection;
+							firstcutedge = i;
+							intersection1 = vintersection;
 						}
 						if (intersectioncount == 1)
 						{
-							ufo = i;
-							intersectiondummy2 = vintersection;
+							secondcutedge = i;
+							intersection2 = vintersection;
 						}
 						intersectioncount++;
 						if (intersectioncount == 2)
@@ -3249,17 +3249,17 @@ namespace MyGame
 				if (DistancePV(plane, sourcepolygon.Vertex(i)) > MMP.precisionCutPolygonWithPlane)
 					despolygon.Add(new Vector3D(sourcepolygon.Vertex(i)));
 
-				if (i == lastjump)
+				if (i == firstcutedge)
 				{
-					despolygon.Add(new Vector3D(intersectiondummy1));
+					despolygon.Add(new Vector3D(intersection1));
 					continue;
 				}
-				else if (i == ufo)
+				else if (i == secondcutedge)
 				{
-					if (DistanceVV(intersectiondummy1, intersectiondummy2) < MMP.precisionCutPolygonWithPlane)
+					if (DistanceVV(intersection1, intersection2) < MMP.precisionCutPolygonWithPlane)
 						break;
 
-					despolygon.Add(new Vector3D(intersectiondummy2));
+					despolygon.Add(new Vector3D(intersection2));
 				}
 			}
 		
