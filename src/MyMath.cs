@@ -2705,7 +2705,7 @@ namespace MyGame
 		{
 			point1 = new Vector3D();
 			point2 = new Vector3D();
-			int help;
+			int zerocoordinate;
 			double var1, var2, var3, var4, var5, var6, var7, var8, ratio;
 
 			// compute the direction of the intersecting line and check if the normals are parallel to each other
@@ -2724,7 +2724,7 @@ namespace MyGame
 			if (AbsoluteValue(vTemp1.x) > 0.5)
 			{
 				// find a point of the intersecting line with x = 0
-				help = 0;
+				zerocoordinate = 0;
 				var1 = vTemp1.y / vTemp1.x;
 				var2 = vTemp1.z / vTemp1.x;
 				var3 = plane1.b;
@@ -2737,7 +2737,7 @@ namespace MyGame
 			else if (AbsoluteValue(vTemp1.y) > 0.5)
 			{
 				// find a point of the intersecting line with y = 0
-				help = 1;
+				zerocoordinate = 1;
 				var1 = vTemp1.x / vTemp1.y;
 				var2 = vTemp1.z / vTemp1.y;
 				var3 = plane1.a;
@@ -2750,7 +2750,7 @@ namespace MyGame
 			else
 			{
 				// find a point of the intersecting line with z = 0
-				help = 2;
+				zerocoordinate = 2;
 				var1 = vTemp1.x / vTemp1.z;
 				var2 = vTemp1.y / vTemp1.z;
 				var3 = plane1.a;
@@ -2788,9 +2788,9 @@ namespace MyGame
 			else
 				return (false);
 
-			if (help == 0)
+			if (zerocoordinate == 0)
 				point1 = new Vector3D(0,var1,var2);
-			else if (help == 1)
+			else if (zerocoordinate == 1)
 				point1 = new Vector3D(var1,0,var2);
 			else
 				point1 = new Vector3D(var1,var2,0);
