@@ -3424,66 +3424,66 @@ namespace MyGame
 		{
 			int i;
 			double precision = MMP.precisionPlaneSeperationTestAABoxToBox;
-			double help;
+			double faceposition;
 			MyArray<Vector3D> vbox2 = new MyArray<Vector3D>(8);
 
 			box2.GetCornerVertices(vbox2);
 
 			// firstly, the AA-box-plane, x-parallel and xhalfwidth above the centroid
-			help = box1.centroid.x + box1.xhalfwidth;
+			faceposition = box1.centroid.x + box1.xhalfwidth;
 			for (i=0 ; i < 8 ; i++)
 			{
-				if (vbox2[i].x < help + precision)
+				if (vbox2[i].x < faceposition + precision)
 					break;
 			}
 			if (i == 8)
 				return (true);
 
 			// secondly, the AA-box-plane, x-parallel and xhalfwidth below the centroid
-			help = box1.centroid.x - box1.xhalfwidth;
+			faceposition = box1.centroid.x - box1.xhalfwidth;
 			for (i=0 ; i < 8 ; i++)
 			{
-				if (vbox2[i].x > help - precision)
+				if (vbox2[i].x > faceposition - precision)
 					break;
 			}
 			if (i == 8)
 				return (true);
 
 			// thirdly, the AA-box-plane, y-parallel and yhalfwidth above the centroid
-			help = box1.centroid.y + box1.yhalfwidth;
+			faceposition = box1.centroid.y + box1.yhalfwidth;
 			for (i=0 ; i < 8 ; i++)
 			{
-				if (vbox2[i].y < help + precision)
+				if (vbox2[i].y < faceposition + precision)
 					break;
 			}
 			if (i == 8)
 				return (true);
 
 			// fourthly, the AA-box-plane, y-parallel and yhalfwidth below the centroid
-			help = box1.centroid.y - box1.yhalfwidth;
+			faceposition = box1.centroid.y - box1.yhalfwidth;
 			for (i=0 ; i < 8 ; i++)
 			{
-				if (vbox2[i].y > help - precision)
+				if (vbox2[i].y > faceposition - precision)
 					break;
 			}
 			if (i == 8)
 				return (true);
 
 			// fifthly, the AA-box-plane, z-parallel and zhalfwidth above the centroid
-			help = box1.centroid.z + box1.zhalfwidth;
+			faceposition = box1.centroid.z + box1.zhalfwidth;
 			for (i=0 ; i < 8 ; i++)
 			{
-				if (vbox2[i].z < help + precision)
+				if (vbox2[i].z < faceposition + precision)
 					break;
 			}
 			if (i == 8)
 				return (true);
 
 			// sixthly, the AA-box-plane, z-parallel and zhalfwidth below the centroid
-			help = box1.centroid.z - box1.zhalfwidth;
+			faceposition = box1.centroid.z - box1.zhalfwidth;
 			for (i=0 ; i < 8 ; i++)
 			{
-				if (vbox2[i].z > help - precision)
+				if (vbox2[i].z > faceposition - precision)
 					break;
 			}
 
@@ -3500,9 +3500,9 @@ namespace MyGame
 		public static bool DoesAABoxIntersectBox(AxisAlignedBox3D box1, Box3D box2)
 		{
 
-			Box3D box2temp = new Box3D(box1);
+			Box3D orientedbox1 = new Box3D(box1);
 			if (PlaneSeperationTestAABoxToBox(box1, box2) || 
-				PlaneSeperationTestBoxToBox(box2, box2temp))
+				PlaneSeperationTestBoxToBox(box2, orientedbox1))
 				return (false);
 			else
 				return (true);
