@@ -406,7 +406,7 @@ namespace MyGame
 			double precision = MMP.precisionIsPointInsidePolygon;
 			bool debug = false;
 			int i, j, k, l;
-			int su;
+			int smallerxvalues;
 			int edgeindex;
 			double leftx, rightx, ddist, ddistsecond;
 			MyArray<double> xvalue;
@@ -563,14 +563,14 @@ namespace MyGame
 						}
 					}
 
-					su = 0;
+					smallerxvalues = 0;
 					// Even-odd rule: an odd number of crossings left of the point means it is
 					// inside. A crossing within precision of point.x counts as on the boundary and
 					// returns true.
 					for (i = 0; i < intersectioncount; i++)
 					{
 						if (xvalue[i] < point.x)
-							su++;
+							smallerxvalues++;
 						if (IsZero(xvalue[i] - point.x, precision))
 						{
 							return true;
@@ -578,9 +578,9 @@ namespace MyGame
 					}
 
 					if (debug)
-						Misc.LogOutput(string.Format("smallerxvalues = {0}, smallerxvalues%2 = {1}\r\n", su, su%2));
+						Misc.LogOutput(string.Format("smallerxvalues = {0}, smallerxvalues%2 = {1}\r\n", smallerxvalues, smallerxvalues%2));
 
-					if (su%2 == 0)
+					if (smallerxvalues%2 == 0)
 						return false;
 					else
 						return true;
@@ -610,31 +610,31 @@ namespace MyGame
 		public static bool IsPointInsideOuterCircleOfTriangle(Triangle2D triangle, Vector2D point)
 		{
 			double det;
-			Matrix4D caprop;
+			Matrix4D incircle;
 
-			caprop = new Matrix4D();
+			incircle = new Matrix4D();
 
-			caprop.m00 = 1.0;
-			caprop.m01 = triangle.V1.x;
-			caprop.m02 = triangle.V1.y;
-			caprop.m03 = triangle.V1.x * triangle.V1.x + triangle.V1.y * triangle.V1.y;
+			incircle.m00 = 1.0;
+			incircle.m01 = triangle.V1.x;
+			incircle.m02 = triangle.V1.y;
+			incircle.m03 = triangle.V1.x * triangle.V1.x + triangle.V1.y * triangle.V1.y;
 
-			caprop.m10 = 1.0;
-			caprop.m11 = triangle.V2.x;
-			caprop.m12 = triangle.V2.y;
-			caprop.m13 = triangle.V2.x * triangle.V2.x + triangle.V2.y * triangle.V2.y;
+			incircle.m10 = 1.0;
+			incircle.m11 = triangle.V2.x;
+			incircle.m12 = triangle.V2.y;
+			incircle.m13 = triangle.V2.x * triangle.V2.x + triangle.V2.y * triangle.V2.y;
 
-			caprop.m20 = 1.0;
-			caprop.m21 = triangle.V3.x;
-			caprop.m22 = triangle.V3.y;
-			caprop.m23 = triangle.V3.x * triangle.V3.x + triangle.V3.y * triangle.V3.y;
+			incircle.m20 = 1.0;
+			incircle.m21 = triangle.V3.x;
+			incircle.m22 = triangle.V3.y;
+			incircle.m23 = triangle.V3.x * triangle.V3.x + triangle.V3.y * triangle.V3.y;
 
-			caprop.m30 = 1.0;
-			caprop.m31 = point.x;
-			caprop.m32 = point.y;
-			caprop.m33 = point.x * point.x + point.y * point.y;
+			incircle.m30 = 1.0;
+			incircle.m31 = point.x;
+			incircle.m32 = point.y;
+			incircle.m33 = point.x * point.x + point.y * point.y;
 
-			det = caprop.Determinant;
+			det = incircle.Determinant;
 
 			if (det >= 0.0)
 			{
