@@ -704,13 +704,13 @@ namespace MyGame
 		public static double DistanceLSV(Line2D line, Vector2D point, out Vector2D closestpoint, out double dist)
 		{
 
-			Vector2D linedir, linenormal, vvv;
+			Vector2D linedir, linenormal, pointonnormal;
 
 			linedir = line.Direction;
 			linenormal = new Vector2D(-linedir.y, linedir.x);
-			vvv = Add(point, linenormal);
+			pointonnormal = Add(point, linenormal);
 
-			Line2D linevert = new Line2D(point, vvv);
+			Line2D linevert = new Line2D(point, pointonnormal);
 
 			IntersectionLL(line, linevert, out closestpoint);
 			dist = RelativeDistanceOfPointOnLine(line, closestpoint);
@@ -1212,29 +1212,29 @@ namespace MyGame
 				if (AbsoluteValue(Min(a1, a2)) > AbsoluteValue(Min(b1, b2)))					
 				{
 					// lets eliminate a1 and a2
-					double var;
+					double ratio;
 
-					var = a1 / a2;
+					ratio = a1 / a2;
 
-					if (b1-var*b2 == 0)
+					if (b1-ratio*b2 == 0)
 						return false;
 
 
-					y = -1 * (c1 - var * c2) / (b1 - var * b2 );
+					y = -1 * (c1 - ratio * c2) / (b1 - ratio * b2 );
 					x = (-c1 - b1 * y) / a1;
 				
 				}
 				else
 				{
 					// lets eliminate b1 and b2
-					double var;
+					double ratio;
 
-					var = b1 / b2;
+					ratio = b1 / b2;
 
-					if (a1-var*a2 == 0)
+					if (a1-ratio*a2 == 0)
 						return false;
 				
-					x = -1 * (c1 - var * c2) / (a1 - var * a2 );
+					x = -1 * (c1 - ratio * c2) / (a1 - ratio * a2 );
 					y = (-c1 - a1 * x) / b1;
 				}
 			}
