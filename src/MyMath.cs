@@ -2160,8 +2160,8 @@ namespace MyGame
 		{
 			double tempdist1a, tempdist1b, tempdist1c, tempdist2c;
 
-			Vector3D temptemp = Cross(line1.Direction, line2.Direction);
-			if (temptemp.Length < MMP.precisionDistanceLLS)
+			Vector3D commonperpendicular = Cross(line1.Direction, line2.Direction);
+			if (commonperpendicular.Length < MMP.precisionDistanceLLS)
 			{
 				Vector3D vres1, vres2;
 
@@ -2188,7 +2188,7 @@ namespace MyGame
 
 			// The plane holds line1 and the common perpendicular; if the segment does not cross it,
 			// the closest point of the segment is one of its end points.
-			Vector3D tempplanenormal = Cross(temptemp, line1.Direction);
+			Vector3D tempplanenormal = Cross(commonperpendicular, line1.Direction);
 
 			Plane3D pl = new Plane3D(tempplanenormal, line1.p1);
 
@@ -2405,17 +2405,17 @@ namespace MyGame
 			directionofline2 = line2.Direction;
 			directionofline2.Normalize();
 
-			double dist12 = Dot(directionofline1, directionofline2);
+			double dot12 = Dot(directionofline1, directionofline2);
 
 			centerofline1.Print();
 			centerofline2.Print();
 			directionofline1.Print();
 			directionofline2.Print();
-			Misc.LogOutput(string.Format("dot12 = {0}\r\n", dist12));
+			Misc.LogOutput(string.Format("dot12 = {0}\r\n", dot12));
 
 			// |dot| = 1 means the directions are parallel. That case is handled by comparing each
 			// end point against the other segment.
-			if (IsZero(dist12 * dist12 - 1, MMP.precisionDistanceLSLS))
+			if (IsZero(dot12 * dot12 - 1, MMP.precisionDistanceLSLS))
 			{
 
 				Misc.LogOutput(" linesegments are parallel\r\n");
@@ -2473,8 +2473,8 @@ namespace MyGame
 			}
 
 			Vector3D dif = Subtract(centerofline2, centerofline1);
-			double lambda = (Dot(dif, directionofline1) - Dot(dif, directionofline2) * dist12) / (1.0 - dist12 * dist12);
-			double mu = -(Dot(dif, directionofline2) - Dot(dif, directionofline1) * dist12) / (1.0 - dist12 * dist12);
+			double lambda = (Dot(dif, directionofline1) - Dot(dif, directionofline2) * dot12) / (1.0 - dot12 * dot12);
+			double mu = -(Dot(dif, directionofline2) - Dot(dif, directionofline1) * dot12) / (1.0 - dot12 * dot12);
 
 			pointoninterestinglineline1 = new Vector3D(centerofline1);
 			pointoninterestinglineline1.Add(lambda, directionofline1);
@@ -2520,20 +2520,20 @@ namespace MyGame
 
 		public static double DistanceTV(Triangle3D triangle, Vector3D point)
 		{
-			double prod, dist;
+			double edgedist, dist;
 			dist = 1000000;
 			Vector3D vTemp;
 
-			prod = DistanceLSV(triangle.Edge1, point, out vTemp, out prod);
-			dist = prod;
+			edgedist = DistanceLSV(triangle.Edge1, point, out vTemp, out edgedist);
+			dist = edgedist;
 
-			prod = DistanceLSV(triangle.Edge2, point, out vTemp, out prod);
-			if (prod < dist)
-				dist = prod;
+			edgedist = DistanceLSV(triangle.Edge2, point, out vTemp, out edgedist);
+			if (edgedist < dist)
+				dist = edgedist;
 
-			prod = DistanceLSV(triangle.Edge3, point, out vTemp, out prod);
-			if (prod < dist)
-				dist = prod;
+			edgedist = DistanceLSV(triangle.Edge3, point, out vTemp, out edgedist);
+			if (edgedist < dist)
+				dist = edgedist;
 
 			return (dist);
 		}
