@@ -3619,7 +3619,7 @@ namespace MyGame
 		public static bool Get2DCoordinatesOfPointProjectionOnPlane(Plane3D plane, Vector3D origin, Vector3D xvector, Vector3D yvector, Vector3D point, out Vector2D des)
 		{
 			bool normalpossible;
-			double dumm;
+			double checkvalue;
 			double precision = MMP.precisionGet2DCoordinatesOfPointProjectionOnPlane;
 
 			des = new Vector2D();
@@ -3642,22 +3642,22 @@ namespace MyGame
 			Vector3D vTest;
 
 			vTest = Cross(xvector, pcentervector);
-			dumm = vTest.Length;
-			if ((dumm < 1 - precision) || (dumm > 1 + precision))
+			checkvalue = vTest.Length;
+			if ((checkvalue < 1 - precision) || (checkvalue > 1 + precision))
 				return (false);
 
 			vTest = Cross(yvector, pcentervector);
-			dumm = vTest.Length;
-			if ((dumm < 1 - precision) || (dumm > 1 + precision))
+			checkvalue = vTest.Length;
+			if ((checkvalue < 1 - precision) || (checkvalue > 1 + precision))
 				return (false);
 
 			vTest = Cross(xvector, yvector);
-			dumm = vTest.Length;
-			if ((dumm < 1 - precision) || (dumm > 1 + precision))
+			checkvalue = vTest.Length;
+			if ((checkvalue < 1 - precision) || (checkvalue > 1 + precision))
 				return (false);
 
-			dumm = DistancePV(plane, origin);
-			if ((dumm < -precision) || (dumm > precision))
+			checkvalue = DistancePV(plane, origin);
+			if ((checkvalue < -precision) || (checkvalue > precision))
 				return (false);
 
 			// project point onto the plane
@@ -3688,7 +3688,7 @@ namespace MyGame
 		public static bool Get3DCoordinatesOf2DPointOnPlane(Plane3D plane, Vector3D origin, Vector3D xvector, Vector3D yvector, Vector2D point2D, out Vector3D des)
 		{
 			bool normalpossible;
-			double dumm;
+			double checkvalue;
 			double precision = MMP.precisionGet3DCoordinatesOf2DPointOnPlane;
 
 			des = new Vector3D();
@@ -3711,22 +3711,22 @@ namespace MyGame
 			Vector3D vTest;
 
 			vTest = Cross(xvector, pcentervector);
-			dumm = vTest.Length;
-			if ((dumm < 1 - precision) || (dumm > 1 + precision))
+			checkvalue = vTest.Length;
+			if ((checkvalue < 1 - precision) || (checkvalue > 1 + precision))
 				return (false);
 
 			vTest = Cross(yvector, pcentervector);
-			dumm = vTest.Length;
-			if ((dumm < 1 - precision) || (dumm > 1 + precision))
+			checkvalue = vTest.Length;
+			if ((checkvalue < 1 - precision) || (checkvalue > 1 + precision))
 				return (false);
 
 			vTest = Cross(xvector, yvector);
-			dumm = vTest.Length;
-			if ((dumm < 1 - precision) || (dumm > 1 + precision))
+			checkvalue = vTest.Length;
+			if ((checkvalue < 1 - precision) || (checkvalue > 1 + precision))
 				return (false);
 
-			dumm = DistancePV(plane, origin);
-			if ((dumm < -precision) || (dumm > precision))
+			checkvalue = DistancePV(plane, origin);
+			if ((checkvalue < -precision) || (checkvalue > precision))
 				return (false);
 
 			des.x = origin.x + point2D.x * xvector.x + point2D.y * yvector.x;
@@ -4204,31 +4204,31 @@ namespace MyGame
 		public static void GetRefinedTriangles(Triangle3D triangle, out MyList<Vector3D> vtrianglerefined, int refinesteps)
 		{
 			int i, j;
-			int index, dummy;
+			int index, rowlength;
 			MyList<Vector3D> vrefined;
 
 			GetRefinedTriangleVertices(triangle, out vrefined, refinesteps);
 			
 			vtrianglerefined = new MyList<Vector3D>();
 			index = 0;
-			dummy = refinesteps+1;
+			rowlength = refinesteps+1;
 			for (i = 0; i < refinesteps; i++)
 			{
 				for (j = 0; j < refinesteps-i; j++)
 				{
 					vtrianglerefined.Add(vrefined[index+j]);
 					vtrianglerefined.Add(vrefined[index+j+1]);
-					vtrianglerefined.Add(vrefined[index+dummy+j]);
+					vtrianglerefined.Add(vrefined[index+rowlength+j]);
 
 					if (j < refinesteps-i-1)
 					{
 						vtrianglerefined.Add(vrefined[index+j+1]);
-						vtrianglerefined.Add(vrefined[index+dummy+j+1]);
-						vtrianglerefined.Add(vrefined[index+dummy+j]);
+						vtrianglerefined.Add(vrefined[index+rowlength+j+1]);
+						vtrianglerefined.Add(vrefined[index+rowlength+j]);
 					}
 				}
-				index += dummy;
-				dummy--;
+				index += rowlength;
+				rowlength--;
 			}
 		}
 
@@ -4419,8 +4419,8 @@ namespace MyGame
 			double startradius, startangle, startheight, endradius, endangle, endheight, stepsize;
 			double precision = MMP.precisionGetCylindricalDirectionCoordinates;
 
-			Vector3D ddd = Subtract(vend,vstart);
-			ddd.Normalize();
+			Vector3D direction = Subtract(vend,vstart);
+			direction.Normalize();
 
 			stepsize = 0.01;
 
@@ -4434,7 +4434,7 @@ namespace MyGame
 			while (true)
 			{
 				test = new Vector3D(vstart);
-				test.Add(stepsize, ddd);
+				test.Add(stepsize, direction);
 
 				if (debug)
 				{
