@@ -505,7 +505,7 @@ namespace MyGame
             ac = MyMath.Angle(v1, v2, out angle);
 
             // if an angle > maxangle exists
-            while (ac && MyMath.AbsoluteValue(angle - 3.141592654) > maxangle)
+            while (ac && MyMath.AbsoluteValue(angle - MyMath.PI) > maxangle)
             {
                 // Once an edge is shorter than tolerance, further splitting would only add almost
                 // equal points, so the loop stops.

@@ -157,7 +157,7 @@ namespace MyGame
             ac = MyMath.Angle(v1, v2, out angle);
 
             // if an angle > maxangle exists
-            while (ac && MyMath.AbsoluteValue(angle - 3.141592654) > maxangle)
+            while (ac && MyMath.AbsoluteValue(angle - MyMath.PI) > maxangle)
             {
                 if (v1.Length < tolerance || v2.Length < tolerance)
                 {

@@ -446,7 +446,7 @@ namespace MyGame
 					Vector3D v1 = MyMath.Subtract(truepoly3d.Vertex(i - 1), truepoly3d.Vertex(i));
 					Vector3D v2 = MyMath.Subtract(truepoly3d.Vertex(i + 1), truepoly3d.Vertex(i));
 					MyMath.Angle(v1, v2, out angle);
-					Misc.LogOutput(string.Format("{0}: angle - PI = {1}, maxangle = {2}\r\n", i, (angle - 3.141592654), maxangle));
+					Misc.LogOutput(string.Format("{0}: angle - PI = {1}, maxangle = {2}\r\n", i, (angle - MyMath.PI), maxangle));
 				}
 			}
 			// The refinement works on a private polygon, so anglevalue stays aligned with its
@@ -538,7 +538,7 @@ namespace MyGame
 					Vector3D v1 = MyMath.Subtract(truepoly3d.Vertex(i - 1), truepoly3d.Vertex(i));
 					Vector3D v2 = MyMath.Subtract(truepoly3d.Vertex(i + 1), truepoly3d.Vertex(i));
 					MyMath.Angle(v1, v2, out angle);
-					Misc.LogOutput(string.Format("{0}: angle - PI = {1}, maxangle = {2}\r\n", i, (angle - 3.141592654), maxangle));
+					Misc.LogOutput(string.Format("{0}: angle - PI = {1}, maxangle = {2}\r\n", i, (angle - MyMath.PI), maxangle));
 				}
 			}
 			// The refinement works on a private polygon, so anglevalue stays aligned with its
@@ -683,7 +683,7 @@ namespace MyGame
 					Vector3D v1a = MyMath.Subtract(truepoly3d.Vertex(i - 1), truepoly3d.Vertex(i));
 					Vector3D v2a = MyMath.Subtract(truepoly3d.Vertex(i + 1), truepoly3d.Vertex(i));
 					MyMath.Angle(v1a, v2a, out angle);
-					Misc.LogOutput(string.Format("{0}: angle - PI = {1}, maxangle = {2}\r\n", i, (angle - 3.141592654), maxangle));
+					Misc.LogOutput(string.Format("{0}: angle - PI = {1}, maxangle = {2}\r\n", i, (angle - MyMath.PI), maxangle));
 				}
 			}
 			// The refinement works on a private polygon, so points already in poly3d are never
@@ -710,11 +710,11 @@ namespace MyGame
 			v1.Print();
 			v2.Print();
 			angleobtained = MyMath.Angle(v1, v2, out angle);
-			Misc.LogOutput(string.Format("angle - MyMath.PI = {0}, maxangle = {1}\r\n", (angle - 3.141592654), maxangle));
+			Misc.LogOutput(string.Format("angle - MyMath.PI = {0}, maxangle = {1}\r\n", (angle - MyMath.PI), maxangle));
 			// The bend at a vertex is measured as how far the angle between the two edges is from
 			// PI. A straight run gives zero. The loop also ends when MyMath.Angle reports no
 			// angle.
-			while (((MyMath.AbsoluteValue(angle - 3.141592654) > maxangle) && angleobtained))
+			while (((MyMath.AbsoluteValue(angle - MyMath.PI) > maxangle) && angleobtained))
 			{
 				// If an edge is shorter than epsilon, halving again cannot fix the bend and would
 				// only pile up coincident points, so refinement stops for this vertex.
@@ -766,7 +766,7 @@ namespace MyGame
 						v2 = MyMath.Subtract(poly3d.Vertex(vindex + 1), poly3d.Vertex(vindex));
 						angleobtained = MyMath.Angle(v1, v2, out angle);
 					}
-					Misc.LogOutput(string.Format("angle - PI = {0}, maxangle = {1}\r\n", (angle - 3.141592654), maxangle));
+					Misc.LogOutput(string.Format("angle - PI = {0}, maxangle = {1}\r\n", (angle - MyMath.PI), maxangle));
 				}
 				else
 					break;
@@ -799,8 +799,8 @@ namespace MyGame
 			}
 			angleobtained = MyMath.Angle(v1, v2, out angle);
 			if (debug)
-				Misc.LogOutput(string.Format("angle - PI = {0}, maxangle = {1}\r\n", (angle - 3.141592654), maxangle));
-			while (((MyMath.AbsoluteValue(angle - 3.141592654) > maxangle) && angleobtained))
+				Misc.LogOutput(string.Format("angle - PI = {0}, maxangle = {1}\r\n", (angle - MyMath.PI), maxangle));
+			while (((MyMath.AbsoluteValue(angle - MyMath.PI) > maxangle) && angleobtained))
 			{
 				if (!((v1.Length < epsilon) || (v2.Length < epsilon)))
 				{
@@ -858,7 +858,7 @@ namespace MyGame
 						angleobtained = MyMath.Angle(v1, v2, out angle);
 					}
 					if (debug)
-						Misc.LogOutput(string.Format("angle - MyMath.PI = {0}, maxangle = {1}\r\n", (angle - 3.141592654), maxangle));
+						Misc.LogOutput(string.Format("angle - MyMath.PI = {0}, maxangle = {1}\r\n", (angle - MyMath.PI), maxangle));
 				}
 				else
 					break;
