@@ -491,7 +491,7 @@ namespace MyGame
         public int GetPolygonApproximation_Recursive(Polygon2D poly2d, MyList<double> tvalue,
             int pindex, double maxangle)
         {
-            bool ac;
+            bool anglecomputed;
             double applyt, tolerance;
 
             Vector2D v1, v2;
@@ -502,10 +502,10 @@ namespace MyGame
             v1 = MyMath.Subtract(poly2d.Vertex(pindex - 1), poly2d.Vertex(pindex));
             v2 = MyMath.Subtract(poly2d.Vertex(pindex + 1), poly2d.Vertex(pindex));
 
-            ac = MyMath.Angle(v1, v2, out angle);
+            anglecomputed = MyMath.Angle(v1, v2, out angle);
 
             // if an angle > maxangle exists
-            while (ac && MyMath.AbsoluteValue(angle - MyMath.PI) > maxangle)
+            while (anglecomputed && MyMath.AbsoluteValue(angle - MyMath.PI) > maxangle)
             {
                 // Once an edge is shorter than tolerance, further splitting would only add almost
                 // equal points, so the loop stops.
@@ -530,7 +530,7 @@ namespace MyGame
 
                     v1 = MyMath.Subtract(poly2d.Vertex(pindex - 1), poly2d.Vertex(pindex));
                     v2 = MyMath.Subtract(poly2d.Vertex(pindex + 1), poly2d.Vertex(pindex));
-                    ac = MyMath.Angle(v1, v2, out angle);
+                    anglecomputed = MyMath.Angle(v1, v2, out angle);
                 }
                 else
                 {
@@ -545,7 +545,7 @@ namespace MyGame
 
                     v1 = MyMath.Subtract(poly2d.Vertex(pindex - 1), poly2d.Vertex(pindex));
                     v2 = MyMath.Subtract(poly2d.Vertex(pindex + 1), poly2d.Vertex(pindex));
-                    ac = MyMath.Angle(v1, v2, out angle);
+                    anglecomputed = MyMath.Angle(v1, v2, out angle);
                 }
             }
 

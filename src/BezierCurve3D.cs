@@ -143,7 +143,7 @@ namespace MyGame
         private int GetPolygonApproximation_Recursive(Polygon3D poly3d, MyList<double> tvalue,
             int pindex, double maxangle)
         {
-            bool ac;
+            bool anglecomputed;
             double applyt, tolerance;
 
             Vector3D v1, v2;
@@ -154,10 +154,10 @@ namespace MyGame
             v1 = MyMath.Subtract(poly3d.Vertex(pindex - 1), poly3d.Vertex(pindex));
             v2 = MyMath.Subtract(poly3d.Vertex(pindex + 1), poly3d.Vertex(pindex));
 
-            ac = MyMath.Angle(v1, v2, out angle);
+            anglecomputed = MyMath.Angle(v1, v2, out angle);
 
             // if an angle > maxangle exists
-            while (ac && MyMath.AbsoluteValue(angle - MyMath.PI) > maxangle)
+            while (anglecomputed && MyMath.AbsoluteValue(angle - MyMath.PI) > maxangle)
             {
                 if (v1.Length < tolerance || v2.Length < tolerance)
                 {
@@ -185,7 +185,7 @@ namespace MyGame
 
                 v1 = MyMath.Subtract(poly3d.Vertex(pindex - 1), poly3d.Vertex(pindex));
                 v2 = MyMath.Subtract(poly3d.Vertex(pindex + 1), poly3d.Vertex(pindex));
-                ac = MyMath.Angle(v1, v2, out angle);
+                anglecomputed = MyMath.Angle(v1, v2, out angle);
             }
 
             return pindex + 1;
