@@ -107,10 +107,10 @@ namespace MyGame
 		
 		public override bool Remove(Vector2D vertex)
 		{
-			bool flag = base.Remove(vertex);
+			bool successful = base.Remove(vertex);
 			
 			// A vertex that is not in the polygon leaves the table as it is.
-			if (!flag) return flag;
+			if (!successful) return successful;
 			
 			lengthatvertex.RemoveLast();
 			
@@ -118,7 +118,7 @@ namespace MyGame
 			if (lengthatvertex.Count > 0)
 				SetLengthAtVertex(0);
 			
-			return flag;
+			return successful;
 		}
 		
 		public override void RemoveAt(int index)
@@ -154,9 +154,9 @@ namespace MyGame
 
 		public Vector2D GetPointAtRelativeLength(double rellength, out int lindex, out double modulolength)
 		{
-			double store = rellength*Length;
+			double length = rellength*Length;
 			
-			modulolength = GetModuloLength(store);
+			modulolength = GetModuloLength(length);
 			
 			lindex = GetEdgeIndex(modulolength);
 			
