@@ -201,7 +201,7 @@ namespace MyGame {
             int chainindex;
             int localcpindex;
             
-            chainindex = (int)cpindex / degree - 1;
+            chainindex = cpindex / degree - 1;
             if (chainindex == -1 || (cpindex % degree) > 0) chainindex = cpindex / degree;
 
             localcpindex = cpindex - degree * chainindex;

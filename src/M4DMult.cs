@@ -26,11 +26,11 @@ namespace MyGame
             multBehaviour = M4DMult.MultBehaviour.Normal;
         }
         /// <summary>
-        /// The cast selects the Matrix4D base constructor; the tag is then copied from the source,
-        /// unlike the Matrix4D constructor, which resets it to Normal.
+        /// The tag is copied from the source, unlike the Matrix4D constructor, which resets it to
+        /// Normal.
         /// </summary>
         public M4DMult(M4DMult m)
-            : base((Matrix4D)m)
+            : base(m)
         {
             multBehaviour = m.multBehaviour;
         }

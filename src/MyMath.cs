@@ -4178,8 +4178,8 @@ namespace MyGame
 			Vector3D vedgestp_down = triangle.Edge1.Direction;
 			Vector3D vedgestp_side = Subtract(triangle.V3, triangle.V1);
 
-			vedgestp_down.Multiply((double)(1.0/refinesteps));
-			vedgestp_side.Multiply((double)(1.0/refinesteps));
+			vedgestp_down.Multiply(1.0/refinesteps);
+			vedgestp_side.Multiply(1.0/refinesteps);
 
 			vbase = new Vector3D(triangle.V1);
 
