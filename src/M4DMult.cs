@@ -68,63 +68,51 @@ namespace MyGame
         /// </summary>
         public static new M4DMult GetIdentity()
         {
-            M4DMult retval = new M4DMult(Matrix4D.GetIdentity());
-            return retval;
+            return new M4DMult(Matrix4D.GetIdentity());
         }
         public static new M4DMult GetIdentity(MultBehaviour newmultbehaviour)
         {
-            M4DMult retval = new M4DMult(Matrix4D.GetIdentity(), newmultbehaviour);
-            return retval;
+            return new M4DMult(Matrix4D.GetIdentity(), newmultbehaviour);
         }
         public static new M4DMult GetTransformation(Vector3D location, Vector3D xdir, Vector3D ydir, Vector3D zdir)
         {
-            M4DMult retval = new M4DMult(Matrix4D.GetTransformation(location, xdir, ydir, zdir));
-            return retval;
+            return new M4DMult(Matrix4D.GetTransformation(location, xdir, ydir, zdir));
         }
         public static new M4DMult GetTransformation(Vector3D location, Vector3D xdir, Vector3D ydir, Vector3D zdir, MultBehaviour newmultbehaviour)
         {
-            M4DMult retval = new M4DMult(Matrix4D.GetTransformation(location, xdir, ydir, zdir), newmultbehaviour);
-            return retval;
+            return new M4DMult(Matrix4D.GetTransformation(location, xdir, ydir, zdir), newmultbehaviour);
         }
         public static new M4DMult GetTranslation(Vector3D translation)
         {
-            M4DMult retval = new M4DMult(Matrix4D.GetTranslation(translation));
-            return retval;
+            return new M4DMult(Matrix4D.GetTranslation(translation));
         }
         public static new M4DMult GetTranslation(Vector3D translation, MultBehaviour newmultbehaviour)
         {
-            M4DMult retval = new M4DMult(Matrix4D.GetTranslation(translation), newmultbehaviour);
-            return retval;
+            return new M4DMult(Matrix4D.GetTranslation(translation), newmultbehaviour);
         }
         public static new M4DMult GetRotation(Vector3D v, double angle)
         {
-            M4DMult retval = new M4DMult(Matrix4D.GetRotation(v, angle));
-            return retval;
+            return new M4DMult(Matrix4D.GetRotation(v, angle));
         }
         public static new M4DMult GetRotation(Vector3D v, double angle, MultBehaviour newmultbehaviour)
         {
-            M4DMult retval = new M4DMult(Matrix4D.GetRotation(v, angle), newmultbehaviour);
-            return retval;
+            return new M4DMult(Matrix4D.GetRotation(v, angle), newmultbehaviour);
         }
         public static new M4DMult GetScale(double scale)
         {
-            M4DMult retval = new M4DMult(Matrix4D.GetScale(scale));
-            return retval;
+            return new M4DMult(Matrix4D.GetScale(scale));
         }
         public static new M4DMult GetScale(double scale, MultBehaviour newmultbehaviour)
         {
-            M4DMult retval = new M4DMult(Matrix4D.GetScale(scale), newmultbehaviour);
-            return retval;
+            return new M4DMult(Matrix4D.GetScale(scale), newmultbehaviour);
         }
         public static new M4DMult GetScale(double s_x, double s_y, double s_z)
         {
-            M4DMult retval = new M4DMult(Matrix4D.GetScale(s_x, s_y, s_z));
-            return retval;
+            return new M4DMult(Matrix4D.GetScale(s_x, s_y, s_z));
         }
         public static new M4DMult GetScale(double s_x, double s_y, double s_z, MultBehaviour newmultbehaviour)
         {
-            M4DMult retval = new M4DMult(Matrix4D.GetScale(s_x, s_y, s_z), newmultbehaviour);
-            return retval;
+            return new M4DMult(Matrix4D.GetScale(s_x, s_y, s_z), newmultbehaviour);
         }
         /// <summary>
         /// Wraps the base aimed rotation; the tagged overload below differs only in the tag it
@@ -132,53 +120,43 @@ namespace MyGame
         /// </summary>
         public static new M4DMult GetAimedRotationMatrix(Vector3D start1, Vector3D start2, Vector3D end1, Vector3D end2)
         {
-            M4DMult retval = new M4DMult(Matrix4D.GetAimedRotationMatrix(start1, start2, end1, end2));
-            return retval;
+            return new M4DMult(Matrix4D.GetAimedRotationMatrix(start1, start2, end1, end2));
         }
         public static new M4DMult GetAimedRotationMatrix(Vector3D start1, Vector3D start2, Vector3D end1, Vector3D end2, MultBehaviour newmultbehaviour)
         {
-            M4DMult retval = new M4DMult(Matrix4D.GetAimedRotationMatrix(start1, start2, end1, end2), newmultbehaviour);
-            return retval;
+            return new M4DMult(Matrix4D.GetAimedRotationMatrix(start1, start2, end1, end2), newmultbehaviour);
         }
         public static new M4DMult GetAimedRotationMatrix010And100To(Vector3D end1, Vector3D end2)
         {
-            M4DMult retval = new M4DMult(Matrix4D.GetAimedRotationMatrix010And100To(end1, end2));
-            return retval;
+            return new M4DMult(Matrix4D.GetAimedRotationMatrix010And100To(end1, end2));
         }
         public static new M4DMult GetAimedRotationMatrix010And100To(Vector3D end1, Vector3D end2, MultBehaviour newmultbehaviour)
         {
-            M4DMult retval = new M4DMult(Matrix4D.GetAimedRotationMatrix010And100To(end1, end2), newmultbehaviour);
-            return retval;
+            return new M4DMult(Matrix4D.GetAimedRotationMatrix010And100To(end1, end2), newmultbehaviour);
         }
         public static new M4DMult GetRotationAroundLine(Line3D line, double angle)
         {
-            M4DMult retval = new M4DMult(Matrix4D.GetRotationAroundLine(line, angle));
-            return retval;
+            return new M4DMult(Matrix4D.GetRotationAroundLine(line, angle));
         }
         public static new M4DMult GetRotationAroundLine(Line3D line, double angle, MultBehaviour newmultbehaviour)
         {
-            M4DMult retval = new M4DMult(Matrix4D.GetRotationAroundLine(line, angle), newmultbehaviour);
-            return retval;
+            return new M4DMult(Matrix4D.GetRotationAroundLine(line, angle), newmultbehaviour);
         }
         public static new M4DMult GetScaleWRTPoint(Vector3D point, double scale)
         {
-            M4DMult retval = new M4DMult(Matrix4D.GetScaleWRTPoint(point, scale));
-            return retval;
+            return new M4DMult(Matrix4D.GetScaleWRTPoint(point, scale));
         }
         public static new M4DMult GetScaleWRTPoint(Vector3D point, double scale, MultBehaviour newmultbehaviour)
         {
-            M4DMult retval = new M4DMult(Matrix4D.GetScaleWRTPoint(point, scale), newmultbehaviour);
-            return retval;
+            return new M4DMult(Matrix4D.GetScaleWRTPoint(point, scale), newmultbehaviour);
         }
         public static new M4DMult GetScaleWRTPoint(Vector3D point, double s_x, double s_y, double s_z)
         {
-            M4DMult retval = new M4DMult(Matrix4D.GetScaleWRTPoint(point, s_x, s_y, s_z));
-            return retval;
+            return new M4DMult(Matrix4D.GetScaleWRTPoint(point, s_x, s_y, s_z));
         }
         public static new M4DMult GetScaleWRTPoint(Vector3D point, double s_x, double s_y, double s_z, MultBehaviour newmultbehaviour)
         {
-            M4DMult retval = new M4DMult(Matrix4D.GetScaleWRTPoint(point, s_x, s_y, s_z), newmultbehaviour);
-            return retval;
+            return new M4DMult(Matrix4D.GetScaleWRTPoint(point, s_x, s_y, s_z), newmultbehaviour);
         }
         /// <summary>
         /// Exactly one of the three tag lines is logged; a tag value outside the enum logs none.
