@@ -193,8 +193,7 @@ namespace MyGame
 		public double GetLength()
 		{
 			// Arc length is not computed. Callers always get 0.
-			double n = 0.0;
-			return n;
+			return 0.0;
 		}
 
 		// Summary:
@@ -208,8 +207,7 @@ namespace MyGame
 		//
 		public double GetLengthAtAngle(double angle)
 		{
-			double n = 0.0;
-			return n;
+			return 0.0;
 		}
 
 		/// <summary>

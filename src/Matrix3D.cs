@@ -87,8 +87,7 @@ namespace MyGame
             get
             {
                 MatrixnD hmatrix = new MatrixnD(this);
-                Matrix3D result = new Matrix3D(hmatrix.Inverse);
-                return result;
+                return new Matrix3D(hmatrix.Inverse);
             }
         }
         public Matrix3D Transpose
@@ -173,8 +172,7 @@ namespace MyGame
 
         public static Matrix3D GetIdentity()
         {
-            Matrix3D result = new Matrix3D();
-            return result;
+            return new Matrix3D();
         }
         public static Matrix3D GetTranslation(Vector2D translation)
         {

@@ -2284,9 +2284,7 @@ namespace MyGame
 		public static double DistancePV(Plane3D plane, Vector3D point)
 		{
 			double temp1 = Math.Sqrt(plane.a * plane.a + plane.b * plane.b + plane.c * plane.c);
-			double result = (plane.a * point.x + plane.b * point.y + plane.c * point.z + plane.p) / temp1;
-
-			return (result);
+			return (plane.a * point.x + plane.b * point.y + plane.c * point.z + plane.p) / temp1;
 		}
 
 		/// <summary>
@@ -2692,9 +2690,7 @@ namespace MyGame
 				return (false);
 
 			// find intersection point
-			bool intersects = IntersectionPL(plane, line, out intersection, out denominator);
-
-			return (intersects);
+			return IntersectionPL(plane, line, out intersection, out denominator);
 		}
 
 		///<summary>
@@ -4759,15 +4755,11 @@ namespace MyGame
 			// completes the circle.
 			if ((angle < MMP.precisionGetGreatCircle) || IsZero(PI - angle, MMP.precisionGetGreatCircle))
 			{
-				Ellipse3D eres = new Ellipse3D(sphere.Center, vdir1, GetRandomOrthogonal(vdir1), sphere.Radius, sphere.Radius);
-
-				return (eres);
+				return new Ellipse3D(sphere.Center, vdir1, GetRandomOrthogonal(vdir1), sphere.Radius, sphere.Radius);
 			}
 
 			vnormal3d = Cross(vdir1, vdir2);
-			Ellipse3D greatcircle = new Ellipse3D(sphere.Center, vdir1, Cross(vnormal3d, vdir1), sphere.Radius,sphere.Radius);
-
-			return (greatcircle);
+			return new Ellipse3D(sphere.Center, vdir1, Cross(vnormal3d, vdir1), sphere.Radius,sphere.Radius);
 		}
 
 		public static Vector4D MultiplyMV(Matrix4D m, Vector4D v)
