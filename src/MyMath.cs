@@ -1624,7 +1624,7 @@ namespace MyGame
 		public static bool AreEqualPP(Plane3D plane1, Plane3D plane2)
 		{
 			double dist1a, dist1b, dist1c, dist1d;
-			Vector3D vres, vmin, vmax;
+			Vector3D vres, vorigin, vabove;
 
 			plane1.Normalize();
 			plane2.Normalize();
@@ -1632,10 +1632,10 @@ namespace MyGame
 			// check on the plane-normals, if both normals point in a similar direction
 			
 			Vector3D tempnormal1 = plane1.Normal;
-			vmin = new Vector3D(0,0,0);
-			IntersectionPL(plane1, new Line3D(vmin, tempnormal1), out vres);
-			vmax = Add(vres, tempnormal1);
-			if (DistancePV(plane2, vmax) < 0)	// distance should be positive
+			vorigin = new Vector3D(0,0,0);
+			IntersectionPL(plane1, new Line3D(vorigin, tempnormal1), out vres);
+			vabove = Add(vres, tempnormal1);
+			if (DistancePV(plane2, vabove) < 0)	// distance should be positive
 				plane2.Invert();
 
 			dist1a = plane1.a - plane2.a;
@@ -2283,8 +2283,8 @@ namespace MyGame
 		/// </summary>
 		public static double DistancePV(Plane3D plane, Vector3D point)
 		{
-			double temp1 = Math.Sqrt(plane.a * plane.a + plane.b * plane.b + plane.c * plane.c);
-			return (plane.a * point.x + plane.b * point.y + plane.c * point.z + plane.p) / temp1;
+			double normallength = Math.Sqrt(plane.a * plane.a + plane.b * plane.b + plane.c * plane.c);
+			return (plane.a * point.x + plane.b * point.y + plane.c * point.z + plane.p) / normallength;
 		}
 
 		/// <summary>
