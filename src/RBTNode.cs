@@ -11,41 +11,41 @@ namespace MyGame
 		/// </summary>
 		public bool color
 		{
-			set { kb = value; }
-			get { return (kb); }
-		} private bool kb;
+			set { __color = value; }
+			get { return (__color); }
+		} private bool __color;
 		/// <summary>
 		/// Property key.
 		/// </summary>
 		public double key
 		{
-			set { kc = value; }
-			get { return (kc); }
-		} private double kc;
+			set { __key = value; }
+			get { return (__key); }
+		} private double __key;
 		/// <summary>
 		/// Property parrent.
 		/// </summary>
 		public int parrent
 		{
-			set { kd = value; }
-			get { return (kd); }
-		} private int kd;
+			set { __parrent = value; }
+			get { return (__parrent); }
+		} private int __parrent;
 		/// <summary>
 		/// Property leftchild.
 		/// </summary>
 		public int leftchild
 		{
-			set { ke = value; }
-			get { return (ke); }
-		} private int ke;
+			set { __leftchild = value; }
+			get { return (__leftchild); }
+		} private int __leftchild;
 		/// <summary>
 		/// Property rightchild.
 		/// </summary>
 		public int rightchild
 		{
-			set { kf = value; }
-			get { return (kf); }
-		} private int kf;
+			set { __rightchild = value; }
+			get { return (__rightchild); }
+		} private int __rightchild;
 		/// <summary>
 		/// RBTNode
 		/// </summary>
