@@ -8,34 +8,34 @@ namespace MyGame
     /// </summary>
     class ContourVertex : CopyPrintInterface
     {
-        private int mv_VneighbourPlus;	// Contour_vertex_in_Contour_listVertex with index_of_its[index] = contour_index + 1
-        private int mw_VneighbourMin;	// -"- for_index_of_its[index] = contour_index - 1
-        private bool mx_IsColinear;		// if V1-V2-V3 lieing on one edge(on one line) only extremities are passed
-        private Vector3D my_newContourVertex;
+        private int m_VneighbourPlus;	// Contour_vertex_in_Contour_listVertex with index_of_its[index] = contour_index + 1
+        private int m_VneighbourMin;	// -"- for_index_of_its[index] = contour_index - 1
+        private bool m_IsColinear;		// if V1-V2-V3 lieing on one edge(on one line) only extremities are passed
+        private Vector3D m_newContourVertex;
 
 
         public int VneighbourPlus
         {
-            get { return mv_VneighbourPlus; }
-            set { mv_VneighbourPlus = value; }
+            get { return m_VneighbourPlus; }
+            set { m_VneighbourPlus = value; }
         }
 
         public int VneighbourMin
         {
-            get { return mw_VneighbourMin; }
-            set { mw_VneighbourMin = value; }
+            get { return m_VneighbourMin; }
+            set { m_VneighbourMin = value; }
         }
 
         public bool IsColinear
         {
-            get { return mx_IsColinear; }
-            set { mx_IsColinear = value; }
+            get { return m_IsColinear; }
+            set { m_IsColinear = value; }
         }
 
         public Vector3D NewContourVertex
         {
-            get { return my_newContourVertex; }
-            set { my_newContourVertex = value; }
+            get { return m_newContourVertex; }
+            set { m_newContourVertex = value; }
         }
 
 
