@@ -927,48 +927,48 @@ namespace MyGame
                         node[x].color = false;
                 }
 
-                int lastindex;
+                int nodecount;
 
                 // The list stays dense: y's slot is filled with a copy of the last node, every
                 // link to the last index is changed to y, and then the last entry is dropped.
                 // Indexes held by callers can be stale after any delete.
-                lastindex = node.Count;
+                nodecount = node.Count;
 
                 // remove y duplicate
-                if (y != (lastindex - 1))
+                if (y != (nodecount - 1))
                 {
                     //copy last to index y
                     object ytemp;
 
-                    node[lastindex - 1].Copy(out ytemp);
+                    node[nodecount - 1].Copy(out ytemp);
 
                     node[y] = (T)ytemp;
 
-                    if (node[lastindex - 1].parrent != -1)
+                    if (node[nodecount - 1].parrent != -1)
                     {
                         // These links are read from the last node before RemoveLast, so the parent
                         // and children are updated while the old copy still exists.
-                        if (node[node[lastindex - 1].parrent].leftchild == (lastindex - 1))
+                        if (node[node[nodecount - 1].parrent].leftchild == (nodecount - 1))
                         {
-                            node[node[lastindex - 1].parrent].leftchild = y;
+                            node[node[nodecount - 1].parrent].leftchild = y;
                         }
                         else
                         {
-                            node[node[lastindex - 1].parrent].rightchild = y;
+                            node[node[nodecount - 1].parrent].rightchild = y;
                         }
                     }
 
-                    if (node[lastindex - 1].leftchild != -1)
+                    if (node[nodecount - 1].leftchild != -1)
                     {
-                        node[node[lastindex - 1].leftchild].parrent = y;
+                        node[node[nodecount - 1].leftchild].parrent = y;
                     }
 
-                    if (node[lastindex - 1].rightchild != -1)
+                    if (node[nodecount - 1].rightchild != -1)
                     {
-                        node[node[lastindex - 1].rightchild].parrent = y;
+                        node[node[nodecount - 1].rightchild].parrent = y;
                     }
 
-                    if (root == (lastindex - 1))
+                    if (root == (nodecount - 1))
                     {
                         root = y;
                     }
