@@ -76,7 +76,7 @@ namespace MyGame
         //////////////////////////////////
         public bool RedBlackInsert(T newentry)
         {
-            // Insert never returns false in the shown code, so this early exit is not taken.
+            // Insert never returns false, so this early exit is not taken.
             if (!Insert(newentry))
                 return false;
 
