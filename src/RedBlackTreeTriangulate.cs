@@ -369,22 +369,22 @@ namespace MyGame
             }
 
             int isparrent = -1;
-            int count = root;
+            int currentnode = root;
 
-            while (count != -1)
+            while (currentnode != -1)
             {
-                isparrent = count;
+                isparrent = currentnode;
                 // Edges are ordered by the x at which each one crosses the horizontal line through
                 // vector1, not by a stored key, so the order is only meaningful for the current
                 // sweep height.
-                double hotv = GetXCoordinateOfHeightOnEdge(count,vector1);
+                double edgex = GetXCoordinateOfHeightOnEdge(currentnode,vector1);
 
                 // Equal x goes right, so an edge that meets an existing one at the sweep point is
                 // placed after it.
-                if(vector1.x < hotv)
-                    count = node[count].leftchild;//do a smaller-than comparasion to see wheter checked key is smaller than the key to the node
+                if(vector1.x < edgex)
+                    currentnode = node[currentnode].leftchild;//do a smaller-than comparasion to see wheter checked key is smaller than the key to the node
                 else
-                    count = node[count].rightchild;
+                    currentnode = node[currentnode].rightchild;
             }
             node[nodecount] = new RBTNodeTriangulate();
             node[nodecount].index1 = index1;
@@ -405,8 +405,8 @@ namespace MyGame
             {
                 // The side is computed again with the same test the descent used, so the child
                 // link matches the path that was walked.
-                double ipv = GetXCoordinateOfHeightOnEdge(isparrent, vector1);
-                if (vector1.x < ipv)
+                double edgex = GetXCoordinateOfHeightOnEdge(isparrent, vector1);
+                if (vector1.x < edgex)
                     node[isparrent].leftchild = nodecount;
                 else
                     node[isparrent].rightchild = nodecount;
@@ -674,11 +674,11 @@ namespace MyGame
             if (startnode < 0 || startnode >= nodecount)
                 return -1;
 
-            double height = GetXCoordinateOfHeightOnEdge(startnode, vector);
+            double edgex = GetXCoordinateOfHeightOnEdge(startnode, vector);
 
-            while (!MyMath.IsZero(vector.x - height, 0.000001))
+            while (!MyMath.IsZero(vector.x - edgex, 0.000001))
             {
-                if (vector.x < height)
+                if (vector.x < edgex)
                     startnode = node[startnode].leftchild;
                 else
                     startnode = node[startnode].rightchild;
@@ -686,7 +686,7 @@ namespace MyGame
                 if (startnode == -1)
                     break;
 
-                height = GetXCoordinateOfHeightOnEdge(startnode, vector);
+                edgex = GetXCoordinateOfHeightOnEdge(startnode, vector);
             }
 
             return startnode;
@@ -707,15 +707,15 @@ namespace MyGame
                 return;
 
             int oldnode = -1;
-            double height = GetXCoordinateOfHeightOnEdge(startnode, vector);
+            double edgex = GetXCoordinateOfHeightOnEdge(startnode, vector);
 
             // This tolerance is looser than the one in GetNodeWithValue, so a point can count as
             // on an edge here but not be found there.
-            while (!MyMath.IsZero(vector.x - height,0.0001))
+            while (!MyMath.IsZero(vector.x - edgex,0.0001))
             {
                 oldnode = startnode;
 
-                if (vector.x < height)
+                if (vector.x < edgex)
                     startnode = node[startnode].leftchild;
                 else
                     startnode = node[startnode].rightchild;
@@ -723,10 +723,10 @@ namespace MyGame
                 if (startnode == -1)
                     break;
 
-                height = GetXCoordinateOfHeightOnEdge(startnode, vector);
+                edgex = GetXCoordinateOfHeightOnEdge(startnode, vector);
             }
 
-            if (MyMath.IsZero(vector.x - height,0.0001))
+            if (MyMath.IsZero(vector.x - edgex,0.0001))
             {
                 lowerindex = TreePredecessor(startnode);
                 higherindex = TreeSuccessor(startnode);
@@ -735,8 +735,8 @@ namespace MyGame
             {
                 // oldnode is the last node visited; the side taken from it decides whether it lies
                 // right or left of the point.
-                height = GetXCoordinateOfHeightOnEdge(oldnode, vector);
-                if (vector.x < height)
+                edgex = GetXCoordinateOfHeightOnEdge(oldnode, vector);
+                if (vector.x < edgex)
                 {
                     lowerindex = TreePredecessor(oldnode);
                     higherindex = oldnode;
@@ -763,13 +763,13 @@ namespace MyGame
                 return;
 
             int oldnode = -1;
-            double height = GetXCoordinateOfHeightOnEdge(startnode, vector);
+            double edgex = GetXCoordinateOfHeightOnEdge(startnode, vector);
 
-            while (!MyMath.IsZero(vector.x - height,0.0001))
+            while (!MyMath.IsZero(vector.x - edgex,0.0001))
             {
                 oldnode = startnode;
 
-                if (vector.x < height)
+                if (vector.x < edgex)
                     startnode = node[startnode].leftchild;
                 else
                     startnode = node[startnode].rightchild;
@@ -777,10 +777,10 @@ namespace MyGame
                 if (startnode == -1)
                     break;
 
-                height = GetXCoordinateOfHeightOnEdge(startnode, vector);
+                edgex = GetXCoordinateOfHeightOnEdge(startnode, vector);
             }
 
-            if (MyMath.IsZero(vector.x - height,0.0001))
+            if (MyMath.IsZero(vector.x - edgex,0.0001))
             {
                 lowerindex = TreePredecessor(startnode);
                 ontopindex = startnode;
@@ -790,8 +790,8 @@ namespace MyGame
             {
                 // ontopindex stays -1 when no edge passes through the point.
                 ontopindex = startnode;
-                height = GetXCoordinateOfHeightOnEdge(oldnode, vector);
-                if (vector.x < height)
+                edgex = GetXCoordinateOfHeightOnEdge(oldnode, vector);
+                if (vector.x < edgex)
                 {
                     lowerindex = TreePredecessor(oldnode);
                     higherindex = oldnode;
