@@ -176,14 +176,14 @@ namespace MyGame
             // The walk keeps oldnode, the node just left, so the loop can tell whether a left
             // subtree is already done without a stack.
             int oldnode = -1;
-            int count = root;
+            int currentnode = root;
             int blackcount = 0;
-            int blackcount2 = 0;
+            int redcount = 0;
             int blackheight = -1;
-            if (count != -1 && !node[count].color)
+            if (currentnode != -1 && !node[currentnode].color)
                 blackcount += 1;
-            if (count != -1 && node[count].color)
-                blackcount2 += 1;
+            if (currentnode != -1 && node[currentnode].color)
+                redcount += 1;
 
             // Any root outside 0..nodecount-1 while nodes exist means the array and links
             // disagree.
@@ -245,19 +245,19 @@ namespace MyGame
                 }
             }
 
-            if (count == -1)
+            if (currentnode == -1)
                 return true;
 
             while (true)
             {
                 //1. Go left and check for casesgoing...
-                while (node[count].leftchild != -1 && node[count].leftchild != oldnode)
+                while (node[currentnode].leftchild != -1 && node[currentnode].leftchild != oldnode)
                 {
-                    oldnode = count;
-                    count = node[count].leftchild;
+                    oldnode = currentnode;
+                    currentnode = node[currentnode].leftchild;
 
-                    if (!node[count].color) blackcount += 1;
-                    if (node[count].color) blackcount2 += 1;
+                    if (!node[currentnode].color) blackcount += 1;
+                    if (node[currentnode].color) redcount += 1;
                 }
 
                 // The black count of the first leftmost path becomes the reference that every node
@@ -265,20 +265,20 @@ namespace MyGame
                 if (blackheight == -1)
                     blackheight = blackcount;
 
-                if (node[count].color)
+                if (node[currentnode].color)
                 {
-                    if (node[count].leftchild != -1 && node[node[count].leftchild].color)
+                    if (node[currentnode].leftchild != -1 && node[node[currentnode].leftchild].color)
                     {
-                        Misc.LogOutput("Fatal Error: node " + count + ", index1: " + node[count].index1 + ", leftchild is not black\n");
+                        Misc.LogOutput("Fatal Error: node " + currentnode + ", index1: " + node[currentnode].index1 + ", leftchild is not black\n");
                         Misc.Exit();
                     }
-                    if (node[count].rightchild != -1 && node[node[count].rightchild].color)
+                    if (node[currentnode].rightchild != -1 && node[node[currentnode].rightchild].color)
                     {
-                        Misc.LogOutput("Fatal Error: node " + count + ", index1: " + node[count].index1 + ", rightchild is not black\n");
+                        Misc.LogOutput("Fatal Error: node " + currentnode + ", index1: " + node[currentnode].index1 + ", rightchild is not black\n");
                         Misc.Exit();
                     }
                 }
-                if (node[count].leftchild == -1 || node[count].rightchild == -1)
+                if (node[currentnode].leftchild == -1 || node[currentnode].rightchild == -1)
                 {
                     if (blackcount != blackheight)
                     {
@@ -288,34 +288,34 @@ namespace MyGame
                 }
 
                 //2. For testing purposes: Go to Rightchild and start Leftchild traverse
-                if (node[count].rightchild != -1)
+                if (node[currentnode].rightchild != -1)
                 {
-                    oldnode = count;
-                    count = node[count].rightchild;
+                    oldnode = currentnode;
+                    currentnode = node[currentnode].rightchild;
 
-                    if (!node[count].color) blackcount += 1;
-                    if (node[count].color) blackcount2 += 1;
+                    if (!node[currentnode].color) blackcount += 1;
+                    if (node[currentnode].color) redcount += 1;
                 }
                 else
                 {//if rightchild==-1 travel up the tree to the successor node
-                    oldnode = count;
+                    oldnode = currentnode;
                     // Climbing stops at the first ancestor with a larger edge x, which is the
                     // in-order successor; blackcount is lowered for each node left behind.
-                    while (GetXCoordinateOfEdge(count) <= GetXCoordinateOfEdge(oldnode))//go up the tree as long as the node is not bigger
+                    while (GetXCoordinateOfEdge(currentnode) <= GetXCoordinateOfEdge(oldnode))//go up the tree as long as the node is not bigger
                     {
-                        if (!node[count].color) blackcount -= 1;
-                        if (node[count].color) blackcount2 -= 1;
-                        count = node[count].parrent;
+                        if (!node[currentnode].color) blackcount -= 1;
+                        if (node[currentnode].color) redcount -= 1;
+                        currentnode = node[currentnode].parrent;
 
-                        if (count == -1)
+                        if (currentnode == -1)
                             break;
                     }
 
-                    if (count != -1 && node[count].leftchild != -1)
-                        oldnode = node[count].leftchild;
+                    if (currentnode != -1 && node[currentnode].leftchild != -1)
+                        oldnode = node[currentnode].leftchild;
                 }
 
-                if (count == -1)
+                if (currentnode == -1)
                     break;
             }
 
