@@ -255,33 +255,32 @@ namespace MyGame
     {	// Get index of node at doubly linked list position "steps"
         	// increase steps is forward direction, decrease steps is backward direction
         	// in case of out of bounds, skip node 0 and adjust steps
-        int highest;
-        int temp;
+        int index;
         if	(nodelist.Count == 1)
             return -1;   // if only the sentinel node exists, return "-1"
 
         if	(steps >= 0)
             {	
-                highest = root;
-                highest = nodelist[highest].next;
+                index = root;
+                index = nodelist[index].next;
                 for(int i = 0; i < steps; i++)
                     {
-                    highest = nodelist[highest].next;
-                    if	(highest == root)
-                        highest = nodelist[highest].next;
+                    index = nodelist[index].next;
+                    if	(index == root)
+                        index = nodelist[index].next;
                     }
             }
         else
-            {	highest = root;
-                highest = nodelist[highest].next;
+            {	index = root;
+                index = nodelist[index].next;
                 for(int i = 0; i < -steps; i++)
                     {
-                    highest = nodelist[highest].previous;
-                    if	(highest == root)
-                        highest = nodelist[highest].previous;
+                    index = nodelist[index].previous;
+                    if	(index == root)
+                        index = nodelist[index].previous;
                     }
             }
-        return highest;
+        return index;
     }
     }
 }
