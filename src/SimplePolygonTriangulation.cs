@@ -61,7 +61,6 @@ class SimplePolygonTriangulation
         double dx;
         double dy;
         double prevy;
-        double length;
         double firstangle;
         double secondangle;
         double angle;
@@ -1176,10 +1175,8 @@ class SimplePolygonTriangulation
                             current3 = MyMath.Subtract(current3, temp);
                             temp2.Normalize();
                             current3.Normalize();
-                            MyMath.Angle(temp2, xaxis, out length);
-                            firstangle = length;
-                            MyMath.Angle(current3, xaxis, out length);
-                            secondangle = length;
+                            MyMath.Angle(temp2, xaxis, out firstangle);
+                            MyMath.Angle(current3, xaxis, out secondangle);
                             // A triangle is only cut when the angle to -2 is larger than the angle
                             // to -3 by more than 0.0001. Nearly collinear triples stay pending,
                             // which keeps degenerate triangles out of the output.
