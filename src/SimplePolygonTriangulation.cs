@@ -58,8 +58,8 @@ class SimplePolygonTriangulation
         int leftchainadded;
         int rightchainadded;
         bool triangleadd;
-        double dx;
-        double dy;
+        double xangle;
+        double yangle;
         double prevy;
         double firstangle;
         double secondangle;
@@ -398,13 +398,13 @@ class SimplePolygonTriangulation
                 temp2.x = point[x].x - point[w].x;
                 temp2.y = point[x].y - point[w].y;
                 temp2.z = 0;
-                // dx and dy are reused here to hold the angles of the edges to x and to y.
-                MyMath.Angle(temp, temp2, out dx);
+                // xangle and yangle hold the angles of the edges to x and to y.
+                MyMath.Angle(temp, temp2, out xangle);
                 temp2.x = point[y].x - point[w].x;
                 temp2.y = point[y].y - point[w].y;
                 temp2.z = 0;
-                MyMath.Angle(temp, temp2, out dy);
-                if (dx > dy)
+                MyMath.Angle(temp, temp2, out yangle);
+                if (xangle > yangle)
                 {
                     rbtree.RedBlackInsert(point[w], point[x], w, x);
                     if (vertexinfolist[w].leftedgeindex == -1 && vertexinfolist[w].rightedgeindex == -1)
