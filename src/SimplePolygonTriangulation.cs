@@ -1280,7 +1280,7 @@ class SimplePolygonTriangulation
         edgetree = new RedBlackTree<RBTNode>();
         for (i = 0; i < PointCount; i++)
         {
-            edgetree.RedBlackInsert(new RBTNode((double)i));
+            edgetree.RedBlackInsert(new RBTNode(i));
         }
         for (i = 0; i < TriangleCount; i++)
         {
@@ -1416,7 +1416,7 @@ class SimplePolygonTriangulation
             {
                 if (diagonaltree.IsValueInTree((min * PointCount) + max) == false)
                 {
-                    diagonaltree.RedBlackInsert(new RBTNode((double)((min * PointCount) + max)));
+                    diagonaltree.RedBlackInsert(new RBTNode((min * PointCount) + max));
                 }
                 else
                 {
@@ -1437,7 +1437,7 @@ class SimplePolygonTriangulation
             {
                 if (diagonaltree.IsValueInTree((min * PointCount) + max) == false)
                 {
-                    diagonaltree.RedBlackInsert(new RBTNode((double)((min * PointCount) + max)));
+                    diagonaltree.RedBlackInsert(new RBTNode((min * PointCount) + max));
                 }
                 else
                 {
@@ -1458,7 +1458,7 @@ class SimplePolygonTriangulation
             {
                 if (diagonaltree.IsValueInTree((min * PointCount) + max) == false)
                 {
-                    diagonaltree.RedBlackInsert(new RBTNode((double)((min * PointCount) + max)));
+                    diagonaltree.RedBlackInsert(new RBTNode((min * PointCount) + max));
                 }
                 else
                 {
