@@ -771,7 +771,7 @@ namespace MyGame
         //////////////////////////////////
         void RedBlackDelete(int nodeindex)
         {
-            int x, y, newindex, i;
+            int x, y, parent, sibling;
 
             if ((nodeindex >= 0 && nodeindex < node.Count))
             {
@@ -838,85 +838,85 @@ namespace MyGame
                     while (x != root && (x == -1 || node[x].color == false))
                     {
                         if (x == -1)
-                            newindex = node[y].parrent;
+                            parent = node[y].parrent;
                         else
-                            newindex = node[x].parrent;
+                            parent = node[x].parrent;
 
-                        if (x == node[newindex].leftchild)
+                        if (x == node[parent].leftchild)
                         {
-                            i = node[newindex].rightchild;
+                            sibling = node[parent].rightchild;
 
                             // A red sibling is rotated over so the sibling becomes black and one
                             // of the later cases applies.
-                            if (node[i].color == true)
+                            if (node[sibling].color == true)
                             { //Simple case 1
-                                node[i].color = false;
-                                node[newindex].color = true;
-                                LeftRotate(newindex);
-                                i = node[newindex].rightchild;
+                                node[sibling].color = false;
+                                node[parent].color = true;
+                                LeftRotate(parent);
+                                sibling = node[parent].rightchild;
                             }
 
                             // A missing nephew counts as black. With both nephews black, the
                             // sibling turns red and the shortage moves up to the parent.
-                            if ((node[i].rightchild == -1 || node[node[i].rightchild].color == false) && (node[i].leftchild == -1 || node[node[i].leftchild].color == false))
+                            if ((node[sibling].rightchild == -1 || node[node[sibling].rightchild].color == false) && (node[sibling].leftchild == -1 || node[node[sibling].leftchild].color == false))
                             {//Simple case 2
-                                node[i].color = true;
-                                x = newindex;
+                                node[sibling].color = true;
+                                x = parent;
                             }
                             else
                             {
-                                if (node[i].rightchild == -1 || node[node[i].rightchild].color == false)
+                                if (node[sibling].rightchild == -1 || node[node[sibling].rightchild].color == false)
                                 { //Simple case 3
-                                    if (node[i].leftchild != -1)
-                                        node[node[i].leftchild].color = false;
-                                    node[i].color = true;
-                                    RightRotate(i);
-                                    i = node[newindex].rightchild;
+                                    if (node[sibling].leftchild != -1)
+                                        node[node[sibling].leftchild].color = false;
+                                    node[sibling].color = true;
+                                    RightRotate(sibling);
+                                    sibling = node[parent].rightchild;
                                 }
 
                                 // The sibling takes the parent's color and the rotation moves one
                                 // black into x's side. Setting x to root ends the loop.
-                                node[i].color = node[newindex].color;   //Simple case 4
-                                node[newindex].color = false;
-                                if (node[i].rightchild != -1)
-                                    node[node[i].rightchild].color = false;
-                                LeftRotate(newindex);
+                                node[sibling].color = node[parent].color;   //Simple case 4
+                                node[parent].color = false;
+                                if (node[sibling].rightchild != -1)
+                                    node[node[sibling].rightchild].color = false;
+                                LeftRotate(parent);
                                 x = root;
                             }
                         }
                         else
                         {
-                            i = node[newindex].leftchild;
+                            sibling = node[parent].leftchild;
 
-                            if (node[i].color == true)
+                            if (node[sibling].color == true)
                             { //Simple case 1
-                                node[i].color = false;
-                                node[newindex].color = true;
-                                RightRotate(newindex);
-                                i = node[newindex].leftchild;
+                                node[sibling].color = false;
+                                node[parent].color = true;
+                                RightRotate(parent);
+                                sibling = node[parent].leftchild;
                             }
 
-                            if ((node[i].rightchild == -1 || node[node[i].rightchild].color == false) && (node[i].leftchild == -1 || node[node[i].leftchild].color == false))
+                            if ((node[sibling].rightchild == -1 || node[node[sibling].rightchild].color == false) && (node[sibling].leftchild == -1 || node[node[sibling].leftchild].color == false))
                             {//Simple case 2
-                                node[i].color = true;
-                                x = newindex;
+                                node[sibling].color = true;
+                                x = parent;
                             }
                             else
                             {
-                                if (node[i].leftchild == -1 || node[node[i].leftchild].color == false)
+                                if (node[sibling].leftchild == -1 || node[node[sibling].leftchild].color == false)
                                 { //Simple case 3
-                                    if (node[i].rightchild != -1)
-                                        node[node[i].rightchild].color = false;
-                                    node[i].color = true;
-                                    LeftRotate(i);
-                                    i = node[newindex].leftchild;
+                                    if (node[sibling].rightchild != -1)
+                                        node[node[sibling].rightchild].color = false;
+                                    node[sibling].color = true;
+                                    LeftRotate(sibling);
+                                    sibling = node[parent].leftchild;
                                 }
 
-                                node[i].color = node[newindex].color;   //Simple case 4
-                                node[newindex].color = false;
-                                if (node[i].leftchild != -1)
-                                    node[node[i].leftchild].color = false;
-                                RightRotate(newindex);
+                                node[sibling].color = node[parent].color;   //Simple case 4
+                                node[parent].color = false;
+                                if (node[sibling].leftchild != -1)
+                                    node[node[sibling].leftchild].color = false;
+                                RightRotate(parent);
                                 x = root;
                             }
                         }
