@@ -368,12 +368,12 @@ namespace MyGame
                 return false;
             }
 
-            int isparrent = -1;
+            int parentnode = -1;
             int currentnode = root;
 
             while (currentnode != -1)
             {
-                isparrent = currentnode;
+                parentnode = currentnode;
                 // Edges are ordered by the x at which each one crosses the horizontal line through
                 // vector1, not by a stored key, so the order is only meaningful for the current
                 // sweep height.
@@ -393,11 +393,11 @@ namespace MyGame
             // edge inside the tree.
             node[nodecount].v1 = new Vector2D(vector1);
             node[nodecount].v2 = new Vector2D(vector2);
-            node[nodecount].parrent = isparrent;
+            node[nodecount].parrent = parentnode;
             node[nodecount].leftchild = -1;
             node[nodecount].rightchild = -1;
 
-            if (isparrent == -1)
+            if (parentnode == -1)
             {
                 root = nodecount;
             }
@@ -405,11 +405,11 @@ namespace MyGame
             {
                 // The side is computed again with the same test the descent used, so the child
                 // link matches the path that was walked.
-                double edgex = GetXCoordinateOfHeightOnEdge(isparrent, vector1);
+                double edgex = GetXCoordinateOfHeightOnEdge(parentnode, vector1);
                 if (vector1.x < edgex)
-                    node[isparrent].leftchild = nodecount;
+                    node[parentnode].leftchild = nodecount;
                 else
-                    node[isparrent].rightchild = nodecount;
+                    node[parentnode].rightchild = nodecount;
             }
             // Nodes always occupy indices 0..nodecount-1 with no holes; delete keeps this by
             // moving the last node into the freed slot.
