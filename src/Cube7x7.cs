@@ -22,11 +22,11 @@ namespace MyGame
 			// All three cuts share Kind 0 and their values step evenly, 51, 102 and 153, each a
 			// multiple of 51.
 			initializationSet.Kind[0] = 0;
-			initializationSet.Value[0] = (int)(51);
+			initializationSet.Value[0] = 51;
 			initializationSet.Kind[1] = 0;
-			initializationSet.Value[1] = (int)(102);
+			initializationSet.Value[1] = 102;
 			initializationSet.Kind[2] = 0;
-			initializationSet.Value[2] = (int)(153);
+			initializationSet.Value[2] = 153;
 
 			initializationSet.RimWidth = 0.015;
 			initializationSet.StickerHeight = 0.01;
@@ -43,23 +43,23 @@ namespace MyGame
 
 			// Set 0 holds the normal colours, one entry per index from 0 to 6, added in index
 			// order.
-			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(0), Misc.color[(int)0], Color.White));
-			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(1), Misc.color[(int)1], Color.Black));
-			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(2), Misc.color[(int)2], Color.Black));
-			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(3), Misc.color[(int)3], Color.Black));
-			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(4), Misc.color[(int)4], Color.Black));
-			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(5), Misc.color[(int)5], Color.Black));
-			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(6), Misc.color[(int)6], Color.Black));
+			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(0), Misc.color[0], Color.White));
+			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(1), Misc.color[1], Color.Black));
+			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(2), Misc.color[2], Color.Black));
+			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(3), Misc.color[3], Color.Black));
+			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(4), Misc.color[4], Color.Black));
+			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(5), Misc.color[5], Color.Black));
+			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(6), Misc.color[6], Color.Black));
 
 			// Set 1 matches set 0 except that entry 0 takes its colour from highcolor instead of
 			// color.
-			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(0), Misc.highcolor[(int)0], Color.White));
-			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(1), Misc.color[(int)1], Color.Black));
-			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(2), Misc.color[(int)2], Color.Black));
-			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(3), Misc.color[(int)3], Color.Black));
-			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(4), Misc.color[(int)4], Color.Black));
-			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(5), Misc.color[(int)5], Color.Black));
-			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(6), Misc.color[(int)6], Color.Black));
+			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(0), Misc.highcolor[0], Color.White));
+			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(1), Misc.color[1], Color.Black));
+			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(2), Misc.color[2], Color.Black));
+			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(3), Misc.color[3], Color.Black));
+			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(4), Misc.color[4], Color.Black));
+			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(5), Misc.color[5], Color.Black));
+			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(6), Misc.color[6], Color.Black));
 
 			// The mesh is set before InitVariables receives the geometry; the Init calls below run
 			// in the same order in every variant.

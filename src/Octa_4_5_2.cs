@@ -17,11 +17,11 @@ namespace MyGame
 			initializationSet.SliceCount = 2;
 
 			initializationSet.Kind[0] = 0;
-			initializationSet.Value[0] = (int)(120);
+			initializationSet.Value[0] = 120;
 			// The second cut uses Kind 2 and Value 180 in both octahedron variants; only the first
 			// cut's Kind differs between them.
 			initializationSet.Kind[1] = 2;
-			initializationSet.Value[1] = (int)(180);
+			initializationSet.Value[1] = 180;
 
 			// The rim is wider than the cube's 0.015; the sticker height, erase diameter and size
 			// threshold match the cube's values.
@@ -37,26 +37,26 @@ namespace MyGame
 
 			// Set 0 holds the normal colours, indices 0 to 8 in order; entry 0 alone has a white
 			// third colour.
-			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(0), Misc.color[(int)0], Color.White));
-			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(1), Misc.color[(int)1], Color.Black));
-			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(2), Misc.color[(int)2], Color.Black));
-			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(3), Misc.color[(int)3], Color.Black));
-			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(4), Misc.color[(int)4], Color.Black));
-			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(5), Misc.color[(int)5], Color.Black));
-			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(6), Misc.color[(int)6], Color.Black));
-			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(7), Misc.color[(int)7], Color.Black));
-			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(8), Misc.color[(int)8], Color.Black));
+			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(0), Misc.color[0], Color.White));
+			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(1), Misc.color[1], Color.Black));
+			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(2), Misc.color[2], Color.Black));
+			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(3), Misc.color[3], Color.Black));
+			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(4), Misc.color[4], Color.Black));
+			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(5), Misc.color[5], Color.Black));
+			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(6), Misc.color[6], Color.Black));
+			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(7), Misc.color[7], Color.Black));
+			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(8), Misc.color[8], Color.Black));
 
 			// Set 1 is the same as set 0 except that entry 0 uses highcolor.
-			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(0), Misc.highcolor[(int)0], Color.White));
-			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(1), Misc.color[(int)1], Color.Black));
-			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(2), Misc.color[(int)2], Color.Black));
-			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(3), Misc.color[(int)3], Color.Black));
-			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(4), Misc.color[(int)4], Color.Black));
-			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(5), Misc.color[(int)5], Color.Black));
-			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(6), Misc.color[(int)6], Color.Black));
-			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(7), Misc.color[(int)7], Color.Black));
-			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(8), Misc.color[(int)8], Color.Black));
+			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(0), Misc.highcolor[0], Color.White));
+			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(1), Misc.color[1], Color.Black));
+			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(2), Misc.color[2], Color.Black));
+			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(3), Misc.color[3], Color.Black));
+			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(4), Misc.color[4], Color.Black));
+			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(5), Misc.color[5], Color.Black));
+			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(6), Misc.color[6], Color.Black));
+			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(7), Misc.color[7], Color.Black));
+			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(8), Misc.color[8], Color.Black));
 
 			// This build order is the same in all three variants, with SetMesh before
 			// InitVariables.

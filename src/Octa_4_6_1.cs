@@ -16,9 +16,9 @@ namespace MyGame
 			// The first cut keeps Value 120 but uses Kind 1, the one setting that distinguishes
 			// this variant.
 			initializationSet.Kind[0] = 1;
-			initializationSet.Value[0] = (int)(120);
+			initializationSet.Value[0] = 120;
 			initializationSet.Kind[1] = 2;
-			initializationSet.Value[1] = (int)(180);
+			initializationSet.Value[1] = 180;
 			// Rim and sticker sizes are the same as Octa_4_5_2.
 			initializationSet.RimWidth = 0.02;
 			initializationSet.StickerHeight = 0.01;
@@ -31,26 +31,26 @@ namespace MyGame
 			Geometry3D geometry3D = new Geo3DOctahedron(1f, 1, 2, 3, 4, 5, 6, 7, 8);
 
 			// Normal colour set, nine entries from 0 to 8; only entry 0 has a white third colour.
-			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(0), Misc.color[(int)0], Color.White));
-			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(1), Misc.color[(int)1], Color.Black));
-			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(2), Misc.color[(int)2], Color.Black));
-			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(3), Misc.color[(int)3], Color.Black));
-			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(4), Misc.color[(int)4], Color.Black));
-			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(5), Misc.color[(int)5], Color.Black));
-			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(6), Misc.color[(int)6], Color.Black));
-			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(7), Misc.color[(int)7], Color.Black));
-			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(8), Misc.color[(int)8], Color.Black));
+			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(0), Misc.color[0], Color.White));
+			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(1), Misc.color[1], Color.Black));
+			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(2), Misc.color[2], Color.Black));
+			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(3), Misc.color[3], Color.Black));
+			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(4), Misc.color[4], Color.Black));
+			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(5), Misc.color[5], Color.Black));
+			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(6), Misc.color[6], Color.Black));
+			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(7), Misc.color[7], Color.Black));
+			geometry3D.AddMaterial(0, new Material(Misc.GetAmbientColor(8), Misc.color[8], Color.Black));
 
 			// Set 1 differs from set 0 only at entry 0, which uses highcolor.
-			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(0), Misc.highcolor[(int)0], Color.White));
-			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(1), Misc.color[(int)1], Color.Black));
-			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(2), Misc.color[(int)2], Color.Black));
-			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(3), Misc.color[(int)3], Color.Black));
-			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(4), Misc.color[(int)4], Color.Black));
-			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(5), Misc.color[(int)5], Color.Black));
-			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(6), Misc.color[(int)6], Color.Black));
-			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(7), Misc.color[(int)7], Color.Black));
-			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(8), Misc.color[(int)8], Color.Black));
+			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(0), Misc.highcolor[0], Color.White));
+			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(1), Misc.color[1], Color.Black));
+			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(2), Misc.color[2], Color.Black));
+			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(3), Misc.color[3], Color.Black));
+			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(4), Misc.color[4], Color.Black));
+			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(5), Misc.color[5], Color.Black));
+			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(6), Misc.color[6], Color.Black));
+			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(7), Misc.color[7], Color.Black));
+			geometry3D.AddMaterial(1, new Material(Misc.GetAmbientColor(8), Misc.color[8], Color.Black));
 
 			// SetMesh comes before InitVariables, and the Init calls keep the order shared by
 			// every variant.

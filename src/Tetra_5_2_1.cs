@@ -14,8 +14,8 @@ namespace MyGame
 			int size;
 			InitializationSet TBInitializationSet = new InitializationSet(15);
 			TBInitializationSet.symmetrySet = InitializationSet.SymmetrySet.Tetrahedron;
-			TBInitializationSet.SliceCount = (int) 1;
-			TBInitializationSet.Kind[0] = (int) 2;
+			TBInitializationSet.SliceCount = 1;
+			TBInitializationSet.Kind[0] = 2;
 			TBInitializationSet.Value[0] = 120;
 			TBInitializationSet.RimWidth = 0.03;
 			TBInitializationSet.StickerHeight = 0.01;
