@@ -151,16 +151,16 @@ namespace MyGame
                     // An angle near pi means the triangle faces opposite to the plane's outward
                     // normal, so it faces into the tunnel. The pl3/pl4 test keeps it to the bar's
                     // span across the wall.
-                    if (angl > 3.141592654 - 0.01 && MyMath.AbsoluteValue(MyMath.DistancePV(pl1, centr)) < smallestdistance && MyMath.DistancePV(pl3, centr) < 0 && MyMath.DistancePV(pl4, centr) < 0)
+                    if (angl > MyMath.PI - 0.01 && MyMath.AbsoluteValue(MyMath.DistancePV(pl1, centr)) < smallestdistance && MyMath.DistancePV(pl3, centr) < 0 && MyMath.DistancePV(pl4, centr) < 0)
                         shape[i].SetTriangleAttributeIndex(j, 7);
                     MyMath.Angle(tr.Plane.Normal, pl2.Normal, out angl);
-                    if (angl > 3.141592654 - 0.01 && MyMath.AbsoluteValue(MyMath.DistancePV(pl2, centr)) < smallestdistance && MyMath.DistancePV(pl3, centr) < 0 && MyMath.DistancePV(pl4, centr) < 0)
+                    if (angl > MyMath.PI - 0.01 && MyMath.AbsoluteValue(MyMath.DistancePV(pl2, centr)) < smallestdistance && MyMath.DistancePV(pl3, centr) < 0 && MyMath.DistancePV(pl4, centr) < 0)
                         shape[i].SetTriangleAttributeIndex(j, 8);
                     MyMath.Angle(tr.Plane.Normal, pl3.Normal, out angl);
-                    if (angl > 3.141592654 - 0.01 && MyMath.AbsoluteValue(MyMath.DistancePV(pl3, centr)) < smallestdistance && MyMath.DistancePV(pl1, centr) < 0 && MyMath.DistancePV(pl2, centr) < 0)
+                    if (angl > MyMath.PI - 0.01 && MyMath.AbsoluteValue(MyMath.DistancePV(pl3, centr)) < smallestdistance && MyMath.DistancePV(pl1, centr) < 0 && MyMath.DistancePV(pl2, centr) < 0)
                         shape[i].SetTriangleAttributeIndex(j, 9);
                     MyMath.Angle(tr.Plane.Normal, pl4.Normal, out angl);
-                    if (angl > 3.141592654 - 0.01 && MyMath.AbsoluteValue(MyMath.DistancePV(pl4, centr)) < smallestdistance && MyMath.DistancePV(pl1, centr) < 0 && MyMath.DistancePV(pl2, centr) < 0)
+                    if (angl > MyMath.PI - 0.01 && MyMath.AbsoluteValue(MyMath.DistancePV(pl4, centr)) < smallestdistance && MyMath.DistancePV(pl1, centr) < 0 && MyMath.DistancePV(pl2, centr) < 0)
                         shape[i].SetTriangleAttributeIndex(j, 10);
                 }
             }
@@ -178,16 +178,16 @@ namespace MyGame
                 {
                     tr = shape[i].Triangle(j);
                     MyMath.Angle(tr.Plane.Normal, pl1.Normal, out angl);
-                    if (angl > 3.141592654 - 0.01 && MyMath.AbsoluteValue(MyMath.DistancePV(pl1, centr)) < smallestdistance  && MyMath.DistancePV(pl3, centr) < 0 && MyMath.DistancePV(pl4, centr) < 0)
+                    if (angl > MyMath.PI - 0.01 && MyMath.AbsoluteValue(MyMath.DistancePV(pl1, centr)) < smallestdistance  && MyMath.DistancePV(pl3, centr) < 0 && MyMath.DistancePV(pl4, centr) < 0)
                         shape[i].SetTriangleAttributeIndex(j, 8);
                     MyMath.Angle(tr.Plane.Normal, pl2.Normal, out angl);
-                    if (angl > 3.141592654 - 0.01 && MyMath.AbsoluteValue(MyMath.DistancePV(pl2, centr)) < smallestdistance && MyMath.DistancePV(pl3, centr) < 0 && MyMath.DistancePV(pl4, centr) < 0)
+                    if (angl > MyMath.PI - 0.01 && MyMath.AbsoluteValue(MyMath.DistancePV(pl2, centr)) < smallestdistance && MyMath.DistancePV(pl3, centr) < 0 && MyMath.DistancePV(pl4, centr) < 0)
                         shape[i].SetTriangleAttributeIndex(j, 7);
                     MyMath.Angle(tr.Plane.Normal, pl3.Normal, out angl);
-                    if (angl > 3.141592654 - 0.01 && MyMath.AbsoluteValue(MyMath.DistancePV(pl3, centr)) < smallestdistance && MyMath.DistancePV(pl1, centr) < 0 && MyMath.DistancePV(pl2, centr) < 0)
+                    if (angl > MyMath.PI - 0.01 && MyMath.AbsoluteValue(MyMath.DistancePV(pl3, centr)) < smallestdistance && MyMath.DistancePV(pl1, centr) < 0 && MyMath.DistancePV(pl2, centr) < 0)
                         shape[i].SetTriangleAttributeIndex(j, 11);
                     MyMath.Angle(tr.Plane.Normal, pl4.Normal, out angl);
-                    if (angl > 3.141592654 - 0.01 && MyMath.AbsoluteValue(MyMath.DistancePV(pl4, centr)) < smallestdistance && MyMath.DistancePV(pl1, centr) < 0 && MyMath.DistancePV(pl2, centr) < 0)
+                    if (angl > MyMath.PI - 0.01 && MyMath.AbsoluteValue(MyMath.DistancePV(pl4, centr)) < smallestdistance && MyMath.DistancePV(pl1, centr) < 0 && MyMath.DistancePV(pl2, centr) < 0)
                         shape[i].SetTriangleAttributeIndex(j, 12);
                 }
             }
@@ -205,16 +205,16 @@ namespace MyGame
                 {
                     tr = shape[i].Triangle(j);
                     MyMath.Angle(tr.Plane.Normal, pl1.Normal, out angl);
-                    if (angl > 3.141592654 - 0.01 && MyMath.AbsoluteValue(MyMath.DistancePV(pl1, centr)) < smallestdistance && MyMath.DistancePV(pl3, centr) < 0 && MyMath.DistancePV(pl4, centr) < 0)
+                    if (angl > MyMath.PI - 0.01 && MyMath.AbsoluteValue(MyMath.DistancePV(pl1, centr)) < smallestdistance && MyMath.DistancePV(pl3, centr) < 0 && MyMath.DistancePV(pl4, centr) < 0)
                         shape[i].SetTriangleAttributeIndex(j, 10);
                     MyMath.Angle(tr.Plane.Normal, pl2.Normal, out angl);
-                    if (angl > 3.141592654 - 0.01 && MyMath.AbsoluteValue(MyMath.DistancePV(pl2, centr)) < smallestdistance && MyMath.DistancePV(pl3, centr) < 0 && MyMath.DistancePV(pl4, centr) < 0)
+                    if (angl > MyMath.PI - 0.01 && MyMath.AbsoluteValue(MyMath.DistancePV(pl2, centr)) < smallestdistance && MyMath.DistancePV(pl3, centr) < 0 && MyMath.DistancePV(pl4, centr) < 0)
                         shape[i].SetTriangleAttributeIndex(j, 9);
                     MyMath.Angle(tr.Plane.Normal, pl3.Normal, out angl);
-                    if (angl > 3.141592654 - 0.01 && MyMath.AbsoluteValue(MyMath.DistancePV(pl3, centr)) < smallestdistance && MyMath.DistancePV(pl1, centr) < 0 && MyMath.DistancePV(pl2, centr) < 0)
+                    if (angl > MyMath.PI - 0.01 && MyMath.AbsoluteValue(MyMath.DistancePV(pl3, centr)) < smallestdistance && MyMath.DistancePV(pl1, centr) < 0 && MyMath.DistancePV(pl2, centr) < 0)
                         shape[i].SetTriangleAttributeIndex(j, 11);
                     MyMath.Angle(tr.Plane.Normal, pl4.Normal, out angl);
-                    if (angl > 3.141592654 - 0.01 && MyMath.AbsoluteValue(MyMath.DistancePV(pl4, centr)) < smallestdistance && MyMath.DistancePV(pl1, centr) < 0 && MyMath.DistancePV(pl2, centr) < 0)
+                    if (angl > MyMath.PI - 0.01 && MyMath.AbsoluteValue(MyMath.DistancePV(pl4, centr)) < smallestdistance && MyMath.DistancePV(pl1, centr) < 0 && MyMath.DistancePV(pl2, centr) < 0)
                         shape[i].SetTriangleAttributeIndex(j, 12);
                 }
             }

@@ -24,7 +24,7 @@ namespace MyGame
 			// Rotates the cut layers by pi/6 (30 degrees) about the y axis. The cuts are then
 			// off-axis with the box, which is why the puzzle is marked as shape-shifting.
 			initset.transform = Matrix4D.GetRotation(
-					new Vector3D(0.0, 1.0, 0.0), 3.141592654 / 6.0);
+					new Vector3D(0.0, 1.0, 0.0), MyMath.PI / 6.0);
 			initset.RimWidth = 0.03;
 			initset.StickerHeight = 0.01;
 			initset.EraseDiameter = 0.15;
