@@ -10,7 +10,7 @@ namespace MyGame
 	{
 		public Cube7x7()
 		{
-			int kind;
+			int MaxSliceIndex;
 			// Same constructor argument as both octahedron variants, so only the fields set below
 			// tell the puzzles apart.
 			InitializationSet initializationSet = new InitializationSet(15);
@@ -65,7 +65,7 @@ namespace MyGame
 			// in the same order in every variant.
 			geometry3D.SetMesh();
 			InitVariables(geometry3D);
-			InitLayers(initializationSet, out kind);
+			InitLayers(initializationSet, out MaxSliceIndex);
 			InitRemoveCubies(initializationSet.EraseDiameter, initializationSet.StickerSizeThreshold);
 			InitCompartmentsAndLayers(initializationSet);
 			InitCreateMagicCubies();

@@ -4,7 +4,7 @@ namespace MyGame
     {
         public CubeEdge4Layers2()
         {
-            int numbercolors;
+            int MaxSliceIndex;
             InitializationSet initSet = new InitializationSet(15);
 
             initSet.symmetrySet = InitializationSet.SymmetrySet.Cube;
@@ -54,7 +54,7 @@ namespace MyGame
 
             // Same fixed sequence of build steps as the other puzzles. Each step relies on the
             // state that the one before it left.
-            InitLayers(initSet, out numbercolors);
+            InitLayers(initSet, out MaxSliceIndex);
             InitRemoveCubies(initSet.EraseDiameter, initSet.StickerSizeThreshold);
             InitCompartmentsAndLayers(initSet);
             InitCreateMagicCubies();

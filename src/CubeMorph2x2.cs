@@ -10,7 +10,7 @@ namespace MyGame
     {
         public CubeMorph2x2()
         {
-            int ridiculousvarnumber;
+            int MaxSliceIndex;
 
             InitializationSet I = new InitializationSet(15);
 
@@ -51,7 +51,7 @@ namespace MyGame
 
             // Magic puzzle init.
             InitVariables(Q);
-            InitLayers(I, out ridiculousvarnumber);
+            InitLayers(I, out MaxSliceIndex);
             InitRemoveCubies(I.EraseDiameter, I.StickerSizeThreshold);
             InitCompartmentsAndLayers(I);
             InitCreateMagicCubies();

@@ -8,7 +8,7 @@ namespace MyGame
     {
         public Cube_3_3_6()
         {
-            int numbercolors;
+            int MaxSliceIndex;
             InitializationSet initSet = new InitializationSet(15);
 
             initSet.symmetrySet = InitializationSet.SymmetrySet.Cube;
@@ -56,7 +56,7 @@ namespace MyGame
 
             // The build steps run in this fixed order, the same as in the other puzzles. Each one
             // works on the state that the one before it set up.
-            InitLayers(initSet, out numbercolors);
+            InitLayers(initSet, out MaxSliceIndex);
             InitRemoveCubies(initSet.EraseDiameter, initSet.StickerSizeThreshold);
             InitCompartmentsAndLayers(initSet);
             InitCreateMagicCubies();

@@ -8,7 +8,7 @@ namespace MyGame
     {
         public Cube_3_3_7()
         {
-            int UnitCount;
+            int MaxSliceIndex;
             // The set is created with a size of 15, while only index 0 of Kind and Value is
             // filled, since SliceCount is 1.
             InitializationSet initializationSet = new InitializationSet(15);
@@ -53,7 +53,7 @@ namespace MyGame
             // The Init calls run in a fixed sequence, each after the geometry, mesh and settings
             // it is handed are in place.
             InitVariables(g);
-            InitLayers(initializationSet, out UnitCount);
+            InitLayers(initializationSet, out MaxSliceIndex);
             // Erase diameter and sticker threshold are passed as fractions of the cubie size.
             InitRemoveCubies(initializationSet.EraseDiameter, initializationSet.StickerSizeThreshold);
             InitCompartmentsAndLayers(initializationSet);

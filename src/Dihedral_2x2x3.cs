@@ -13,7 +13,7 @@ namespace MyGame
 		{
 			// Receives the count produced by InitLayers; it is not used afterwards in this
 			// constructor.
-			int stickercount;
+			int MaxSliceIndex;
 			// initialization set
 			InitializationSet initset = new InitializationSet(
 				15);
@@ -114,7 +114,7 @@ namespace MyGame
 			InitVariables(geometry3d);
 
 			// abstract 
-			InitLayers(initset, out stickercount);
+			InitLayers(initset, out MaxSliceIndex);
 			InitRemoveCubies(initset.EraseDiameter, initset.StickerSizeThreshold);
 
 			// pretty straightforward

@@ -13,7 +13,7 @@ namespace MyGame
         public Dodeca_1_1_4()
             : base()
         {
-            int m_overall_twistmetric;
+            int MaxSliceIndex;
             InitializationSet iset = new InitializationSet(15);
             iset.symmetrySet = InitializationSet.SymmetrySet.Dodecahedron;
 
@@ -70,9 +70,9 @@ namespace MyGame
             // These steps run in the order written. Cubies are erased by diameter and sticker size
             // before compartments are formed, and stickers are placed only after the cubies exist.
             InitVariables(theGeometry);
-            // The twist metric comes back through an out parameter and is not read again in this
+            // MaxSliceIndex comes back through an out parameter and is not read again in this
             // constructor.
-            InitLayers(iset, out m_overall_twistmetric);
+            InitLayers(iset, out MaxSliceIndex);
             InitRemoveCubies(iset.EraseDiameter, iset.StickerSizeThreshold);
             InitCompartmentsAndLayers(iset);
             InitCreateMagicCubies();

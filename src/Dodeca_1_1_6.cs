@@ -19,7 +19,7 @@ namespace MyGame
         {
             // Receives the out value from InitLayers. It has to be declared here because C#
             // requires a variable for every out argument.
-            int optbehind;
+            int MaxSliceIndex;
 
             //=======================
             //Создаём InitializationSet
@@ -206,7 +206,7 @@ namespace MyGame
 
             //=======================================
             //Задание количества отрезков каждой оси плоскости состояния головоломки
-            InitLayers(initializationsetPuzzle, out optbehind);
+            InitLayers(initializationsetPuzzle, out MaxSliceIndex);
 
             //=======================================
             //Обрезание исходной геометрии (если задано в настройках)

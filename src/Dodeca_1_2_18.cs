@@ -6,7 +6,7 @@ namespace MyGame {
     /// </summary>
     class Dodeca_1_2_18 : MagicPuzzle {
         public Dodeca_1_2_18() {
-            int w;
+            int MaxSliceIndex;
             InitializationSet initset = new InitializationSet(15);
             initset.symmetrySet = InitializationSet.SymmetrySet.Dodecahedron;
             // SliceCount sets how many Kind and Value entries are read, so indices 0 and 1 must
@@ -63,7 +63,7 @@ namespace MyGame {
             // The order matters. Cubies are removed before compartments, magic cubies and stickers
             // are built, so those steps only see the pieces that survive.
             InitVariables(geometry);
-            InitLayers(initset, out w);
+            InitLayers(initset, out MaxSliceIndex);
             InitRemoveCubies(initset.EraseDiameter, initset.StickerSizeThreshold);
             InitCompartmentsAndLayers(initset);
             InitCreateMagicCubies();

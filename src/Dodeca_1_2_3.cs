@@ -6,7 +6,7 @@ namespace MyGame {
     /// </summary>
     class Dodeca_1_2_3 : MagicPuzzle {
         public Dodeca_1_2_3() {
-            int w;
+            int MaxSliceIndex;
             InitializationSet initset = new InitializationSet(15);
             initset.symmetrySet = InitializationSet.SymmetrySet.Dodecahedron;
             initset.SliceCount = 1;
@@ -58,8 +58,8 @@ namespace MyGame {
             // below the erase diameter or sticker size threshold are then removed, and only the
             // remaining cubies get compartments, magic cubies and stickers.
             InitVariables(geometry);
-            // The out value w is not read again here.
-            InitLayers(initset, out w);
+            // The out value MaxSliceIndex is not read again here.
+            InitLayers(initset, out MaxSliceIndex);
             InitRemoveCubies(initset.EraseDiameter, initset.StickerSizeThreshold);
             InitCompartmentsAndLayers(initset);
             InitCreateMagicCubies();

@@ -10,7 +10,7 @@ namespace MyGame
     {
         public MagicDoughnut()
         {
-            int i, j, topcompartmentindex;
+            int i, j, MaxSliceIndex;
             double angl;
             Plane3D pl1, pl2, pl3, pl4;
             Vector3D centr;
@@ -89,7 +89,7 @@ namespace MyGame
             // The layers must exist before the shapes are filtered, because the loops below work
             // on the shape list they fill.
             InitVariables(box);
-             InitLayers(istate, out topcompartmentindex);
+             InitLayers(istate, out MaxSliceIndex);
                  // The planes face outward at +-0.2, so a centroid at negative distance from all
                  // four lies inside a bar through the centre along z. Shapes inside it are
                  // removed.

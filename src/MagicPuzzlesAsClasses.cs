@@ -49,8 +49,8 @@ namespace MyGame {
             // the result of the one before it.
             geo3d.SetMesh();
             InitVariables(geo3d);
-            // The backup result is not used here.
-            InitLayers(paraset, out var backup);
+            // The MaxSliceIndex result is not used here.
+            InitLayers(paraset, out var MaxSliceIndex);
             InitRemoveCubies(paraset.EraseDiameter, paraset.StickerSizeThreshold);
             InitCompartmentsAndLayers(paraset);
             InitCreateMagicCubies();
@@ -107,7 +107,7 @@ namespace MyGame {
 
             geo3d.SetMesh();
             InitVariables(geo3d);
-            InitLayers(paraset, out var backup);
+            InitLayers(paraset, out var MaxSliceIndex);
             InitRemoveCubies(paraset.EraseDiameter, paraset.StickerSizeThreshold);
             InitCompartmentsAndLayers(paraset);
             InitCreateMagicCubies();
@@ -258,7 +258,7 @@ namespace MyGame {
 
             geo3d.SetMesh();
             InitVariables(geo3d);
-            InitLayers(paraset, out var backup);
+            InitLayers(paraset, out var MaxSliceIndex);
             InitRemoveCubies(paraset.EraseDiameter, paraset.StickerSizeThreshold);
             InitCompartmentsAndLayers(paraset);
             InitCreateMagicCubies();
@@ -305,7 +305,7 @@ namespace MyGame {
 
             geo3d.SetMesh();
             InitVariables(geo3d);
-            InitLayers(paraset, out var backup);
+            InitLayers(paraset, out var MaxSliceIndex);
             InitRemoveCubies(paraset.EraseDiameter, paraset.StickerSizeThreshold);
             InitCompartmentsAndLayers(paraset);
             InitCreateMagicCubies();

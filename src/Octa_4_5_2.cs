@@ -10,7 +10,7 @@ namespace MyGame
 	{
 		public Octa_4_5_2()
 		{
-			int kind;
+			int MaxSliceIndex;
 			InitializationSet initializationSet = new InitializationSet(15);
 			initializationSet.symmetrySet = InitializationSet.SymmetrySet.Octahedron;
 			// Two Kind/Value pairs at indices 0 and 1 match SliceCount 2.
@@ -62,7 +62,7 @@ namespace MyGame
 			// InitVariables.
 			geometry3D.SetMesh();
 			InitVariables(geometry3D);
-			InitLayers(initializationSet, out kind);
+			InitLayers(initializationSet, out MaxSliceIndex);
 			InitRemoveCubies(initializationSet.EraseDiameter, initializationSet.StickerSizeThreshold);
 			InitCompartmentsAndLayers(initializationSet);
 			InitCreateMagicCubies();

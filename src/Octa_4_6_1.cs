@@ -9,7 +9,7 @@ namespace MyGame
 	{
 		public Octa_4_6_1()
 		{
-			int kind;
+			int MaxSliceIndex;
 			InitializationSet initializationSet = new InitializationSet(15);
 			initializationSet.symmetrySet = InitializationSet.SymmetrySet.Octahedron;
 			initializationSet.SliceCount = 2;
@@ -56,7 +56,7 @@ namespace MyGame
 			// every variant.
 			geometry3D.SetMesh();
 			InitVariables(geometry3D);
-			InitLayers(initializationSet, out kind);
+			InitLayers(initializationSet, out MaxSliceIndex);
 			InitRemoveCubies(initializationSet.EraseDiameter, initializationSet.StickerSizeThreshold);
 			InitCompartmentsAndLayers(initializationSet);
 			InitCreateMagicCubies();

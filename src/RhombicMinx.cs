@@ -10,7 +10,7 @@ namespace MyGame
     {
         public RhombicMinx()
         {
-            int ridiculousvarnumber;
+            int MaxSliceIndex;
 
             InitializationSet I = new InitializationSet(15);
 
@@ -47,7 +47,7 @@ namespace MyGame
             // Magic puzzle init.
             InitVariables(Q);
             // The out value is required by the signature and is not used here.
-            InitLayers(I, out ridiculousvarnumber);
+            InitLayers(I, out MaxSliceIndex);
             InitRemoveCubies(I.EraseDiameter, I.StickerSizeThreshold);
             InitCompartmentsAndLayers(I);
             InitCreateMagicCubies();

@@ -11,7 +11,7 @@ namespace MyGame
 	{
 		public Tetra_5_2_1()
 		{
-			int size;
+			int MaxSliceIndex;
 			InitializationSet TBInitializationSet = new InitializationSet(15);
 			TBInitializationSet.symmetrySet = InitializationSet.SymmetrySet.Tetrahedron;
 			TBInitializationSet.SliceCount = 1;
@@ -39,9 +39,9 @@ namespace MyGame
 			// handed to InitVariables.
 			geometry.SetMesh();
 			this.InitVariables(geometry);
-			// InitLayers fills size as an out argument, and this constructor never reads it
+			// InitLayers fills MaxSliceIndex as an out argument, and this constructor never reads it
 			// afterwards.
-			this.InitLayers(TBInitializationSet, out size);
+			this.InitLayers(TBInitializationSet, out MaxSliceIndex);
 			// The erase diameter and sticker size threshold set above are passed on here as they
 			// stand.
 			this.InitRemoveCubies(TBInitializationSet.EraseDiameter, TBInitializationSet.StickerSizeThreshold);

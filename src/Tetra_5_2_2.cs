@@ -4,7 +4,7 @@ namespace MyGame
     {
         public Tetra_5_2_2()
         {
-            int numbercolors;
+            int MaxSliceIndex;
             InitializationSet initSet = new InitializationSet(15);
 
             // Tetrahedron symmetry with two cuts of Kind 2, at 90 and then 180. Slots 0 and 1
@@ -47,7 +47,7 @@ namespace MyGame
 
             // Same build order as the cube puzzles: layers, removal, compartments, pieces, then
             // stickers.
-            InitLayers(initSet, out numbercolors);
+            InitLayers(initSet, out MaxSliceIndex);
             InitRemoveCubies(initSet.EraseDiameter, initSet.StickerSizeThreshold);
             InitCompartmentsAndLayers(initSet);
             InitCreateMagicCubies();
