@@ -9,19 +9,19 @@ namespace MyGame
             : base()
         {
             int i;
-            InitializationSet x = new InitializationSet(15);
-            x.symmetrySet = InitializationSet.SymmetrySet.Cube;
-            x.SliceCount = 1;
-            x.Kind[0] = 0;
-            x.Value[0] = 120;
-            x.RimWidth = 0.03;
-            x.StickerHeight = 0.01;
-            x.EraseDiameter = 0.15;
+            InitializationSet initset = new InitializationSet(15);
+            initset.symmetrySet = InitializationSet.SymmetrySet.Cube;
+            initset.SliceCount = 1;
+            initset.Kind[0] = 0;
+            initset.Value[0] = 120;
+            initset.RimWidth = 0.03;
+            initset.StickerHeight = 0.01;
+            initset.EraseDiameter = 0.15;
             // StickerSizeThreshold is not set here, so the default 0.1 is passed to
             // InitRemoveCubies.
-            x.solvecriterium = InitializationSet.SolveCriterium.FlatColorTexture;
+            initset.solvecriterium = InitializationSet.SolveCriterium.FlatColorTexture;
             // Layers are turned by swiping here instead of by the default click.
-            x.mouseinterface = InitializationSet.MouseInterface.SwipeLayer;
+            initset.mouseinterface = InitializationSet.MouseInterface.SwipeLayer;
 
             Geometry3D newgeo = new Geo3DBox(1, 1, 1, 1, 2, 3, 4, 5, 6);
             newgeo.AddMaterial(0, new Material(Misc.GetAmbientColor(0), Misc.color[0], Microsoft.Xna.Framework.Color.White));
@@ -42,9 +42,9 @@ namespace MyGame
             newgeo.SetMesh();
 
             InitVariables(newgeo);
-            InitLayers(x, out i);
-            InitRemoveCubies(x.EraseDiameter, x.StickerSizeThreshold);
-            InitCompartmentsAndLayers(x);
+            InitLayers(initset, out i);
+            InitRemoveCubies(initset.EraseDiameter, initset.StickerSizeThreshold);
+            InitCompartmentsAndLayers(initset);
             // Bandaging must come after the cubies are created and before the stickers are made.
             InitCreateMagicCubies();
 
@@ -85,7 +85,7 @@ namespace MyGame
             trianglebandage[0] = 21; trianglebandage[1] = 20; trianglebandage[2] = 12; BandageMagicCubies(trianglebandage);
 
             // Stickers are made after the bandaging step.
-            InitStickers(x);
+            InitStickers(initset);
         }
     }
 }

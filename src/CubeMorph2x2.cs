@@ -12,24 +12,24 @@ namespace MyGame
         {
             int MaxSliceIndex;
 
-            InitializationSet I = new InitializationSet(15);
+            InitializationSet initset = new InitializationSet(15);
 
             // This puzzle is technically shape-shifting, but its implementation is exactly the same (since there's only one layer).
-            I.symmetrySet = InitializationSet.SymmetrySet.Cube;
-            I.SliceCount = 1;
-            I.Kind[0] = InitializationSet.SliceKind.Parallel;
+            initset.symmetrySet = InitializationSet.SymmetrySet.Cube;
+            initset.SliceCount = 1;
+            initset.Kind[0] = InitializationSet.SliceKind.Parallel;
             // The slice value here is 180, where the rhombic puzzle uses 60 for its slice set.
-            I.Value[0] = 180;
+            initset.Value[0] = 180;
             // The slicing frame is turned 45 degrees (pi/4) about the Y axis, so the cuts are not
             // aligned with the box faces.
-            I.transform = Matrix4D.GetRotation(new Vector3D(0, 1, 0), Math.PI / 4);
-            I.RimWidth = 0.03;
-            I.StickerHeight = 0.01;
-            I.EraseDiameter = 0.15;
-            I.StickerSizeThreshold = 0.01;
-            I.solvecriterium = InitializationSet.SolveCriterium.FlatColorTexture;
-            I.mouseinterface = InitializationSet.MouseInterface.SwipeLayer;
-            I.IsShapeShiftingPuzzle = true;
+            initset.transform = Matrix4D.GetRotation(new Vector3D(0, 1, 0), Math.PI / 4);
+            initset.RimWidth = 0.03;
+            initset.StickerHeight = 0.01;
+            initset.EraseDiameter = 0.15;
+            initset.StickerSizeThreshold = 0.01;
+            initset.solvecriterium = InitializationSet.SolveCriterium.FlatColorTexture;
+            initset.mouseinterface = InitializationSet.MouseInterface.SwipeLayer;
+            initset.IsShapeShiftingPuzzle = true;
 
             // After the leading arguments come six face ids, 1 to 6, which match the loops from 1
             // to 6 below.
@@ -51,11 +51,11 @@ namespace MyGame
 
             // Magic puzzle init.
             InitVariables(Q);
-            InitLayers(I, out MaxSliceIndex);
-            InitRemoveCubies(I.EraseDiameter, I.StickerSizeThreshold);
-            InitCompartmentsAndLayers(I);
+            InitLayers(initset, out MaxSliceIndex);
+            InitRemoveCubies(initset.EraseDiameter, initset.StickerSizeThreshold);
+            InitCompartmentsAndLayers(initset);
             InitCreateMagicCubies();
-            InitStickers(I);
+            InitStickers(initset);
         }
     }
 }

@@ -10,18 +10,18 @@ namespace MyGame
         {
             int i;
             // 15 sizes the arrays; only entries 0 and 1 are read because SliceCount is 2.
-            InitializationSet x = new InitializationSet(15);
-            x.symmetrySet = InitializationSet.SymmetrySet.Cube;
-            x.SliceCount = 2;
-            x.Kind[0] = 0;
-            x.Value[0] = 180;
-            x.Kind[1] = 1;
-            x.Value[1] = 180;
-            x.RimWidth = 0.03;
-            x.StickerHeight = 0.01;
-            x.EraseDiameter = 0.15;
-            x.StickerSizeThreshold = 0.01;
-            x.solvecriterium = InitializationSet.SolveCriterium.FlatColorTexture;
+            InitializationSet initset = new InitializationSet(15);
+            initset.symmetrySet = InitializationSet.SymmetrySet.Cube;
+            initset.SliceCount = 2;
+            initset.Kind[0] = 0;
+            initset.Value[0] = 180;
+            initset.Kind[1] = 1;
+            initset.Value[1] = 180;
+            initset.RimWidth = 0.03;
+            initset.StickerHeight = 0.01;
+            initset.EraseDiameter = 0.15;
+            initset.StickerSizeThreshold = 0.01;
+            initset.solvecriterium = InitializationSet.SolveCriterium.FlatColorTexture;
 
             // The first four numbers are sizes; the six numbers after them are the face material
             // indices 1 to 6.
@@ -47,11 +47,11 @@ namespace MyGame
             // The order of these calls matters, because each step works on the result of the one
             // before.
             InitVariables(newgeo);
-            InitLayers(x, out i);
-            InitRemoveCubies(x.EraseDiameter, x.StickerSizeThreshold);
-            InitCompartmentsAndLayers(x);
+            InitLayers(initset, out i);
+            InitRemoveCubies(initset.EraseDiameter, initset.StickerSizeThreshold);
+            InitCompartmentsAndLayers(initset);
             InitCreateMagicCubies();
-            InitStickers(x);
+            InitStickers(initset);
         }
     }
 }

@@ -12,17 +12,17 @@ namespace MyGame
             int i;
             // 15 only sizes the Kind and Value arrays; SliceCount says how many of those entries
             // are read.
-            InitializationSet x = new InitializationSet(15);
-            x.symmetrySet = InitializationSet.SymmetrySet.Dodecahedron;
-            x.SliceCount = 1;
-            x.Kind[0] = 0;
+            InitializationSet initset = new InitializationSet(15);
+            initset.symmetrySet = InitializationSet.SymmetrySet.Dodecahedron;
+            initset.SliceCount = 1;
+            initset.Kind[0] = 0;
             // With SliceCount 1, only entry 0 of Kind and Value is used.
-            x.Value[0] = 83;
-            x.RimWidth = 0.03;
-            x.StickerHeight = 0.01;
-            x.EraseDiameter = 0.15;
-            x.StickerSizeThreshold = 0.01;
-            x.solvecriterium = InitializationSet.SolveCriterium.FlatColorTexture;
+            initset.Value[0] = 83;
+            initset.RimWidth = 0.03;
+            initset.StickerHeight = 0.01;
+            initset.EraseDiameter = 0.15;
+            initset.StickerSizeThreshold = 0.01;
+            initset.solvecriterium = InitializationSet.SolveCriterium.FlatColorTexture;
 
             // The first number is a size and the remaining twelve are the material indices of the
             // faces, which is why twelve face colours plus index 0 are registered below.
@@ -65,11 +65,11 @@ namespace MyGame
             // The Init steps run in this order, each one working on the state left by the step
             // before.
             InitVariables(newgeo);
-            InitLayers(x, out i);
-            InitRemoveCubies(x.EraseDiameter, x.StickerSizeThreshold);
-            InitCompartmentsAndLayers(x);
+            InitLayers(initset, out i);
+            InitRemoveCubies(initset.EraseDiameter, initset.StickerSizeThreshold);
+            InitCompartmentsAndLayers(initset);
             InitCreateMagicCubies();
-            InitStickers(x);
+            InitStickers(initset);
         }
     }
 }

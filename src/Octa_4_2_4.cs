@@ -10,21 +10,21 @@ namespace MyGame
         {
             int i;
             // Only the first two entries of Kind and Value are used.
-            InitializationSet x = new InitializationSet(15);
-            x.symmetrySet = InitializationSet.SymmetrySet.Octahedron;
-            x.SliceCount = 2;
-            x.Kind[0] = 1;
-            x.Value[0] = 120;
-            x.Kind[1] = 1;
-            x.Value[1] = 180;
-            x.RimWidth = 0.03;
-            x.StickerHeight = 0.01;
-            x.EraseDiameter = 0.15;
-            x.StickerSizeThreshold = 0.01;
-            x.solvecriterium = InitializationSet.SolveCriterium.FlatColorTexture;
+            InitializationSet initset = new InitializationSet(15);
+            initset.symmetrySet = InitializationSet.SymmetrySet.Octahedron;
+            initset.SliceCount = 2;
+            initset.Kind[0] = 1;
+            initset.Value[0] = 120;
+            initset.Kind[1] = 1;
+            initset.Value[1] = 180;
+            initset.RimWidth = 0.03;
+            initset.StickerHeight = 0.01;
+            initset.EraseDiameter = 0.15;
+            initset.StickerSizeThreshold = 0.01;
+            initset.solvecriterium = InitializationSet.SolveCriterium.FlatColorTexture;
             // This overrides the default ClickLayer; setting it again to ClickLayer leaves the
             // input mode unchanged, but it records the input mode for this puzzle explicitly.
-            x.mouseinterface = InitializationSet.MouseInterface.ClickLayer;
+            initset.mouseinterface = InitializationSet.MouseInterface.ClickLayer;
 
             // The eight numbers after the size are the face materials 1 to 8, matching the
             // materials registered below.
@@ -53,11 +53,11 @@ namespace MyGame
 
             // Each initialisation step depends on the one before it.
             InitVariables(newgeo);
-            InitLayers(x, out i);
-            InitRemoveCubies(x.EraseDiameter, x.StickerSizeThreshold);
-            InitCompartmentsAndLayers(x);
+            InitLayers(initset, out i);
+            InitRemoveCubies(initset.EraseDiameter, initset.StickerSizeThreshold);
+            InitCompartmentsAndLayers(initset);
             InitCreateMagicCubies();
-            InitStickers(x);
+            InitStickers(initset);
         }
     }
 }

@@ -12,19 +12,19 @@ namespace MyGame
         {
             int MaxSliceIndex;
 
-            InitializationSet I = new InitializationSet(15);
+            InitializationSet initset = new InitializationSet(15);
 
             // Geometric constructions.
-            I.symmetrySet = InitializationSet.SymmetrySet.Dodecahedron;
-            I.SliceCount = 1;
-            I.Kind[0] = InitializationSet.SliceKind.Parallel;
-            I.Value[0] = 60;
-            I.RimWidth = 0.03;
-            I.StickerHeight = 0.01;
-            I.EraseDiameter = 0.15;
-            I.StickerSizeThreshold = 0.01;
-            I.solvecriterium = InitializationSet.SolveCriterium.FlatColorTexture;
-            I.IsShapeShiftingPuzzle = true;
+            initset.symmetrySet = InitializationSet.SymmetrySet.Dodecahedron;
+            initset.SliceCount = 1;
+            initset.Kind[0] = InitializationSet.SliceKind.Parallel;
+            initset.Value[0] = 60;
+            initset.RimWidth = 0.03;
+            initset.StickerHeight = 0.01;
+            initset.EraseDiameter = 0.15;
+            initset.StickerSizeThreshold = 0.01;
+            initset.solvecriterium = InitializationSet.SolveCriterium.FlatColorTexture;
+            initset.IsShapeShiftingPuzzle = true;
 
             // The first argument is followed by twelve ids, 1 to 12, one per rhombic face,
             // matching the twelve face colours below.
@@ -47,13 +47,13 @@ namespace MyGame
             // Magic puzzle init.
             InitVariables(Q);
             // The out value is required by the signature and is not used here.
-            InitLayers(I, out MaxSliceIndex);
-            InitRemoveCubies(I.EraseDiameter, I.StickerSizeThreshold);
-            InitCompartmentsAndLayers(I);
+            InitLayers(initset, out MaxSliceIndex);
+            InitRemoveCubies(initset.EraseDiameter, initset.StickerSizeThreshold);
+            InitCompartmentsAndLayers(initset);
             InitCreateMagicCubies();
             // The init calls run in this order: cubies are removed and grouped into compartments
             // before pieces and stickers are built from them.
-            InitStickers(I);
+            InitStickers(initset);
         }
     }
 }

@@ -12,16 +12,16 @@ namespace MyGame
 		public Tetra_5_2_1()
 		{
 			int MaxSliceIndex;
-			InitializationSet TBInitializationSet = new InitializationSet(15);
-			TBInitializationSet.symmetrySet = InitializationSet.SymmetrySet.Tetrahedron;
-			TBInitializationSet.SliceCount = 1;
-			TBInitializationSet.Kind[0] = 2;
-			TBInitializationSet.Value[0] = 120;
-			TBInitializationSet.RimWidth = 0.03;
-			TBInitializationSet.StickerHeight = 0.01;
-			TBInitializationSet.EraseDiameter = 0.15;
-			TBInitializationSet.StickerSizeThreshold = .01;
-			TBInitializationSet.solvecriterium = InitializationSet.SolveCriterium.FlatColorTexture;
+			InitializationSet initializationSet = new InitializationSet(15);
+			initializationSet.symmetrySet = InitializationSet.SymmetrySet.Tetrahedron;
+			initializationSet.SliceCount = 1;
+			initializationSet.Kind[0] = 2;
+			initializationSet.Value[0] = 120;
+			initializationSet.RimWidth = 0.03;
+			initializationSet.StickerHeight = 0.01;
+			initializationSet.EraseDiameter = 0.15;
+			initializationSet.StickerSizeThreshold = .01;
+			initializationSet.solvecriterium = InitializationSet.SolveCriterium.FlatColorTexture;
 			Geometry3D geometry = new Geo3DTetrahedron(1.0, 1, 2, 3, 4);
 			// Material group 0 and group 1 each take five entries; group 1 differs only in its
 			// first diffuse colour, which comes from Misc.highcolor instead of Misc.color.
@@ -41,15 +41,15 @@ namespace MyGame
 			this.InitVariables(geometry);
 			// InitLayers fills MaxSliceIndex as an out argument, and this constructor never reads it
 			// afterwards.
-			this.InitLayers(TBInitializationSet, out MaxSliceIndex);
+			this.InitLayers(initializationSet, out MaxSliceIndex);
 			// The erase diameter and sticker size threshold set above are passed on here as they
 			// stand.
-			this.InitRemoveCubies(TBInitializationSet.EraseDiameter, TBInitializationSet.StickerSizeThreshold);
-			this.InitCompartmentsAndLayers(TBInitializationSet);
+			this.InitRemoveCubies(initializationSet.EraseDiameter, initializationSet.StickerSizeThreshold);
+			this.InitCompartmentsAndLayers(initializationSet);
 			// Cubies are created only after compartments and layers exist, and stickers are added
 			// last.
 			this.InitCreateMagicCubies();
-			this.InitStickers(TBInitializationSet);
+			this.InitStickers(initializationSet);
 		}
 	}
 }

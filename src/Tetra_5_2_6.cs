@@ -10,15 +10,15 @@ namespace MyGame
         {
             int i;
             // Only the first two entries of the arrays are used.
-            InitializationSet x = new InitializationSet(15);
-            x.symmetrySet = InitializationSet.SymmetrySet.Tetrahedron;
-            x.SliceCount = 2;
-            x.Kind[0] = 2; x.Value[0] = 72;
-            x.Kind[1] = 2; x.Value[1] = 144; x.RimWidth = 0.03;
-            x.StickerHeight = 0.01;
-            x.EraseDiameter = 0.15;
-            x.StickerSizeThreshold = 0.01;
-            x.solvecriterium = InitializationSet.SolveCriterium.FlatColorTexture;
+            InitializationSet initset = new InitializationSet(15);
+            initset.symmetrySet = InitializationSet.SymmetrySet.Tetrahedron;
+            initset.SliceCount = 2;
+            initset.Kind[0] = 2; initset.Value[0] = 72;
+            initset.Kind[1] = 2; initset.Value[1] = 144; initset.RimWidth = 0.03;
+            initset.StickerHeight = 0.01;
+            initset.EraseDiameter = 0.15;
+            initset.StickerSizeThreshold = 0.01;
+            initset.solvecriterium = InitializationSet.SolveCriterium.FlatColorTexture;
 
             // The four numbers after the size are the face materials 1 to 4.
             Geometry3D newgeo = new Geo3DTetrahedron(1, 1, 2, 3, 4);
@@ -38,11 +38,11 @@ namespace MyGame
 
             // The order of these steps is required.
             InitVariables(newgeo);
-            InitLayers(x, out i);
-            InitRemoveCubies(x.EraseDiameter, x.StickerSizeThreshold);
-            InitCompartmentsAndLayers(x);
+            InitLayers(initset, out i);
+            InitRemoveCubies(initset.EraseDiameter, initset.StickerSizeThreshold);
+            InitCompartmentsAndLayers(initset);
             InitCreateMagicCubies();
-            InitStickers(x);
+            InitStickers(initset);
         }
     }
 }
