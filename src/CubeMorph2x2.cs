@@ -33,24 +33,24 @@ namespace MyGame
 
             // After the leading arguments come six face ids, 1 to 6, which match the loops from 1
             // to 6 below.
-            Geometry3D Q = new Geo3DBox(1, 1, 1, 1, 2, 3, 4, 5, 6);
+            Geometry3D geometry = new Geo3DBox(1, 1, 1, 1, 2, 3, 4, 5, 6);
 
-            Q.AddMaterial(0, new Material(Misc.GetAmbientColor(0), Misc.color[0], Color.White));
+            geometry.AddMaterial(0, new Material(Misc.GetAmbientColor(0), Misc.color[0], Color.White));
 
             for(int j = 1; j < 7; ++j)
-                Q.AddMaterial(0, new Material(Misc.GetAmbientColor(j), Misc.color[j], Color.Black));
+                geometry.AddMaterial(0, new Material(Misc.GetAmbientColor(j), Misc.color[j], Color.Black));
 
             // Slot 1 matches slot 0 except for the base colour, which comes from the highlight
             // table.
-            Q.AddMaterial(1, new Material(Misc.GetAmbientColor(0), Misc.highcolor[0], Color.White));
+            geometry.AddMaterial(1, new Material(Misc.GetAmbientColor(0), Misc.highcolor[0], Color.White));
 
             for (int j = 1; j < 7; ++j)
-                Q.AddMaterial(1, new Material(Misc.GetAmbientColor(j), Misc.color[j], Color.Black));
+                geometry.AddMaterial(1, new Material(Misc.GetAmbientColor(j), Misc.color[j], Color.Black));
 
-            Q.SetMesh();
+            geometry.SetMesh();
 
             // Magic puzzle init.
-            InitVariables(Q);
+            InitVariables(geometry);
             InitLayers(initset, out MaxSliceIndex);
             InitRemoveCubies(initset.EraseDiameter, initset.StickerSizeThreshold);
             InitCompartmentsAndLayers(initset);

@@ -28,24 +28,24 @@ namespace MyGame
 
             // The first argument is followed by twelve ids, 1 to 12, one per rhombic face,
             // matching the twelve face colours below.
-            Geometry3D Q = new Geo3DRhombicDodecahedron(1, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12);
+            Geometry3D geometry = new Geo3DRhombicDodecahedron(1, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12);
 
             // Material slot 0 gets the base colour plus one colour per face id; slot 1 repeats it
             // with the highlight base colour.
-            Q.AddMaterial(0, new Material(Misc.GetAmbientColor(0), Misc.color[0], Color.White));
+            geometry.AddMaterial(0, new Material(Misc.GetAmbientColor(0), Misc.color[0], Color.White));
 
             for (int j = 1; j < 13; ++j)
-                Q.AddMaterial(0, new Material(Misc.GetAmbientColor(j), Misc.color[j], Color.Black));
+                geometry.AddMaterial(0, new Material(Misc.GetAmbientColor(j), Misc.color[j], Color.Black));
 
-            Q.AddMaterial(1, new Material(Misc.GetAmbientColor(0), Misc.highcolor[0], Color.White));
+            geometry.AddMaterial(1, new Material(Misc.GetAmbientColor(0), Misc.highcolor[0], Color.White));
 
             for (int j = 1; j < 13; ++j)
-                Q.AddMaterial(1, new Material(Misc.GetAmbientColor(j), Misc.color[j], Color.Black));
+                geometry.AddMaterial(1, new Material(Misc.GetAmbientColor(j), Misc.color[j], Color.Black));
 
-            Q.SetMesh();
+            geometry.SetMesh();
 
             // Magic puzzle init.
-            InitVariables(Q);
+            InitVariables(geometry);
             // The out value is required by the signature and is not used here.
             InitLayers(initset, out MaxSliceIndex);
             InitRemoveCubies(initset.EraseDiameter, initset.StickerSizeThreshold);
