@@ -392,9 +392,7 @@ namespace MyGame
                 // The upper bound is passed as layer.Length - 1, so the random index stays inside
                 // the layer array.
                 i = MyMath.GetRandomInteger(0, layer.Length - 1);
-                if (MyMath.GetRandomInteger(0, 1) == 0)
-                { IsClockwise = true;}
-                else {IsClockwise = false;}
+                IsClockwise = MyMath.GetRandomInteger(0, 1) == 0;
                 PerformFullRotation(i,IsClockwise);
                 // The same layer turned twice in the same direction gives a double turn.
                 PerformFullRotation(i,IsClockwise);
@@ -404,9 +402,7 @@ namespace MyGame
             while (rotation.Count != scramblerotationcount)
             {
                 i = MyMath.GetRandomInteger(0, layer.Length - 1);
-                if (MyMath.GetRandomInteger(0, 1) == 0)
-                { IsClockwise = true; }
-                else { IsClockwise = false; }
+                IsClockwise = MyMath.GetRandomInteger(0, 1) == 0;
                 PerformFullRotation(i, IsClockwise);
             }
         }
