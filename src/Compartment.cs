@@ -76,16 +76,16 @@ namespace MyGame
 			{
 				// Verify that cuby is inside outer planes
 
-				bool tmp = true;
+				bool inside = true;
 				if (layer[i].SliceIndex > 0)
 				{
-					if (!mcuby.IsEntirelyOnPositiveSideOfPlane(layer[i].CutPlane1, precision)) tmp = false;
+					if (!mcuby.IsEntirelyOnPositiveSideOfPlane(layer[i].CutPlane1, precision)) inside = false;
 				}
 				if (layer[i].SliceIndex < layer[i].SliceMax - 1)
 				{
-					if (!mcuby.IsEntirelyOnPositiveSideOfPlane(layer[i].CutPlane2, precision)) tmp = false;
+					if (!mcuby.IsEntirelyOnPositiveSideOfPlane(layer[i].CutPlane2, precision)) inside = false;
 				}
-				this.IsInLayer[i] = tmp;
+				this.IsInLayer[i] = inside;
 			}
 		}
 
