@@ -288,7 +288,7 @@ namespace MyGame
 					int otherindex = j + 1;
 					// Wraps round so the last edge joins up with the first.
 					if (otherindex == edgevertex.Count / 2) otherindex = 0;
-					int closestdist = -1;
+					int closestothernr = -1;
 					mindist = 100000;
 					for (k = 0; k < outervertex.Count; k++)
 					{
@@ -296,14 +296,14 @@ namespace MyGame
 						if (dist < mindist)
 						{
 							mindist = dist;
-							closestdist = k;
+							closestothernr = k;
 						}
 					}
-					if (closestnr != closestdist)
+					if (closestnr != closestothernr)
 					{
 						Geometry.AddTriangle (edgevertex [2 * j], edgevertex [2 * otherindex], vertexindexstart + closestnr, 0,
 							new Vector2D (0, 0), new Vector2D (0, 0), new Vector2D (0, 0));
-						Geometry.AddTriangle (vertexindexstart + closestdist, vertexindexstart + closestnr, edgevertex [2 * otherindex], 0,
+						Geometry.AddTriangle (vertexindexstart + closestothernr, vertexindexstart + closestnr, edgevertex [2 * otherindex], 0,
 							new Vector2D (0, 0), new Vector2D (0, 0), new Vector2D (0, 0));
 					}
 					else
