@@ -130,7 +130,7 @@ namespace MyGame
 		/// line gives one Layer per slice. The solid is then cut line by line, plane by plane, each
 		/// piece replaced in place by its two halves, so that the pieces end up in slice order.
 		/// </summary>
-		protected void InitLayers(InitializationSet initializationset, out int layercount)
+		protected void InitLayers(InitializationSet initializationset, out int maxsliceindex)
 		{
 			Initialization = initializationset;
 			MyList<Vector3D> linedir = new MyList<Vector3D>();
@@ -170,7 +170,7 @@ namespace MyGame
 			shape = new MyList<Geometry3D>();
 			shape.Add(new Geometry3D(geometry));
 			int axisindex = 0;
-			layercount = 0;
+			maxsliceindex = 0;
 			for (j = 0; j < linedir.Count; j++)
 			{
 				MyList<double> t = lineoffset[j];
@@ -213,7 +213,7 @@ namespace MyGame
 					l.AxisIndex = axisindex;
 					layers.Add(l);
 				}
-				layercount = Math.Max(layercount, t.Count);
+				maxsliceindex = Math.Max(maxsliceindex, t.Count);
 				axisindex++;
 			}
 			for (i = 0; i < shape.Count; i++)
