@@ -10,7 +10,7 @@ namespace MyGame
         public ISMLoop() : base()
         {
         }
-        public ISMLoop(ISMLoop s_loop) : base((IndexSelectionMethod)s_loop)
+        public ISMLoop(ISMLoop s_loop) : base(s_loop)
         {
         }
 

@@ -72,7 +72,7 @@ namespace MyGame
         /// <summary>
         /// Copies the stored indices as they are, without drawing a new one.
         /// </summary>
-        public ISMRandom( ISMRandom s_random) : base( (IndexSelectionMethod) s_random)
+        public ISMRandom( ISMRandom s_random) : base( s_random)
         {
         }
 

@@ -15,7 +15,7 @@ namespace MyGame
         {
             Reset();
         }
-        public ISMRandomExhaust(ISMRandomExhaust s_random) : base((IndexSelectionMethod)s_random)
+        public ISMRandomExhaust(ISMRandomExhaust s_random) : base(s_random)
         {
             remaining = new MyList<int>();
             remaining.AddRange(s_random.remaining);
