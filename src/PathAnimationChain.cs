@@ -70,7 +70,7 @@ namespace MyGame {
                                     Vector2D l1 = new Vector2D(0.0, cpai.TransitionValue);
                                     Vector2D l2 = new Vector2D(1.0, cpai.TransitionValue);
                                     Vector2D intersectionresult;
-                                    MyMath.IntersectionPolygonL((Polygon2D)curpa.SpeedFunction, new Line2D(l1, l2), x, out intersectionresult);
+                                    MyMath.IntersectionPolygonL(curpa.SpeedFunction, new Line2D(l1, l2), x, out intersectionresult);
                                     double patimeres = intersectionresult.x;
 
                                     // patime calculation; all variables are appropiately set at this point

@@ -320,7 +320,7 @@ namespace MyGame
         public SpeedFunctionCreationAssistent()
         {
             this.speedvindex = 0;
-            this.speed = (double)0.0;
+            this.speed = 0.0;
             // x is time and y is path distance. Speeds are derived from consecutive vertices.
             this.FPoly = new PolygonFunction();  // x==time , y==path
         }
@@ -332,7 +332,7 @@ namespace MyGame
         public SpeedFunctionCreationAssistent(PolygonFunction s_fpoly)
         {
             this.speedvindex = 0;
-            this.speed = (double)0.0;
+            this.speed = 0.0;
             this.FPoly = new PolygonFunction(s_fpoly);  // x==time , y==path
         }
 

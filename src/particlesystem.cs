@@ -45,7 +45,7 @@ namespace MyGame
         {
             pathAnimationChain = s_pachain;
         }
-        public Object3DPathAnimated(Object3DPathAnimated s_object) : base((Object3D)s_object)
+        public Object3DPathAnimated(Object3DPathAnimated s_object) : base(s_object)
         {
             if (s_object.pathAnimationChain != null)
             {
@@ -108,7 +108,7 @@ namespace MyGame
         /// <summary>
         /// When the source has no generator, this field stays unassigned and so is null.
         /// </summary>
-        public Object3DPAParticleGenerator(Object3DPAParticleGenerator s_particlegenerator) : base((Object3DPathAnimated)s_particlegenerator)
+        public Object3DPAParticleGenerator(Object3DPAParticleGenerator s_particlegenerator) : base(s_particlegenerator)
         {
             if (s_particlegenerator.particleGenerator != null)
             {
