@@ -53,8 +53,7 @@ namespace MyGame
             if (TranslationVectorGen == null) TranslationVectorGen = new ItemGenerator<PGSMTranslationVector>();
             // The generator is created lazily on the first add, so TranslationVectorGen stays null
             // until something is added.
-            int index = TranslationVectorGen.AssistentAddItem(s_translationvector);
-            return index;
+            return TranslationVectorGen.AssistentAddItem(s_translationvector);
         }
         public override void GetModifiedTransformation(out Matrix4D newmtrans, Matrix4D currentmtrans)
         {

@@ -50,9 +50,7 @@ namespace MyGame
             if (this.LocationGen == null)
                 this.LocationGen = new ItemGenerator<Vector3D>();
 
-            int ret = this.LocationGen.AssistentAddItem(s_location);
-
-            return ret;
+            return this.LocationGen.AssistentAddItem(s_location);
         }
 
         /// <summary>

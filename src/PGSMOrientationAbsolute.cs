@@ -47,9 +47,7 @@ namespace MyGame
 			if(OrientationGen == null)
 				OrientationGen = new ItemGenerator<Matrix3D>();
 			
-			int index = OrientationGen.AssistentAddItem(s_orientation);
-			
-			return index;
+			return OrientationGen.AssistentAddItem(s_orientation);
 		}
 		
 		public override void GetModifiedTransformation(out Matrix4D newmtrans, Matrix4D currentmtrans)

@@ -47,8 +47,7 @@ namespace MyGame
             // constructor stays usable.
             if (rotationAngleGen == null)
                 rotationAngleGen = new ItemGenerator<PGSMRotationAngle>();
-            int newindex = rotationAngleGen.AssistentAddItem(s_rotationangle);
-            return newindex;
+            return rotationAngleGen.AssistentAddItem(s_rotationangle);
         }
         public override void GetModifiedTransformation(out Matrix4D newmtrans, Matrix4D currentmtrans)
         {

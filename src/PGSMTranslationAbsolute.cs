@@ -52,9 +52,7 @@ namespace MyGame
 			if(TranslationVectorGen == null)
 				TranslationVectorGen = new ItemGenerator<PGSMTranslationVector>();
 			
-			int index = TranslationVectorGen.AssistentAddItem(s_translationvector);
-			
-			return index;
+			return TranslationVectorGen.AssistentAddItem(s_translationvector);
 		}
 		
 		public override void GetModifiedTransformation(out Matrix4D newmtrans, Matrix4D currentmtrans)

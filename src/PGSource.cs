@@ -83,15 +83,11 @@ namespace MyGame {
         }
         
         public int AddPGSourceModifier(PGSourceModifier s_modifier) {
-            int retval;
-
             // The list is created lazily, so a null list means the same as an empty one everywhere
             // in this class.
             if(SourceModifierList == null) SourceModifierList = new MyList<PGSourceModifier>();
 
-            retval = SourceModifierList.Add(s_modifier);            
-        
-            return retval;
+            return SourceModifierList.Add(s_modifier);
         }
         
         public virtual void Print() {
