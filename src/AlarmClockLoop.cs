@@ -18,14 +18,14 @@ namespace MyGame
         /// Loop time. Getting the time from outside will not loop it.
         /// Time looping is performed explicitly by external function.
         /// </summary>
-        double __looptime;
+        double looptime;
         /// <summary>
         /// The setter is private, so the loop length is fixed at construction.
         /// </summary>
         public double LoopTime
         {
-            get { return __looptime; }
-            private set { __looptime = value; }
+            get { return looptime; }
+            private set { looptime = value; }
         }
         
         /// <summary>
