@@ -5,7 +5,7 @@ namespace MyGame {
     /// </summary>
     class PGSMTranslationVector : CopyPrintInterface {
         private Vector3D vtranslation;
-        private DoubleDistribution dm;
+        private DoubleDistribution distancemodifier;
         
         public Vector3D VTranslation {
             get {return vtranslation;}
@@ -13,8 +13,8 @@ namespace MyGame {
         }
         
         public DoubleDistribution DistanceModifier {
-            get {return dm;}
-            set {dm = value;}
+            get {return distancemodifier;}
+            set {distancemodifier = value;}
         }
         
         public PGSMTranslationVector() {
