@@ -75,25 +75,25 @@ namespace MyGame
 			int i;
 			Object3D o3Dcopy;
 			
-			ItemGenerator<PGSource> gen1;
-			s_particlegenerator.SourceGen.Copy(out gen1);
-			SourceGen = gen1;
+			ItemGenerator<PGSource> sourcegencopy;
+			s_particlegenerator.SourceGen.Copy(out sourcegencopy);
+			SourceGen = sourcegencopy;
 			
-			ItemGenerator<PathAnimationChain> gen2;
-			s_particlegenerator.PathAnimationChainGen.Copy(out gen2);
-			PathAnimationChainGen = gen2;
+			ItemGenerator<PathAnimationChain> pacgencopy;
+			s_particlegenerator.PathAnimationChainGen.Copy(out pacgencopy);
+			PathAnimationChainGen = pacgencopy;
 			
-			ItemGenerator<Double> gen3;
-			s_particlegenerator.SpeedFactorGen.Copy(out gen3);
-			SpeedFactorGen = gen3;
+			ItemGenerator<Double> speedfactorgencopy;
+			s_particlegenerator.SpeedFactorGen.Copy(out speedfactorgencopy);
+			SpeedFactorGen = speedfactorgencopy;
 			
-			ItemGenerator<Double> gen4;
-			s_particlegenerator.LifeTimeGen.Copy(out gen4);
-			LifeTimeGen = gen4;
+			ItemGenerator<Double> lifetimegencopy;
+			s_particlegenerator.LifeTimeGen.Copy(out lifetimegencopy);
+			LifeTimeGen = lifetimegencopy;
 			
-			ItemGenerator<Object3D> gen5;
-			s_particlegenerator.ProtoParticleGen.Copy(out gen5);
-			ProtoParticleGen = gen5;
+			ItemGenerator<Object3D> protoparticlegencopy;
+			s_particlegenerator.ProtoParticleGen.Copy(out protoparticlegencopy);
+			ProtoParticleGen = protoparticlegencopy;
 			
 			MyList<AlarmClock> list;
 			s_particlegenerator.SpawningTimeList.Copy(out list);
