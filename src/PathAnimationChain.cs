@@ -11,7 +11,7 @@ namespace MyGame {
         double time; // current time of the pathanimationchain is set by setting this member; It is time in this list of pathanimation; It is NOT the time in the pathanimation of the current index, which is currentpaindex[i], instead the times of the pathanimations with current indices is changed accordingly
         MyList<int> currentpaindex; // index per slot to determine which PathAnimationInfo in the list of each slot to get current pathanimation; If relevant criterium analyzer determines that next pathanimation structure is to be taken, then next entry in the list is taken, after pathanimation is switched appropriately to handle smooth transition
         MyList<int> nextpaindex; // index per slot to determine which PathAnimationInfo in the list of each slot to get next pathanimation, if necessary
-        MyList<ItemGenerator<PathAnimationInfo>> gi; // list of item generators per slot
+        MyList<ItemGenerator<PathAnimationInfo>> painfogeneratorlist; // list of item generators per slot
 
         public double Time {
             get { return time; }
@@ -158,8 +158,8 @@ namespace MyGame {
         }
 
         public MyList<ItemGenerator<PathAnimationInfo>> PAInfoGeneratorList {
-            get { return gi; }
-            set { gi = value; }
+            get { return painfogeneratorlist; }
+            set { painfogeneratorlist = value; }
         }
         public int SlotCount {
             get { return PAInfoGeneratorList == null ? 0 : PAInfoGeneratorList.Count; }
