@@ -120,13 +120,13 @@ namespace MyGame {
             rinit[0].Point2 = new Vector3D(vstart2);
             
             start2end1 = new Vector3D(vstart1);
-            start2end1 = MyMath.RotateVectorAroundVector(start2end1, axisdir, 3.141592654);
+            start2end1 = MyMath.RotateVectorAroundVector(start2end1, axisdir, MyMath.PI);
             newdir = new Vector3D(vdir);
             // At the half-turn point the heading is reversed, so the second arc continues around
             // the same way.
             newdir.Multiply(-1);
             start1end2 = new Vector3D(vstart2);
-            start1end2 = MyMath.RotateVectorAroundVector(start1end2, axisdir, 3.141592654);
+            start1end2 = MyMath.RotateVectorAroundVector(start1end2, axisdir, MyMath.PI);
             
             rinit[1].Point = new Vector3D(start2end1);
             rinit[1].Direction = new Vector3D(newdir);
