@@ -81,7 +81,7 @@ namespace MyGame
         {
             // Skips adding the start point when it equals the last vertex already in the path, so
             // chained segments share a joint instead of duplicating it.
-            if (!(path.VertexCount == 0 ? false : path.LastVertex.Equals(Point))) path.Add(Point);
+            if (!(path.VertexCount != 0 && path.LastVertex.Equals(Point))) path.Add(Point);
             path.Add(next_initializer.Point);
         }
         public override Vector3D GetAutoDirection(TInitializer next_initializer, out bool overrules)
