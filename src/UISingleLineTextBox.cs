@@ -28,8 +28,8 @@ namespace MyGame
             this.text = "";
         }
 
-        public UISingleLineTextBox(string s_text, int s_xoffset, int s_yoffset, UIElement.Anchor s_anchor, Texture2D s_cursor, Texture2D s_background, SpriteFont s_font)
-            : base(s_text, s_xoffset, s_yoffset, s_anchor)
+        public UISingleLineTextBox(string s_name, int s_xoffset, int s_yoffset, UIElement.Anchor s_anchor, Texture2D s_cursor, Texture2D s_background, SpriteFont s_font)
+            : base(s_name, s_xoffset, s_yoffset, s_anchor)
         {
             startdrawingpos = 0;
             enddrawingpos = 0;
