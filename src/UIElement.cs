@@ -183,7 +183,7 @@ namespace MyGame
             this.text = s_text;
             this.font = s_font;
         }
-        public UIListBoxElement( UIListBoxElement newelement) : base( (UIElement) newelement)
+        public UIListBoxElement( UIListBoxElement newelement) : base( newelement)
         {
             text = newelement.text;
             font = newelement.font;

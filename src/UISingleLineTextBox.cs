@@ -346,19 +346,19 @@ namespace MyGame
             if (anchor == Anchor.TopLeft)
                 toptextpos = new Vector2(xoffset, yoffset);
             else if (anchor == Anchor.TopMiddle)
-                toptextpos = new Vector2(screenwidth / 2 - (int)(background.Width / 2) + xoffset, yoffset);
+                toptextpos = new Vector2(screenwidth / 2 - background.Width / 2 + xoffset, yoffset);
             else if (anchor == Anchor.TopRight)
                 toptextpos = new Vector2(screenwidth - background.Width + xoffset, yoffset);
             else if (anchor == Anchor.Left)
                 toptextpos = new Vector2(xoffset, screenheight / 2 - background.Height / 2 + yoffset);
             else if (anchor == Anchor.Center)
-                toptextpos = new Vector2(screenwidth / 2 - (int)(background.Width / 2) + xoffset, screenheight / 2 - background.Height / 2 + yoffset);
+                toptextpos = new Vector2(screenwidth / 2 - background.Width / 2 + xoffset, screenheight / 2 - background.Height / 2 + yoffset);
             else if (anchor == Anchor.Right)
                 toptextpos = new Vector2(screenwidth - background.Width + xoffset, screenheight / 2 - background.Height / 2 + yoffset);
             else if (anchor == Anchor.BottomLeft)
                 toptextpos = new Vector2(xoffset, screenheight - background.Height + yoffset);
             else if (anchor == Anchor.BottomMiddle)
-                toptextpos = new Vector2(screenwidth / 2 - (int)(background.Width / 2) + xoffset, screenheight - background.Height + yoffset);
+                toptextpos = new Vector2(screenwidth / 2 - background.Width / 2 + xoffset, screenheight - background.Height + yoffset);
             else if (anchor == Anchor.BottomRight)
                 toptextpos = new Vector2(screenwidth - background.Width + xoffset, screenheight - background.Height + yoffset);
 
