@@ -303,17 +303,17 @@ namespace MyGame
                     // 50 gets R = 100. The last row stops one step short of endcolor.
                     if (direction == colorfadedirection.Horizontal)
                     {
-                        data[y * texture.Width + x].R = (byte)((int)startcolor.R + (int)((double)((double)rdiff / (double)texture.Height) * (double)y));
-                        data[y * texture.Width + x].G = (byte)((int)startcolor.G + (int)((double)((double)gdiff / (double)texture.Height) * (double)y));
-                        data[y * texture.Width + x].B = (byte)((int)startcolor.B + (int)((double)((double)bdiff / (double)texture.Height) * (double)y));
-                        data[y * texture.Width + x].A = (byte)((int)startcolor.A + (int)((double)((double)adiff / (double)texture.Height) * (double)y));
+                        data[y * texture.Width + x].R = (byte)(startcolor.R + (int)((double)rdiff / texture.Height * y));
+                        data[y * texture.Width + x].G = (byte)(startcolor.G + (int)((double)gdiff / texture.Height * y));
+                        data[y * texture.Width + x].B = (byte)(startcolor.B + (int)((double)bdiff / texture.Height * y));
+                        data[y * texture.Width + x].A = (byte)(startcolor.A + (int)((double)adiff / texture.Height * y));
                     }
                     else if (direction == colorfadedirection.Vertical)
                     {
-                        data[y * texture.Width + x].R = (byte)((int)startcolor.R + (int)((double)((double)rdiff / (double)texture.Width) * (double)x));
-                        data[y * texture.Width + x].G = (byte)((int)startcolor.G + (int)((double)((double)gdiff / (double)texture.Width) * (double)x));
-                        data[y * texture.Width + x].B = (byte)((int)startcolor.B + (int)((double)((double)bdiff / (double)texture.Width) * (double)x));
-                        data[y * texture.Width + x].A = (byte)((int)startcolor.A + (int)((double)((double)adiff / (double)texture.Width) * (double)x));
+                        data[y * texture.Width + x].R = (byte)(startcolor.R + (int)((double)rdiff / texture.Width * x));
+                        data[y * texture.Width + x].G = (byte)(startcolor.G + (int)((double)gdiff / texture.Width * x));
+                        data[y * texture.Width + x].B = (byte)(startcolor.B + (int)((double)bdiff / texture.Width * x));
+                        data[y * texture.Width + x].A = (byte)(startcolor.A + (int)((double)adiff / texture.Width * x));
                     }
                 }
             }
@@ -399,8 +399,8 @@ namespace MyGame
             for (int i = 0; i < vectors.Count; i++)
             {
                 v = vectors[i];
-                v.x = (int)((double)v.x + 0.5);
-                v.y = (int)((double)v.y + 0.5);
+                v.x = (int)(v.x + 0.5);
+                v.y = (int)(v.y + 0.5);
                 DrawPoint(texture.Width, texture.Height, data, v, color, paintpoint);
             }
             texture.SetData(data);
