@@ -238,16 +238,16 @@ namespace MyGame
         {
             Color[] data = new Color[texture.Width * texture.Height];
             texture.GetData(data);
-            int a;
+            int sum;
             for (int x = 0; x < texture.Width; x++)
             {
                 for (int y = 0; y < texture.Height; y++)
                 {
                     // Summing into an int holds up to 765 without loss before the division.
-                    a = data[y * texture.Width + x].R + data[y * texture.Width + x].G + data[y * texture.Width + x].B;
-                    data[y * texture.Width + x].R = (byte)(a / 3);
-                    data[y * texture.Width + x].G = (byte)(a / 3);
-                    data[y * texture.Width + x].B = (byte)(a / 3);
+                    sum = data[y * texture.Width + x].R + data[y * texture.Width + x].G + data[y * texture.Width + x].B;
+                    data[y * texture.Width + x].R = (byte)(sum / 3);
+                    data[y * texture.Width + x].G = (byte)(sum / 3);
+                    data[y * texture.Width + x].B = (byte)(sum / 3);
                 }
             }
             texture.SetData(data);
