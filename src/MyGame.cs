@@ -1108,10 +1108,10 @@ namespace MyGame
             string filepath = System.IO.Path.Combine(executabledirectory, "Solves", uiobject.text + ".slv");
 
             using (System.IO.FileStream f = new System.IO.FileStream(filepath, System.IO.FileMode.Create))
-            using (System.IO.BinaryWriter sw = new System.IO.BinaryWriter(f))
+            using (System.IO.BinaryWriter writer = new System.IO.BinaryWriter(f))
             {
-                magicpuzzle.SaveSolve(sw);
-                sw.Close();
+                magicpuzzle.SaveSolve(writer);
+                writer.Close();
             }
         }
 
@@ -1129,10 +1129,10 @@ namespace MyGame
             string filepath = System.IO.Path.Combine(executabledirectory, filename);
             Misc.LogOutput(filepath + "\r\n");
             using (System.IO.FileStream f = new System.IO.FileStream(filepath, System.IO.FileMode.Create))
-            using (System.IO.BinaryWriter sw = new System.IO.BinaryWriter(f))
+            using (System.IO.BinaryWriter writer = new System.IO.BinaryWriter(f))
             {
-                magicpuzzle.SavePuzzle(sw);
-                sw.Close();
+                magicpuzzle.SavePuzzle(writer);
+                writer.Close();
             }
         }
         /// <summary>
@@ -1148,11 +1148,11 @@ namespace MyGame
             string filepath = System.IO.Path.Combine(executabledirectory, filename);
             Misc.LogOutput(filepath + "\r\n");
             using (System.IO.FileStream f = new System.IO.FileStream(filepath, System.IO.FileMode.Open, System.IO.FileAccess.Read))
-            using (System.IO.BinaryReader sw = new System.IO.BinaryReader(f))
+            using (System.IO.BinaryReader reader = new System.IO.BinaryReader(f))
             {
                 magicpuzzle = new MagicPuzzle();
-                magicpuzzle.LoadPuzzle(sw);
-                sw.Close();
+                magicpuzzle.LoadPuzzle(reader);
+                reader.Close();
             }
         }
 
@@ -1243,22 +1243,22 @@ namespace MyGame
             string executabledirectory = System.IO.Path.GetDirectoryName(executablelocation);
             executabledirectory = System.IO.Path.Combine(executabledirectory, "Solves", ((UIListBoxElement)sender).text);
             using (System.IO.FileStream f = new System.IO.FileStream(executabledirectory, System.IO.FileMode.Open, System.IO.FileAccess.Read))
-            using (System.IO.BinaryReader sw = new System.IO.BinaryReader(f))
+            using (System.IO.BinaryReader reader = new System.IO.BinaryReader(f))
             {
-                times = sw.ReadInt32();
+                times = reader.ReadInt32();
                 for (i = 0; i < times; i++)
                 {
-                    filepath += sw.ReadChar();
+                    filepath += reader.ReadChar();
                 }
                 // The puzzle must be built from its .pzl file before the solve is applied.
                 // LoadSolve then reads the rest of the same stream into the new instance.
                 LoadPuzzleFromFile(filepath);
-                magicpuzzle.LoadSolve(sw);
+                magicpuzzle.LoadSolve(reader);
                 // The loaded solve starts paused, so its time does not run until play resumes.
                 magicpuzzle.IsPaused = true;
                 // Keeps the axes toggle in step with what the loaded solve set.
                 showaxes = magicpuzzle.AreAxesShown;
-                sw.Close();
+                reader.Close();
             }
         }
 
@@ -1350,22 +1350,22 @@ namespace MyGame
         {
             int i;
             using (System.IO.FileStream f = new System.IO.FileStream(hisfile, System.IO.FileMode.Create))
-            using (System.IO.BinaryWriter sw = new System.IO.BinaryWriter(f))
+            using (System.IO.BinaryWriter writer = new System.IO.BinaryWriter(f))
             {
                 // Time table. BinaryWriter.Write(int) writes four bytes, which matches ReadInt32
                 // on load.
                 for (i = 0; i < 10; i++)
                 {
-                    sw.Write(0);
-                    sw.Write(-1);
+                    writer.Write(0);
+                    writer.Write(-1);
                 }
                 // Moves table, in the same entry layout as the time table.
                 for (i = 0; i < 10; i++)
                 {
-                    sw.Write(0);
-                    sw.Write(-1);
+                    writer.Write(0);
+                    writer.Write(-1);
                 }
-                sw.Close();
+                writer.Close();
             }
         }
         /// <summary>
@@ -1384,17 +1384,17 @@ namespace MyGame
             // characters would throw here.
             uilabeltitle.text = filepath.Substring(0,filepath.Length-4);
             using (System.IO.FileStream f = new System.IO.FileStream(hisfile, System.IO.FileMode.Open, System.IO.FileAccess.Read))
-            using (System.IO.BinaryReader sw = new System.IO.BinaryReader(f))
+            using (System.IO.BinaryReader reader = new System.IO.BinaryReader(f))
             {
                 for (i = 0; i < 10; i++)
                 {
                     // Name length prefix. The name's characters are read one ReadChar at a time,
                     // so the writer must use the same character encoding.
-                    at = sw.ReadInt32();
+                    at = reader.ReadInt32();
                     a = "";
                     for (int t = 0; t < at; t++)
-                        a += sw.ReadChar();
-                    int time = sw.ReadInt32();
+                        a += reader.ReadChar();
+                    int time = reader.ReadInt32();
                     // -1 marks an unused slot. Such a slot is shown as an empty label, not as a
                     // time.
                     if (time == -1)
@@ -1479,11 +1479,11 @@ namespace MyGame
                 // Reading it assumes all ten time entries were consumed.
                 for (i = 0; i < 10; i++)
                 {
-                    at = sw.ReadInt32();
+                    at = reader.ReadInt32();
                     a = "";
                     for (int t = 0; t < at; t++)
-                        a += sw.ReadChar();
-                    m = sw.ReadInt32();
+                        a += reader.ReadChar();
+                    m = reader.ReadInt32();
                     // Slot i goes to highscorelabelMovesNumber(i+1). An empty slot is again marked
                     // by -1.
                     if (i == 0)
@@ -1557,7 +1557,7 @@ namespace MyGame
                             ((UILabel)ui.GetUIElementWithName("highscorelabelMovesNumber10")).text = "";
                     }
                 }
-                sw.Close();
+                reader.Close();
             }
         }
 
@@ -1601,10 +1601,10 @@ namespace MyGame
                 magicpuzzle = new MagicPuzzle();
             }
             using (System.IO.FileStream f = new System.IO.FileStream(filepath, System.IO.FileMode.Open, System.IO.FileAccess.Read))
-            using (System.IO.BinaryReader sw = new System.IO.BinaryReader(f))
+            using (System.IO.BinaryReader reader = new System.IO.BinaryReader(f))
             {
-                magicpuzzle.LoadPuzzle(sw);
-                sw.Close();
+                magicpuzzle.LoadPuzzle(reader);
+                reader.Close();
             }
             // The two globe puzzles get a blow-up factor of 1.05, set after LoadPuzzle has read
             // the file.
