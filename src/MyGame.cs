@@ -1376,13 +1376,13 @@ namespace MyGame
         public void LoadHighScoreFile(string hisfile)
         {
             int i;
-            int at,m;
-            string a,p;
-            string filepath = Misc.GetDirectoryOrFileNameFromPath(hisfile);
+            int namelength,moves;
+            string name,timestring;
+            string filename = Misc.GetDirectoryOrFileNameFromPath(hisfile);
             UILabel uilabeltitle = (UILabel)ui.GetUIElementWithName("highscorelabel2");
             // Strips the four-character ".his" extension for the heading. A name shorter than four
             // characters would throw here.
-            uilabeltitle.text = filepath.Substring(0,filepath.Length-4);
+            uilabeltitle.text = filename.Substring(0,filename.Length-4);
             using (System.IO.FileStream f = new System.IO.FileStream(hisfile, System.IO.FileMode.Open, System.IO.FileAccess.Read))
             using (System.IO.BinaryReader reader = new System.IO.BinaryReader(f))
             {
@@ -1390,87 +1390,87 @@ namespace MyGame
                 {
                     // Name length prefix. The name's characters are read one ReadChar at a time,
                     // so the writer must use the same character encoding.
-                    at = reader.ReadInt32();
-                    a = "";
-                    for (int t = 0; t < at; t++)
-                        a += reader.ReadChar();
+                    namelength = reader.ReadInt32();
+                    name = "";
+                    for (int t = 0; t < namelength; t++)
+                        name += reader.ReadChar();
                     int time = reader.ReadInt32();
                     // -1 marks an unused slot. Such a slot is shown as an empty label, not as a
                     // time.
                     if (time == -1)
-                        p = "";
+                        timestring = "";
                     else
-                        p = MakeTimeString(time);
+                        timestring = MakeTimeString(time);
                     // Slot i goes to the label named highscorelabelTimeNumber(i+1). These names
                     // must match the labels created for level 6 in LoadContent. Ranks 1–9 get a
                     // leading space so they line up with "10.".
                     if (i == 0)
                     {
                         if (time != -1)
-                            ((UILabel)ui.GetUIElementWithName("highscorelabelTimeNumber1")).text = " 1. " + a + " " + p;
+                            ((UILabel)ui.GetUIElementWithName("highscorelabelTimeNumber1")).text = " 1. " + name + " " + timestring;
                         else
                             ((UILabel)ui.GetUIElementWithName("highscorelabelTimeNumber1")).text = "";
                     }
                     if (i == 1)
                     {
                         if (time != -1)
-                            ((UILabel)ui.GetUIElementWithName("highscorelabelTimeNumber2")).text = " 2. " + a + " " + p;
+                            ((UILabel)ui.GetUIElementWithName("highscorelabelTimeNumber2")).text = " 2. " + name + " " + timestring;
                         else
                             ((UILabel)ui.GetUIElementWithName("highscorelabelTimeNumber2")).text = "";
                     }
                     if (i == 2)
                     {
                         if (time != -1)
-                            ((UILabel)ui.GetUIElementWithName("highscorelabelTimeNumber3")).text = " 3. " + a + " " + p;
+                            ((UILabel)ui.GetUIElementWithName("highscorelabelTimeNumber3")).text = " 3. " + name + " " + timestring;
                         else
                             ((UILabel)ui.GetUIElementWithName("highscorelabelTimeNumber3")).text = "";
                     }
                     if (i == 3)
                     {
                         if (time != -1)
-                            ((UILabel)ui.GetUIElementWithName("highscorelabelTimeNumber4")).text = " 4. " + a + " " + p;
+                            ((UILabel)ui.GetUIElementWithName("highscorelabelTimeNumber4")).text = " 4. " + name + " " + timestring;
                         else
                             ((UILabel)ui.GetUIElementWithName("highscorelabelTimeNumber4")).text = "";
                     }
                     if (i == 4)
                     {
                         if (time != -1)
-                            ((UILabel)ui.GetUIElementWithName("highscorelabelTimeNumber5")).text = " 5. " + a + " " + p;
+                            ((UILabel)ui.GetUIElementWithName("highscorelabelTimeNumber5")).text = " 5. " + name + " " + timestring;
                         else
                             ((UILabel)ui.GetUIElementWithName("highscorelabelTimeNumber5")).text = "";
                     }
                     if (i == 5)
                     {
                         if (time != -1)
-                            ((UILabel)ui.GetUIElementWithName("highscorelabelTimeNumber6")).text = " 6. " + a + " " + p;
+                            ((UILabel)ui.GetUIElementWithName("highscorelabelTimeNumber6")).text = " 6. " + name + " " + timestring;
                         else
                             ((UILabel)ui.GetUIElementWithName("highscorelabelTimeNumber6")).text = "";
                     }
                     if (i == 6)
                     {
                         if (time != -1)
-                            ((UILabel)ui.GetUIElementWithName("highscorelabelTimeNumber7")).text = " 7. " + a + " " + p;
+                            ((UILabel)ui.GetUIElementWithName("highscorelabelTimeNumber7")).text = " 7. " + name + " " + timestring;
                         else
                             ((UILabel)ui.GetUIElementWithName("highscorelabelTimeNumber7")).text = "";
                     }
                     if (i == 7)
                     {
                         if (time != -1)
-                            ((UILabel)ui.GetUIElementWithName("highscorelabelTimeNumber8")).text = " 8. " + a + " " + p;
+                            ((UILabel)ui.GetUIElementWithName("highscorelabelTimeNumber8")).text = " 8. " + name + " " + timestring;
                         else
                             ((UILabel)ui.GetUIElementWithName("highscorelabelTimeNumber8")).text = "";
                     }
                     if (i == 8)
                     {
                         if (time != -1)
-                            ((UILabel)ui.GetUIElementWithName("highscorelabelTimeNumber9")).text = " 9. " + a + " " + p;
+                            ((UILabel)ui.GetUIElementWithName("highscorelabelTimeNumber9")).text = " 9. " + name + " " + timestring;
                         else
                             ((UILabel)ui.GetUIElementWithName("highscorelabelTimeNumber9")).text = "";
                     }
                     if (i == 9)
                     {
                         if (time != -1)
-                            ((UILabel)ui.GetUIElementWithName("highscorelabelTimeNumber10")).text = "10. " + a + " " + p;
+                            ((UILabel)ui.GetUIElementWithName("highscorelabelTimeNumber10")).text = "10. " + name + " " + timestring;
                         else
                             ((UILabel)ui.GetUIElementWithName("highscorelabelTimeNumber10")).text = "";
                     }
@@ -1479,80 +1479,80 @@ namespace MyGame
                 // Reading it assumes all ten time entries were consumed.
                 for (i = 0; i < 10; i++)
                 {
-                    at = reader.ReadInt32();
-                    a = "";
-                    for (int t = 0; t < at; t++)
-                        a += reader.ReadChar();
-                    m = reader.ReadInt32();
+                    namelength = reader.ReadInt32();
+                    name = "";
+                    for (int t = 0; t < namelength; t++)
+                        name += reader.ReadChar();
+                    moves = reader.ReadInt32();
                     // Slot i goes to highscorelabelMovesNumber(i+1). An empty slot is again marked
                     // by -1.
                     if (i == 0)
                     {
-                        if (m != -1)
-                            ((UILabel)ui.GetUIElementWithName("highscorelabelMovesNumber1")).text = " 1. " + a + " " + String.Format("{0}",m);
+                        if (moves != -1)
+                            ((UILabel)ui.GetUIElementWithName("highscorelabelMovesNumber1")).text = " 1. " + name + " " + String.Format("{0}",moves);
                         else
                             ((UILabel)ui.GetUIElementWithName("highscorelabelMovesNumber1")).text = "";
                     }
                     if (i == 1)
                     {
-                        if (m != -1)
-                            ((UILabel)ui.GetUIElementWithName("highscorelabelMovesNumber2")).text = " 2. " + a + " " + String.Format("{0}", m);
+                        if (moves != -1)
+                            ((UILabel)ui.GetUIElementWithName("highscorelabelMovesNumber2")).text = " 2. " + name + " " + String.Format("{0}", moves);
                         else
                             ((UILabel)ui.GetUIElementWithName("highscorelabelMovesNumber2")).text = "";
                     }
                     if (i == 2)
                     {
-                        if (m != -1)
-                            ((UILabel)ui.GetUIElementWithName("highscorelabelMovesNumber3")).text = " 3. " + a + " " + String.Format("{0}", m);
+                        if (moves != -1)
+                            ((UILabel)ui.GetUIElementWithName("highscorelabelMovesNumber3")).text = " 3. " + name + " " + String.Format("{0}", moves);
                         else
                             ((UILabel)ui.GetUIElementWithName("highscorelabelMovesNumber3")).text = "";
                     }
                     if (i == 3)
                     {
-                        if (m != -1)
-                            ((UILabel)ui.GetUIElementWithName("highscorelabelMovesNumber4")).text = " 4. " + a + " " + String.Format("{0}", m);
+                        if (moves != -1)
+                            ((UILabel)ui.GetUIElementWithName("highscorelabelMovesNumber4")).text = " 4. " + name + " " + String.Format("{0}", moves);
                         else
                             ((UILabel)ui.GetUIElementWithName("highscorelabelMovesNumber4")).text = "";
                     }
                     if (i == 4)
                     {
-                        if (m != -1)
-                            ((UILabel)ui.GetUIElementWithName("highscorelabelMovesNumber5")).text = " 5. " + a + " " + String.Format("{0}", m);
+                        if (moves != -1)
+                            ((UILabel)ui.GetUIElementWithName("highscorelabelMovesNumber5")).text = " 5. " + name + " " + String.Format("{0}", moves);
                         else
                             ((UILabel)ui.GetUIElementWithName("highscorelabelMovesNumber5")).text = "";
                     }
                     if (i == 5)
                     {
-                        if (m != -1)
-                            ((UILabel)ui.GetUIElementWithName("highscorelabelMovesNumber6")).text = " 6. " + a + " " + String.Format("{0}", m);
+                        if (moves != -1)
+                            ((UILabel)ui.GetUIElementWithName("highscorelabelMovesNumber6")).text = " 6. " + name + " " + String.Format("{0}", moves);
                         else
                             ((UILabel)ui.GetUIElementWithName("highscorelabelMovesNumber6")).text = "";
                     }
                     if (i == 6)
                     {
-                        if (m != -1)
-                            ((UILabel)ui.GetUIElementWithName("highscorelabelMovesNumber7")).text = " 7. " + a + " " + String.Format("{0}", m);
+                        if (moves != -1)
+                            ((UILabel)ui.GetUIElementWithName("highscorelabelMovesNumber7")).text = " 7. " + name + " " + String.Format("{0}", moves);
                         else
                             ((UILabel)ui.GetUIElementWithName("highscorelabelMovesNumber7")).text = "";
                     }
                     if (i == 7)
                     {
-                        if (m != -1)
-                            ((UILabel)ui.GetUIElementWithName("highscorelabelMovesNumber8")).text = " 8. " + a + " " + String.Format("{0}", m);
+                        if (moves != -1)
+                            ((UILabel)ui.GetUIElementWithName("highscorelabelMovesNumber8")).text = " 8. " + name + " " + String.Format("{0}", moves);
                         else
                             ((UILabel)ui.GetUIElementWithName("highscorelabelMovesNumber8")).text = "";
                     }
                     if (i == 8)
                     {
-                        if (m != -1)
-                            ((UILabel)ui.GetUIElementWithName("highscorelabelMovesNumber9")).text = " 9. " + a + " " + String.Format("{0}", m);
+                        if (moves != -1)
+                            ((UILabel)ui.GetUIElementWithName("highscorelabelMovesNumber9")).text = " 9. " + name + " " + String.Format("{0}", moves);
                         else
                             ((UILabel)ui.GetUIElementWithName("highscorelabelMovesNumber9")).text = "";
                     }
                     if (i == 9)
                     {
-                        if (m != -1)
-                            ((UILabel)ui.GetUIElementWithName("highscorelabelMovesNumber10")).text = "10. " + a + " " + String.Format("{0}", m);
+                        if (moves != -1)
+                            ((UILabel)ui.GetUIElementWithName("highscorelabelMovesNumber10")).text = "10. " + name + " " + String.Format("{0}", moves);
                         else
                             ((UILabel)ui.GetUIElementWithName("highscorelabelMovesNumber10")).text = "";
                     }
