@@ -445,8 +445,6 @@ namespace MyGame
             // drawn frames.
             magicpuzzle.AddTime(milliseconds);
 
-            Matrix WorldMatrix = Matrix.Identity;
-
             effect.Parameters["vecEye"].SetValue(new Vector4(mycamera.vEye.ToVector3(), 0));
 
             // The light points opposite the view direction, so it shines from the camera onto the
