@@ -250,8 +250,8 @@ namespace MyGame
             TextureFunctions.AddColorToTexture(texturelistbox, true, 200, true, 200, true, 200, true, 125);
             Texture2D texturetextbox = new Texture2D(Misc.graphicsdevice, 2, 30);
             TextureFunctions.DrawFill(texturetextbox, new Color(0, 0, 0, 255));
-            UISingleLineTextBox uistlinetextbox = new UISingleLineTextBox("textbox1", 20, 140, UIElement.Anchor.TopLeft, texturetextbox, texturelistbox, font);
-            ui.AddUIElement(uistlinetextbox, 2);
+            UISingleLineTextBox textbox = new UISingleLineTextBox("textbox1", 20, 140, UIElement.Anchor.TopLeft, texturetextbox, texturelistbox, font);
+            ui.AddUIElement(textbox, 2);
             uibutton = new UIButton(20, 210, 0.2f, UIElement.Anchor.TopLeft, RoundedRectangleButton2, font, "Save", new Vector2D(70, 8));
             uibutton.mouseclicksonelement += new UIElement.MouseClicksOnElement(SaveSolve);
             ui.AddUIElement(uibutton, 2);
@@ -400,8 +400,8 @@ namespace MyGame
             TextureFunctions.AddColorToTexture(texturelistbox, true, 200, true, 200, true, 200, true, 125);
             texturetextbox = new Texture2D(Misc.graphicsdevice, 2, 30);
             TextureFunctions.DrawFill(texturetextbox, new Color(0, 0, 0, 255));
-            uistlinetextbox = new UISingleLineTextBox("textbox2", 0, -100, UIElement.Anchor.BottomMiddle, texturetextbox, texturelistbox, font);
-            ui.AddUIElement(uistlinetextbox, 7);
+            textbox = new UISingleLineTextBox("textbox2", 0, -100, UIElement.Anchor.BottomMiddle, texturetextbox, texturelistbox, font);
+            ui.AddUIElement(textbox, 7);
             uibutton = new UIButton(0, -35, 0.2f, UIElement.Anchor.BottomMiddle, RoundedRectangleButton2, font, "Done", new Vector2D(70, 8));
             uibutton.mouseclicksonelement += new UIElement.MouseClicksOnElement(SaveHighScoreList);
             ui.AddUIElement(uibutton, 7);
